@@ -1,0 +1,8 @@
+namespace GalviDex.Base
+{
+	public enum SelFormatPartSelectGroupEnum
+	{
+		Details = 0,
+		List = 1
+	};
+}
