@@ -71,7 +71,7 @@ namespace GalviDex.Base
 
             if (ncHeaderName == string.Empty)
             {
-                ncHeaderName = ncLangLazy.Value.GetCaptionSafe("NC", "NCFolder", ctrlName, fallbackCaption: ctrlName.Substring(3));
+                ncHeaderName = ncLangLazy.Value.GetCaptionSafe("NC", "NCFolder", ctrlName, defaultCaption: ctrlName.Substring(3));
                 // The derived caption is written back, so later reads return the stored value and
                 // no longer follow later changes to the language resources.
                 SetSetting(headerField, value: ncHeaderName);

@@ -43,7 +43,7 @@ namespace GalviDex.Base
                     TryGetSetting(nameof(SearchDuploToolId), out object settingsVal, true, null);
                     return string.IsNullOrEmpty(settingsVal?.ToString())
                         ? default(int?)
-                        : (int?) StorageHelpers.Cvt.ConvertValue<int?>(settingsVal);
+                        : (int?) Cvt.ConvertValue<int?>(settingsVal);
                 }
                 catch (WTItemNotFoundException)
                 {

@@ -12,13 +12,13 @@ namespace GalviDex.Base
 		public const int DEFAULT_WIDTH = 640;
 		public const int DEFAULT_HEIGHT = 480;
 
-		public static void SaveRestoreWindow( this IStorableWindow w, bool savingMode, bool enforceMdiPos = false )
+		public static void SaveRestoreWindow( this IStorableWindow w, bool saveOrRestore = false, bool enforceMdiPos = false )
 		{
 			// Does nothing in the designer or when no form is attached.
 			if ( WTForms.IsDesignMode || w.StorableForm == null )
 				return;
 
-			if ( savingMode )
+			if ( saveOrRestore )
 				SaveWindow( w );
 			else
 				RestoreWindow( w, enforceMdiPos );

@@ -125,7 +125,7 @@ namespace GalviDex.Base
         {
             // Reads the SkinInfo attribute of the concrete form class. This only stores the skin;
             // colours are applied at Load.
-            SkinInfo skinInfo = GalviDex.Shared.Misc.Reflection.GetSingleCustomAttribute<SkinInfo>(this);
+            SkinInfo skinInfo = Reflection.GetSingleCustomAttribute<SkinInfo>(this);
             if (skinInfo != null)
                 Skin = Base.Skin.GetSkin(skinInfo.SkinId);
         }

@@ -130,7 +130,7 @@ namespace GalviDex.Base
         public const string WT_DataPaths_RegistryRoot = LanriNor_RegistryRoot + "\\Paths\\";
 
         // user specific settings in user key        
-        public static readonly string WindowsUser = System.Security.Principal.WindowsIdentity.GetCurrent()?.User?.ToString(); //A path base for watching changes by other parts of LanriNor
+        public static readonly string WindowsUser = Environment.OSVersion.Platform == PlatformID.Win32NT ? System.Security.Principal.WindowsIdentity.GetCurrent()?.User?.ToString() : null; //A path base for watching changes by other parts of LanriNor (no SID off Windows)
         /// <summary>
         /// A user's HKCU content is also visible under HKEY_USERS\&lt;SID&gt;, so watching here
         /// sees writes from other processes.

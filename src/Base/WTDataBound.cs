@@ -689,8 +689,8 @@ namespace GalviDex.Base
 		protected void UpdateModificationData()
 		{
 			if (this is ITimestamp wtit)
-				wtit.UpdateModificationTimestamp(MDate: (State == DataRowState.Detached || ChangedEntityProperties.Contains(nameof(wtit.MDate)) ? wtit.MDate : null),
-					User: (State == DataRowState.Detached || ChangedEntityProperties.Contains(nameof(wtit.MUser)) ? wtit.MUser : null));
+				wtit.UpdateModificationTimestamp(newMDate: (State == DataRowState.Detached || ChangedEntityProperties.Contains(nameof(wtit.MDate)) ? wtit.MDate : null),
+					newMUser: (State == DataRowState.Detached || ChangedEntityProperties.Contains(nameof(wtit.MUser)) ? wtit.MUser : null));
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace GalviDex.Base
         /// <summary>
         /// Falls back to the fixed text when no language instance exists or it returns null.
         /// </summary>
-        private readonly string NotInstalled_String = WTLanguage.GetDefaultInstance()?.GetMsgSafe(13) ?? "Not installed:";
+        private readonly string NotInstalled_String = WTLanguage.GetDefaultInstance()?.GetMsgSafe(13, "Not installed:") ?? "Not installed:";
         public string FullFilePath;
 
         public WTFile(string fullFilePath = "")

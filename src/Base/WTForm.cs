@@ -11,6 +11,7 @@ using GalviDex.Base.Translation.DB;
 using GalviDex.Base.Utils;
 using GalviDex.Base.Utils.MMA;
 using NLogLevel = NLog.LogLevel;
+using NativeMethods = GalviDex.Base.UI.NativeMethods;
 
 namespace GalviDex.Base
 {

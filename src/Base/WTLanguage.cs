@@ -31,8 +31,8 @@ namespace GalviDex.Base
             if (WTForms.IsDesignMode)
                 return new DummyEntriesProvider();
 
-            var jsonDS = new JsonWTLangDataSource();
-            IWTLangDataSource ds = jsonDS.Exists ? jsonDS : new MdbWTLangDataSource();
+            var jsonDS = new JsonWTLangDataSource(WTIO.WTLangJsonPath);
+            IWTLangDataSource ds = jsonDS.Exists ? jsonDS : new MdbWTLangDataSource(WTIO.WTLangPath);
 
             return new WTDictCachedEntriesProvider(ApplyWTLangDataSourceOverride(ds));
         });

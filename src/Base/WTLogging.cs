@@ -5,20 +5,11 @@ using System.Xml;
 using NLog;
 using NLog.Config;
 using LogLevel = NLog.LogLevel;
+using NativeMethods = GalviDex.Base.UI.NativeMethods;
 
 
 namespace GalviDex.Base
 {
-    public enum NLogLevel
-    {
-        Trace,
-        Debug,
-        Info,
-        Warn,
-        Error,
-        Fatal
-    }
-
     public class WTNLogger : Base.Logger, ILogger
     {
         public const string ConfigFileName = "NLog.config";

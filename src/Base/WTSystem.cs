@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using NativeMethods = GalviDex.Base.UI.NativeMethods;
 
 namespace GalviDex.Base
 {

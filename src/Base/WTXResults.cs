@@ -2,14 +2,6 @@ using System;
 
 namespace GalviDex.Base
 {
-    public enum WTResult
-    {
-        Success,
-        SmallError,
-        Error,
-        UnexpectedError
-    }
-
     public class WTXResult
     {
         public WTResult Result;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using GalviDex.Base.DataExtensions;
+using static GalviDex.Base.DataExtensions;
 
 namespace GalviDex.Base.UI
 {

@@ -1,4 +1,4 @@
-using GalviDex.Base.Msg;
+using static GalviDex.Base.Msg;
 using GalviDex.Base.UI.Results;
 
 namespace GalviDex.Shared.Messages {

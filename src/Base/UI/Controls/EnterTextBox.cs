@@ -1,7 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using GalviDex.Shared.UIConstants;
+using Colors = GalviDex.Shared.UIConstants.Colors;
+using Fonts = GalviDex.Shared.UIConstants.Fonts;
 
 namespace GalviDex.Base.UI.Controls
 {

@@ -1,4 +1,5 @@
 using System.Drawing;
+using GalviDex.Base.UI.Properties;
 
 
 namespace GalviDex.Base.UI.Controls

@@ -1,5 +1,6 @@
 namespace GalviDex.Base.UI.Controls
 {
+    using GalviDex.Base.UI.Properties;
     partial class TitlebarControl
     {
         /// <summary> 

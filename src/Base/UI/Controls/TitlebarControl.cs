@@ -4,6 +4,7 @@ namespace GalviDex.Base.UI.Controls
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using GalviDex.Base.UI.Properties;
     using ValueTupleList =
         System.Collections.Generic.List<(
             System.Windows.Forms.Label ctrl,

@@ -11,6 +11,7 @@ using NLog;
 using GalviDex.Base;
 using GalviDex.Base.UI.Search;
 using GalviDex.Shared;
+using UIConstants = GalviDex.Shared.UIConstants;
 
 namespace GalviDex.Base.UI.Controls {
 

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using NLog;
 using GalviDex.Base.UI.Search;
-using GalviDex.Shared.UIConstants;
+using Colors = GalviDex.Shared.UIConstants.Colors;
 
 namespace GalviDex.Base.UI.Controls
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GalviDex.Base.UI.Controls;
+using GalviDex.Base.UI.Properties;
 
 namespace GalviDex.Base.UI.Forms {
     public partial class WTMasterDataForm {

@@ -6,7 +6,7 @@ using GalviDex.Base.UserAccess;
 
 using System.Drawing;
 
-using GalviDex.Shared.UIConstants;
+using UIConstants = GalviDex.Shared.UIConstants;
 
 namespace GalviDex.Base.UI.Forms {
     public partial class WTMasterDataForm : WTMasterDataSettingsForm {

@@ -9,7 +9,7 @@ namespace GalviDex.Base.UI.Search
 {
     public partial class WTGenericSearchFormBaseNew : WTSearchForm
     {
-        static readonly NLog.Logger log = NLog.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        static readonly NLog.Logger log = NLog.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.FullName);
 
         int _RecordsCounter;
         int _AllRecordsCounter;
@@ -129,7 +129,7 @@ namespace GalviDex.Base.UI.Search
     /// </summary>
     public class WTGenericSearchFormBase : WTGenericSearchFormBaseNew
     {
-        static readonly NLog.Logger log = NLog.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        static readonly NLog.Logger log = NLog.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.FullName);
 
         protected WTGenericSearchFormBase()
         {

@@ -11,7 +11,7 @@ using GalviDex.Base.UI.Controls;
 using GalviDex.Base.UserAccess;
 using GalviDex.Shared;
 using GalviDex.Shared.UIConstants;
-using static GalviDex.Shared.UIConstants.Colors;
+using UIConstants = GalviDex.Shared.UIConstants;
 
 // ReSharper disable HeapView.BoxingAllocation
 

@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+
+namespace GalviDex.Base.UI.Controls
+{
+	/// <summary>
+	/// List box that tells when the selected item itself changes, also when a new data source puts
+	/// another item at the same index.
+	/// </summary>
+	public class WTListBox : ListBox
+	{
+		private object _lastSelectedItem;
+
+		public event EventHandler SelectedItemChanged;
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			if (Equals(SelectedItem, _lastSelectedItem))
+				return;
+			_lastSelectedItem = SelectedItem;
+			SelectedItemChanged?.Invoke(this, EventArgs.Empty);
+		}
+	}
+}
