@@ -25,11 +25,12 @@ namespace GalviDex.Base.UI
 		public const int WM_PAINT = 0x000F;
 		public const int WM_LBUTTONDOWN = 0x0201;
 		public const int EM_SETMARGINS = 0x00D3;
-		private const int WM_USER = 0x0400;
-		/// <summary>Messages of this program; sent to its forms by the other programs of the suite.</summary>
-		public const int WM_CLOSEWTFORM = WM_USER + 1;
-		public const int WM_CLOSEALLWTFORMS = WM_USER + 2;
-		public const int WM_RELOADCUTDATA = WM_USER + 3;
+		private const int WM_APP = 0x8000;
+		/// <summary>Messages of this program; sent to its forms by the other programs of the suite. In the
+		/// WM_APP range, as Mono's window system uses the WM_USER range for its own messages.</summary>
+		public const int WM_CLOSEWTFORM = WM_APP + 1;
+		public const int WM_CLOSEALLWTFORMS = WM_APP + 2;
+		public const int WM_RELOADCUTDATA = WM_APP + 3;
 
 		private static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
 		private static readonly Dictionary<IntPtr, Graphics> ManagedDCs = new Dictionary<IntPtr, Graphics>();
