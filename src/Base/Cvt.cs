@@ -7,7 +7,7 @@ namespace GalviDex.Base
         /// <summary>
         /// A nullable T converts to its underlying type, e.g. "5" to int? gives 5.
         /// </summary>
-        public static T ConvertValue<T>(object value) => ((T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)));
+        public static T ConvertValue<T>(this object value) => ((T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)));
 
         public static object ConvertTo(this object value, Type targetType)
         {

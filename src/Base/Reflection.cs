@@ -27,7 +27,7 @@ namespace GalviDex.Base
         /// <summary>
         /// Null when the object has no public property of that name.
         /// </summary>
-        public static object GetPropertyValue(object obj, string propertyName)
+        public static object GetPropertyValue(this object obj, string propertyName)
         {
             return obj.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance)?.GetValue(obj, null);
         }

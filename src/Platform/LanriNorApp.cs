@@ -11,11 +11,12 @@ namespace GalviDex.Platform
     /// The application: starts logging, error handling, the database and language, the settings,
     /// the licence proxy, the kernel, the logon and the main window, and shuts them down in order.
     /// </summary>
-    public class LanriNorApp : DrabeRel
+    public class LanriNorApp : WTTechApplication
     {
         private static readonly Logger log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         public static WTAppArguments Arguments { get; private set; }
+        public static WTEntities.Workstation Workstation { get; private set; }
 
         [STAThread]
         public static int Main(string[] args)
@@ -32,11 +33,12 @@ namespace GalviDex.Platform
 
             try
             {
-                Arguments = ArgumentParser.Parse<WTAppArguments>(args);
-                if (Arguments == null)
+                var arguments = ArgumentParser.Parse<WTAppArguments>(args);
+                if (arguments == null)
                     return 0;
 
-                Start();
+                if (!Start(arguments))
+                    return 1;
                 Application.Run(MainAppForm);
                 return 0;
             }
@@ -54,24 +56,70 @@ namespace GalviDex.Platform
 
         /// <summary>
         /// Everything up to the main window; the window is left in MainAppForm for Application.Run.
+        /// False when no user logs on.
         /// </summary>
-        protected static void Start()
+        protected static bool Start(WTAppArguments arguments)
         {
+            Arguments = arguments;
             InitializeAppContext(Arguments.user, WTLanguage.WTTECH_APPCODE);
             InitializeSynchronous(nameof(LanriNorApp), WTLanguage.WTTECH_APPCODE, true);
             log.Info($"Database: {WTDP}, language: {WTLang?.AppName}");
 
-            LocalSettings.GetInstance();
+            var localSettings = LocalSettings.GetInstance();
             WTLicenseProxy.LicenseProxy = new WiBuLicenseProxy();
+            // The kernel resolves what the forms ask of it (WTForm: TLLicense); the modules of the
+            // services join with their files.
+            InitNinject();
+
+            appUser = LogOn(localSettings);
+            if (appUser == null)
+                return false;
+            localSettings.PreviousUser = appUser.Name;
+            TempSettings.GetInstance().UserName = appUser.Name;
+            AppUserSettings.GetInstance().ReRead(WTDP, appUser.AppUserId);
+            AppUserSelections.GetInstance().ReRead(WTDP, appUser.AppUserId);
+            Workstation = WTEntities.Workstation.GetCurrentWorkstation(WTEntities.Site.CurrentNr);
+            log.Info($"User {appUser.Name} logged on at {Workstation?.Name}, site {WTEntities.Site.CurrentNr}");
 
             var mainForm = new frmMain();
             WTForms.MainAppForm = mainForm;
             MainAppForm = mainForm;
+            return true;
+        }
+
+        /// <summary>
+        /// The user named by -u, or the previous one: after a Windows logon (UseWinLogon) the user
+        /// of that name; otherwise the logon dialog asks for the password unless it is empty.
+        /// </summary>
+        private static WTEntities.AppUser LogOn(LocalSettings localSettings)
+        {
+            string name = Arguments.user ?? localSettings.PreviousUser;
+            if (localSettings.UseWinLogon)
+            {
+                using (var winLogon = new WinUserLogonForm(name ?? Environment.UserName, 3, true, new DummyFormTranslator()))
+                {
+                    winLogon.ShowDialog();
+                    if (!winLogon.IsLogonSuccessful)
+                        throw new DrabeRelException($"Windows logon failed: {winLogon.ErrorMessage}");
+                    return WTEntities.AppUser.GetUserByName(WTDP, winLogon.UserName.Trim());
+                }
+            }
+
+            var user = string.IsNullOrWhiteSpace(name) ? null : WTEntities.AppUser.GetUserByName(WTDP, name.Trim());
+            if (user != null && user.IsPasswordValid(string.Empty))
+                return user;
+            using (var logon = new frmLogon(WTDP, name, 3))
+                return logon.ShowDialog() == DialogResult.OK ? logon.LoggedOnUser : null;
         }
 
         protected static void Shutdown()
         {
             log.Info("Shutting down");
+            if (appUser != null)
+            {
+                AppUserSettings.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
+                AppUserSelections.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
+            }
             DisposeNinject();
             WTDP?.CloseConnection();
             LanriNorDataProvider?.CloseConnection();

@@ -1212,11 +1212,12 @@ CREATE TABLE [WTDNCTextFile] (
 	[TextLine] TEXT COLLATE NOCASE
 );
 
--- Minimal rows to start: the version row, the role "Admins" with every right the rights editor knows,
+-- Minimal rows to start: the version row, the role "admins" (lower case: AppUserRole.IsAdmins and the
+-- site configuration match it exactly) with every right the rights editor knows,
 -- the user "Admin" in it with an empty password (PHash = MD5 hex of "#1//PWD:////admin", see
 -- AppUser.CreatePasswordHash), and one site the role may use.
 INSERT INTO [WTData] ([MainVersion], [Version]) VALUES (2023, 3);
-INSERT INTO [AppUserRoles] ([UserRoleId], [UserRole]) VALUES (1, 'Admins');
+INSERT INTO [AppUserRoles] ([UserRoleId], [UserRole]) VALUES (1, 'admins');
 INSERT INTO [AppUsers] ([AppUserId], [Name], [PHash]) VALUES (1, 'Admin', '475a8640ae7caa13254788921d232ba8');
 INSERT INTO [AppUserRoleLinks] ([UserRoleId], [AppUserId]) VALUES (1, 1);
 INSERT INTO [AppUserRights] ([Name]) VALUES

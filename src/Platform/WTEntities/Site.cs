@@ -14,6 +14,7 @@ namespace GalviDex.Platform.WTEntities
     public class Site : WTDataBoundWithNumNoAutoKey
     {
         public const int ALL_SITES_NR = -1;
+        public new static string TableName => GetDBMeta<Site>().TableName;
         #region Fields
         private int _Nr;
         private string _Name;

@@ -7,8 +7,6 @@ using System.Linq;
 using System.Reflection;
 using GalviDex.Base;
 using GalviDex.WTPlugins;
-using static GalviDex.WTDb.db_Const_BASE;
-using static GalviDex.WTDb.db_Maintenance;
 
 namespace GalviDex.Platform.WTEntities
 {

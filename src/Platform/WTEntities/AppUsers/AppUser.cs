@@ -3,11 +3,13 @@ using System.Linq;
 using System.Reflection;
 using GalviDex.Base;
 
-namespace GalviDex.Platform.WTEntities.AppUsers
+namespace GalviDex.Platform.WTEntities
 {
     [DBTable("AppUsers", "ID", KeyName = "AppUserId")]
     public class AppUser : AppUserBase, System.IEquatable<AppUser>
     {
+        public new static string TableName => GetDBMeta<AppUser>().TableName;
+
         public bool Maintenance { get; private set; }
 
         private string _PHash;

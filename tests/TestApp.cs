@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using GalviDex.Base;
+using GalviDex.Platform;
+using Xunit;
+
+namespace GalviDex.Tests
+{
+    /// <summary>
+    /// Creates fresh database files beside LanriNor.exe from the shipped schema and starts the
+    /// program once, the way LanriNorApp.Main does up to Application.Run.
+    /// </summary>
+    public class StartedApp : LanriNorApp
+    {
+        public static string Dir => Path.GetDirectoryName(typeof(LanriNorApp).Assembly.Location);
+
+        public StartedApp()
+        {
+            foreach (var f in new[] { "LanriNor.mde", "WTData.mdb", "WTLang.mdb" })
+                foreach (var p in Directory.GetFiles(Dir, f + "*"))
+                    File.Delete(p);
+            Run("sh", $"Schema/createdb.sh \"{Dir}\"");
+            // The start waits until the front end's links are 6 s old, as Access needs.
+            File.SetLastWriteTime(Path.Combine(Dir, "LanriNor.mde"), DateTime.Now.AddMinutes(-1));
+
+            WTNLogger.ConfigureDefault();
+            Assert.True(Start(new WTAppArguments { user = "Admin" }));
+        }
+
+        public static string Run(string file, string args)
+        {
+            var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Dir });
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            Assert.True(p.ExitCode == 0, $"{file} {args} failed: {output}");
+            return output;
+        }
+    }
+
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<StartedApp> { }
+}
