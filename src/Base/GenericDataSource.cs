@@ -116,9 +116,9 @@ namespace GalviDex.Base
             }
             else if (connectionString.ToUpperInvariant().Contains("PROVIDER="))
             {
-                cs = new OleDbConnectionStringBuilder(connectionString); // OleDb?
+                cs = new DbConnectionStringBuilder { ConnectionString = connectionString }; // OleDb?
                 ConnectionType = ConnectionTypes.OleDb;
-                Provider = (cs as OleDbConnectionStringBuilder).Provider;
+                Provider = (string)cs["Provider"];
             }
             else if (connectionString.IndexOf("Data Source=", StringComparison.InvariantCultureIgnoreCase) > -1 && // is it a ADO/SQL thing?...
                      connectionString.IndexOf("Initial Catalog=", StringComparison.InvariantCultureIgnoreCase) > -1)

@@ -177,7 +177,7 @@ namespace JetStandIn
 
 		/// <summary>
 		/// UPDATE &lt;joined tables&gt; SET a.x = v, ... [WHERE c] becomes
-		/// UPDATE a SET x = v, ... WHERE rowid IN (SELECT a.rowid FROM &lt;joined tables&gt; [WHERE c]).
+		/// UPDATE a SET x = v, ... WHERE rowid IN (SELECT a.JetRowId FROM &lt;joined tables, a read with its rowid as JetRowId&gt; [WHERE c]).
 		/// Returns null when the statement is no joined UPDATE.
 		/// </summary>
 		private string RewriteJoinedUpdate(string sql)
@@ -236,9 +236,11 @@ namespace JetStandIn
 			}
 			if (target == null)
 				return null;
-			string from = string.Join(" ", sig.Skip(1).Take(set - 1).Select(t => t.Text));
+			// A table inside a parenthesised join hides its rowid from SQLite, so the target exposes it as a column.
+			string from = string.Join(" ", sig.Skip(1).Take(set - 1).Select((t, k) => t.Kind == Kind.Word && Unbracket(t.Text).Equals(target, StringComparison.OrdinalIgnoreCase)
+				&& (sig[k].Is("UPDATE") || sig[k].Is("JOIN") || sig[k].Is("(")) ? $"(SELECT rowid AS [JetRowId], * FROM [{target}]) AS [{target}]" : t.Text));
 			string cond = where > 0 ? " " + string.Join(" ", sig.Skip(where).Take(sig.Count - where).Where(t => !t.Is(";")).Select(t => t.Text)) : "";
-			return $"UPDATE [{target}] SET {assigns} WHERE rowid IN (SELECT [{target}].rowid FROM {from}{cond})";
+			return $"UPDATE [{target}] SET {assigns} WHERE rowid IN (SELECT [{target}].[JetRowId] FROM {from}{cond})";
 		}
 
 		private static int LastDotOutsideBrackets(string word)

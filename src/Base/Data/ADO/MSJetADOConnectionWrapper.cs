@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace GalviDex.Base.Data.ADO {
     /// <summary>
@@ -56,9 +56,9 @@ namespace GalviDex.Base.Data.ADO {
         /// </summary>
         public static String GetConnectionString(String datasource, string systemDB)
         {
-            OleDbConnectionStringBuilder OleDbCSBilder = new OleDbConnectionStringBuilder();
-            OleDbCSBilder.Provider = MSJetOleDbProvider;
-            OleDbCSBilder.DataSource = datasource;
+            DbConnectionStringBuilder OleDbCSBilder = new DbConnectionStringBuilder();
+            OleDbCSBilder["Provider"] = MSJetOleDbProvider;
+            OleDbCSBilder["Data Source"] = datasource;
             if (!String.IsNullOrEmpty(systemDB))
                 OleDbCSBilder.Add("Jet OLEDB:System Database", systemDB);
             return OleDbCSBilder.ConnectionString;
