@@ -431,7 +431,7 @@ namespace GalviDex.Base
             // Writable settings overwrite the XML; those now null are removed from the file, so a
             // null survives as "absent" on the next read.
             var readWriteSettingNames = GetSettingNames(true);
-            foreach ( var xmlElem in SettingsXml.Descendants("LocalSettings").Descendants().Where(xmlElem => xmlElem != null) )
+            foreach ( var xmlElem in SettingsXml.Descendants("LocalSettings").Descendants().Where(xmlElem => xmlElem != null).ToList() )
             {
                 if ( readWriteSettingNames.Contains(xmlElem.Name.LocalName) )
                 {

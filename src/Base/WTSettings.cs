@@ -174,22 +174,19 @@ namespace GalviDex.Base
         }
 
         /// <summary>
-        /// Updates the row or inserts it; a null value deletes the row.
+        /// Updates the row or inserts it; a null value is stored as NULL in an existing row (the
+        /// settings of LocalSettings share one row, which cannot be deleted).
         /// </summary>
         private void WriteSettingToDB(string settingName, object value)
         {
             STypeChar typeChar = GetTypeChar(settingName);
             bool exists = ReadFromDB(settingName) != null;
 
-            if (value == null)
-            {
-                if (exists)
-                    DataProvider.ExecuteNonQuery(GetDeleteQuery(settingName), null);
+            if (value == null && !exists)
                 return;
-            }
 
             DataProvider.ExecuteNonQuery(GetUpdateOrInsertQuery(settingName, typeChar, AppUserId, exists, string.Empty),
-                new[] { "@SettingVal" }, new[] { value is Enum ? Convert.ToInt32(value) : value });
+                new[] { "@SettingVal" }, new[] { value is Enum ? Convert.ToInt32(value) : value ?? DBNull.Value });
         }
 
         #endregion

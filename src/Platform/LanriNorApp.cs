@@ -74,6 +74,7 @@ namespace GalviDex.Platform
             appUser = LogOn(localSettings);
             if (appUser == null)
                 return false;
+            WTUserId = appUser.AppUserId;
             localSettings.PreviousUser = appUser.Name;
             TempSettings.GetInstance().UserName = appUser.Name;
             AppUserSettings.GetInstance().ReRead(WTDP, appUser.AppUserId);

@@ -6,6 +6,7 @@
  * program, as a Windows workstation would for its signed-in user, and refuses every other name.
  */
 #define _GNU_SOURCE
+#include <errno.h>
 #include <pwd.h>
 #include <stdint.h>
 #include <string.h>
@@ -19,8 +20,10 @@ int LogonUser(const char *user, const char *domain, const char *password, int ty
 {
 	struct passwd *pw = getpwuid(geteuid());
 	(void)domain; (void)password; (void)type; (void)provider;
-	if (user == NULL || pw == NULL || strcasecmp(user, pw->pw_name) != 0)
+	if (user == NULL || pw == NULL || strcasecmp(user, pw->pw_name) != 0) {
+		errno = 1326; /* ERROR_LOGON_FAILURE, read back through SetLastError/GetLastWin32Error */
 		return 0;
+	}
 	*token = (intptr_t)geteuid() + 1;
 	return 1;
 }
