@@ -42,6 +42,7 @@ namespace GalviDex.Util { }
 namespace GalviDex.Utils { }
 namespace GalviDex.WTEntities { }
 namespace GalviDex.WTResolve { }
+namespace GalviDex.WTDb { }
 namespace GalviDex.Platform.BI { }
 namespace GalviDex.Platform.DataBase { }
 namespace GalviDex.Platform.NCDifferCode { }
@@ -52,3 +53,9 @@ namespace GalviDex.Platform.WTProcess { }
 namespace GalviDex.Models { }
 // Global "Protection" (Base/ApplicationProperties.cs, DBMetaConfigReaders.cs): the licence API is GalviDex.Protection.
 namespace Protection { }
+// Outside libraries imported by Platform/frmRoles.cs, WTEntities/WTBaseEntities_Extension.cs and
+// ALDENOR-ISO-Converter.cs; no type of theirs is used.
+namespace GlobalData { }
+namespace GTCCommon.Core { }
+namespace HSMService { }
+namespace WTCommandInterpreter { }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -97,6 +98,17 @@ namespace GalviDex.Base
         /// <summary>
         /// The character count times.
         /// </summary>
+        /// <summary>
+        /// The text without the prefix when it starts with it, else the text itself.
+        /// </summary>
+        public static string TrimStart(this string s, string prefix, StringComparison comparison) =>
+            s.StartsWith(prefix, comparison) ? s.Substring(prefix.Length) : s;
+
+        /// <summary>
+        /// The text for a debug line when the flag is set, else an empty string.
+        /// </summary>
+        public static string DebugStr(this bool flag, string text) => flag ? text : string.Empty;
+
         public static string Repeat(this char c, int count)
         {
             return new string(c, count);

@@ -7,6 +7,7 @@ namespace GalviDex.Base
 	{
 		Default = 0,
 		Metric = 0,
-		Imperial = 1
+		Imperial = 1,
+		NotDefinedDefaultToMetric = -1
 	}
 }

@@ -8,6 +8,7 @@ namespace GalviDex.Base
 	{
 		ById,
 		TreatIdAsOwnerId,
-		UpdateAny
+		UpdateAny,
+		Change
 	}
 }

@@ -27,7 +27,7 @@ namespace GalviDex.Models
                 NotifyPropertyChanged(args.PropertyName);
                 // Caption wraps Description, so a Description change is raised a second time under
                 // Caption for bindings on Caption.
-                if (args.PropertyName == nameof(Description))
+                if (args.PropertyName == nameof(PartDataModel.Description))
                 {
                     NotifyPropertyChanged(nameof(Caption));
                 }

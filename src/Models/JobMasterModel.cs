@@ -64,7 +64,7 @@ namespace GalviDex.Models
 
         public JobMasterDataModel CurrentJobMaster
         {
-            get => CurrentDataModel;
+            get => (JobMasterDataModel)CurrentDataModel;
             set => CurrentDataModel = value;
         }
 

@@ -41,6 +41,16 @@ namespace GalviDex.Platform
             }
         }
 
+        /// <summary>
+        /// The Administration right of the user who is logged on.
+        /// </summary>
+        public bool Administration() => GetRight("Administration");
+
+        /// <summary>
+        /// Whether the user who is logged on belongs to the admins role.
+        /// </summary>
+        public bool userIsAdmin() => WTTechApplication.appUser?.AppUserRoles.Exists(role => role.IsAdmins) ?? false;
+
         public static void FlushAll()
         {
             lock (instance.rights)

@@ -8,7 +8,7 @@ using GalviDex.Business.Interfaces;
 using GalviDex.Platform.UserAccess;
 using GalviDex.Models;
 using GalviDex.Shared.Enums;
-using static GalviDex.Shared.UIConstants;
+using GalviDex.Shared.UIConstants;
 
 namespace GalviDex.Platform
 {

@@ -17,6 +17,7 @@ namespace GalviDex.Platform
 
         public static WTAppArguments Arguments { get; private set; }
         public static WTEntities.Workstation Workstation { get; private set; }
+        public static bool IsMultiSiteMode { get; set; }
 
         [STAThread]
         public static int Main(string[] args)

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Base.UI.Controls;
 using GalviDex.Base.UI.Search;
+using GalviDex.Base.UI.Properties;
 using GalviDex.Platform;
 using GalviDex.Platform.Search;
 using GalviDex.Platform.WTEntities;
@@ -198,7 +199,7 @@ namespace GalviDex.Platform
 
         protected override void Translate()
         {
-            Translator.Translate(this, translateTooltips: true, translateContextMenu: false);
+            Translator.Translate(this, true, false);
         }
 
         #region Form load & initialization
@@ -209,7 +210,7 @@ namespace GalviDex.Platform
             try
             {
                 // The tab shown first is the one stored at the last tab switch.
-                tabMatClass.SelectedTab = AppUserSelections.SelMatFormMode == SelectMaterialFormMode.Materials ? tabMaterialsPage : tabClassificationPage;
+                tabMatClass.SelectedTab = AppUserSelections.SelMatFormMode == SelectMaterialFormMode.SelectMaterial ? tabMaterialsPage : tabClassificationPage;
 
                 // Attach the tab control selection change handler after initial selection has been set
                 tabMatClass.Selected += tabMatClass_Selected;
@@ -225,7 +226,7 @@ namespace GalviDex.Platform
         private void tabMatClass_Selected(object sender, TabControlEventArgs e)
         {
             // Stores the tab so the next load opens on it.
-            AppUserSelections.SelMatFormMode = e.TabPage == tabMaterialsPage ? SelectMaterialFormMode.Materials : SelectMaterialFormMode.Classification;
+            AppUserSelections.SelMatFormMode = e.TabPage == tabMaterialsPage ? SelectMaterialFormMode.SelectMaterial : SelectMaterialFormMode.SelectClassification;
         }
 
         /// <summary>

@@ -199,7 +199,7 @@ namespace GalviDex.Platform
         /// </summary>
         private bool GetRCVisible()
         {
-            bool isUntrackedRevisionState = _service.GetLastRevisionState(_model) <= Models.States.RCState.Unknown;
+            bool isUntrackedRevisionState = (Models.States.RCState)_service.GetLastRevisionState(_model) <= Models.States.RCState.Unknown;
 
             return isUntrackedRevisionState && WTLicenseProxy.IsRCToolLicenseValid && TrackSettings;
         }
@@ -209,7 +209,7 @@ namespace GalviDex.Platform
             // The status is shown for revisioned records that already have a known state, or that
             // are untracked when revision tracking is available; otherwise the button text and
             // tooltip are cleared.
-            if (_service.IsRevisionedDataModel(_model) && (_service.GetLastRevisionState(_model) > Models.States.RCState.Unknown || GetRCVisible()))
+            if (_service.IsRevisionedDataModel(_model) && ((Models.States.RCState)_service.GetLastRevisionState(_model) > Models.States.RCState.Unknown || GetRCVisible()))
             {
                 // The line break in front moves the abbreviation below the button's own label.
                 btnRCStatus.Text = WTConst.CrLf + " " + _service.GetLastRevisionStateAbbreviation(_model);

@@ -6,7 +6,7 @@ namespace GalviDex.Platform
     /// <summary>
     /// Base of the application classes of the suite: the user who is logged on.
     /// </summary>
-    public class WTTechApplication : DrabeRel
+    public partial class WTTechApplication : DrabeRel
     {
         public static AppUser appUser { get; protected set; }
     }

@@ -1,3 +1,4 @@
+using GalviDex.Base.UI.Properties;
 namespace GalviDex.Platform
 {
     partial class frmRoles

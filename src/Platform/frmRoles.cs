@@ -9,7 +9,7 @@ using GalviDex.Base;
 using Ninject;
 using Ninject.Parameters;
 using GTCCommon.Core;
-using GalviDex.Base.Msg;
+using static GalviDex.Base.Msg;
 
 namespace GalviDex.Platform
 {

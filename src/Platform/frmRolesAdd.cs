@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using GalviDex.Base;
-using GalviDex.Base.Msg;
+using static GalviDex.Base.Msg;
 using GalviDex.Business.Interfaces;
 using GalviDex.Models;
 

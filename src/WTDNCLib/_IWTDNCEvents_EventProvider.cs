@@ -361,7 +361,7 @@ namespace WTDNCLib
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
     }

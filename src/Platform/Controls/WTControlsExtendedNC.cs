@@ -159,7 +159,7 @@ ORDER  BY NCFolderStati.Pos;", AppUserId);
 		/// False before LoadData or when nothing is selected. SelectedValue must be an int key that
 		/// was loaded into InternalType.
 		/// </summary>
-		public bool ToolListTypeIsSelected => (SelectedValue != null && InternalType != null) ? (InternalType[(int)SelectedValue] == (int)NCObjectTypes.InternalServerType.ToolList) : false;
+		public bool ToolListTypeIsSelected => (SelectedValue != null && InternalType != null) ? (InternalType[(int)SelectedValue] == (int)INTERNAL_SERVER_TYPE.WZL) : false;
 	}
 
 	/// <summary>

@@ -183,7 +183,7 @@ namespace GalviDex.Platform.Controls
             this.btnExport.FlatAppearance.BorderSize = 0;
             this.btnExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
             this.btnExport.ForeColor = System.Drawing.Color.FromArgb(66, 66, 66);
-            this.btnExport.Image = global::cmono.BowlArrowOut_32x32;
+            this.btnExport.Image = global::GalviDex.Base.UI.Properties.cmono.BowlArrowOut_32x32;
             this.btnExport.Location = new System.Drawing.Point(13, 356);
             this.btnExport.Name = "btnExport";
             this.btnExport.Size = new System.Drawing.Size(32, 32);

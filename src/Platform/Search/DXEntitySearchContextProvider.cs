@@ -34,12 +34,12 @@ namespace GalviDex.Platform.Search
 
                 { SearchContext.ToolList, new EntitySearchContext(SearchContext.ToolList, "Nr", new DxSearchDataSourceProvider(), ReportTreeLocations.ToolLists) },
 
-                { SearchContext.Machine, new EntitySearchContext(SearchContext.Machine, "Nr", new DxSearchDataSourceProvider(), string.Empty, onwerContext: SearchContext.NONE) },
+                { SearchContext.Machine, new EntitySearchContext(SearchContext.Machine, "Nr", new DxSearchDataSourceProvider(), string.Empty, browsingContext: SearchContext.NONE) },
                 { SearchContext.NCFolder, new EntitySearchContext(SearchContext.NCFolder, "Nr", new DxSearchDataSourceProvider(), ReportTreeLocations.NCFolderList) },
                 { SearchContext.NCFolderByFolder, new EntitySearchContext(SearchContext.NCFolderByFolder, "Nr", new DxSearchDataSourceProvider(), ReportTreeLocations.NCFolderList,null,null,SearchContext.NONE) },
                 { SearchContext.NCFolderByFile, new EntitySearchContext(SearchContext.NCFolderByFile, "Nr", new DxSearchDataSourceProvider(), ReportTreeLocations.NCFileList,"NCFoldersObjectsFilesNr",null,SearchContext.NCFolder) },
-                { SearchContext.Job, new EntitySearchContext(SearchContext.Job, "Id", new DxSearchDataSourceProvider(), ReportTreeLocations.PCSJobs, columnsToFormat: new CustomColumnFormat[] { new CustomColumnFormat("PrepDate", "G"), new CustomColumnFormat("EndDate", "G") }) },
-                { SearchContext.ToolDuplo, new EntitySearchContext(SearchContext.ToolDuplo, "Id", new DxSearchDataSourceProvider(), ReportTreeLocations.PCSDuplos, columnsToFormat: new CustomColumnFormat[] { new CustomColumnFormat("ToolLife", "{0:p0}"), new CustomColumnFormat("WarningThreshold", "{0:p0}") })},
+                { SearchContext.Job, new EntitySearchContext(SearchContext.Job, "Id", new DxSearchDataSourceProvider(), ReportTreeLocations.PCSJobs, customColumnFormats: new CustomColumnFormat[] { new CustomColumnFormat("PrepDate", "G"), new CustomColumnFormat("EndDate", "G") }) },
+                { SearchContext.ToolDuplo, new EntitySearchContext(SearchContext.ToolDuplo, "Id", new DxSearchDataSourceProvider(), ReportTreeLocations.PCSDuplos, customColumnFormats: new CustomColumnFormat[] { new CustomColumnFormat("ToolLife", "{0:p0}"), new CustomColumnFormat("WarningThreshold", "{0:p0}") })},
                 { SearchContext.Commission, new EntitySearchContext(SearchContext.Commission, "Nr", new DxSearchDataSourceProvider(),ReportTreeLocations.Commissions,null, WTEntities.Commission.CommissionsToActionsValueMapper.Instance,SearchContext.NONE)},
 
             };

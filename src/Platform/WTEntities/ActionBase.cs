@@ -67,7 +67,7 @@ namespace GalviDex.Platform.WTEntities
         /// </summary>
         private static int GetMaxTID()
         {
-            return WTDP.GetScalar("SELECT Max(TID) FROM Actions;", 0);
+            return WTDataProvider.WTDP.GetScalar("SELECT Max(TID) FROM Actions;", 0);
         }
 
         [DBFieldInt(DefaultValue = null)]
@@ -291,7 +291,7 @@ namespace GalviDex.Platform.WTEntities
             finally
             {
                 EntityChangeObserver.SetAllowed(EntityContext.Action, true);
-                EntityChangeObserver.NotifyDataChange(EntityContext.Action, typeof(ActionBase));
+                EntityChangeObserver.NotifyDataChange(EntityContext.Action, typeof(ActionBase), null, UpdateMode.UpdateAny);
             }
             // Always ends on PROGRESS_STEPS, so the callback sees completion however many groups
             // there were.
@@ -353,7 +353,7 @@ namespace GalviDex.Platform.WTEntities
             // Closes Purchase actions whose commission is closed and whose own state is
             // numerically above Closed. Because of the WHERE clause, purchases with no commission
             // are never matched despite the LEFT JOIN.
-            return WTDataProvider.GetDefaultInstance().ExecuteNonQuery($"UPDATE Actions SET State={(int)WTActionStates.Closed} WHERE Nr IN \r\n            (\r\n                SELECT Actions.Nr FROM Actions LEFT JOIN Commissions ON Commissions.Nr = Actions.CommissionNr\r\n                WHERE (ActionTypeNr={(int)WTActionTypes.Purchase}) AND Commissions.State = {(int)WTCommissionStates.Closed} AND Actions.State > {(int)WTActionStates.Closed}\r\n            )");
+            return WTDataProvider.GetDefaultInstance().ExecuteNonQuery($"UPDATE Actions SET State={(int)WTActionStates.Closed} WHERE Nr IN \r\n            (\r\n                SELECT Actions.Nr FROM Actions LEFT JOIN Commissions ON Commissions.Nr = Actions.CommissionNr\r\n                WHERE (ActionTypeNr={(int)WTActionTypes.Purchase}) AND Commissions.State = {(int)CommissionStates.Closed} AND Actions.State > {(int)WTActionStates.Closed}\r\n            )");
         }
     }
 

@@ -36,7 +36,7 @@ namespace GalviDex.Platform.WTEntities
                 // filled.
                 if (_PartialPart?.ID !=  APartID) {
                     _PartialPart = new Part(WTDP, APartID);
-                    _PartialPart.FillSomeData(new string[] { nameof(UNr), nameof(Descript), nameof(Design), nameof(PartPicID), nameof(WearPart) });
+                    _PartialPart.FillSomeData(new string[] { nameof(UNr), nameof(Descript), nameof(Design), nameof(Part.PartPicID), nameof(WearPart) });
                 }
                 return _PartialPart;
             }

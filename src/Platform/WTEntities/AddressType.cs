@@ -53,7 +53,7 @@ namespace GalviDex.Platform.WTEntities
             return $"{nameof(AddressType)} instance: Nr={Nr}, Caption='{Caption}', Address='{Address}', Tel={Tel}, Fax={Fax}...";
         }
 
-        public string SelectionName() => nameof(DevSettings.SelAddressNr);
+        public string SelectionName() => nameof(AppUserSelections.SelAddressNr);
 
         /// <summary>
         /// Builds an unused caption from the localized base text: base name alone for the first

@@ -1,7 +1,6 @@
 using System;
 using GalviDex.Base;
 using static GalviDex.Base.WTLanguage;
-using static GalviDex.Base.WTStaticHelpers;
 
 namespace GalviDex.Platform.WTEntities
 {

@@ -128,7 +128,7 @@ namespace GalviDex.Platform.WTEntities
 
             using (DataTable dt = wtdp.FillDataTable(sql, paramNames, paramValues))
             {
-                return dt.IsEmpty() ? null : new DataPaths(wtdp, dt.FValue<int>("Nr")).FillData(true);
+                return dt.IsEmpty() ? null : (DataPaths)new DataPaths(wtdp, dt.FValue<int>("Nr")).FillData(true);
             }
         }
 

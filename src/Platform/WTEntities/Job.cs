@@ -160,7 +160,7 @@ namespace GalviDex.Platform.WTEntities
 			{
 				// Only Ident, Descript and MachineNr are filled on the referenced tool list; other
 				// fields of LimitedToolList are not loaded by this getter.
-				_LimitedToolList = GetReferencedEntity(_ToolListNr, ref _LimitedToolList, tl => tl.FillSomeData(nameof(ToolList.Ident), nameof(ToolList.Descript), nameof(ToolList.MachineNr)));
+				_LimitedToolList = GetReferencedEntity(_ToolListNr, ref _LimitedToolList, tl => (ToolList)tl.FillSomeData(nameof(ToolList.Ident), nameof(ToolList.Descript), nameof(ToolList.MachineNr)));
 				return _LimitedToolList;
 			}
 			set => _LimitedToolList = value;
@@ -228,7 +228,7 @@ namespace GalviDex.Platform.WTEntities
 		/// <summary>
 		/// Only Name, Descript1 and NCMachineNr are filled on the referenced folder.
 		/// </summary>
-		private NCFolder limitedNCFolder => GetReferencedEntity(_NCFolderNr, ref _limitedNCFolder, ncf => ncf.FillSomeData(nameof(NCFolder.Name), nameof(NCFolder.Descript1), nameof(NCFolder.NCMachineNr)));
+		private NCFolder limitedNCFolder => GetReferencedEntity(_NCFolderNr, ref _limitedNCFolder, ncf => (NCFolder)ncf.FillSomeData(nameof(NCFolder.Name), nameof(NCFolder.Descript1), nameof(NCFolder.NCMachineNr)));
 
 		/// <summary>WTEntity.NCFolder.Name</summary>
 		public string NCFolderName => limitedNCFolder?.Name ?? "";
@@ -581,7 +581,7 @@ WHERE Jobs.Id = @ResetJobId";
 
 		protected override string GetQuery()
 		{
-			string toolsFieldsString = "ToolDuplos.Id AS ID, " + ItemDBMeta.GetFieldsAsString(null, withoutKey: false, qualify:true, edited: false, duplosQuery:true);
+			string toolsFieldsString = "ToolDuplos.Id AS ID, " + ItemDBMeta.GetFieldsAsString(null, false, true, false, true);
 
 			// First branch: unlocked duplos of the tool list whose current location lies directly
 			// under the storage location. Second branch: unlocked duplos lying in a section of a

@@ -1,6 +1,7 @@
 namespace GalviDex.Platform.WTEntities
 {
     using System.ComponentModel.DataAnnotations;
+    using System.Linq;
     using GalviDex.Base;
 
     [DBTable("", "ID", TableName = "JobAddOn", KeyName = "Nr")]
@@ -108,7 +109,7 @@ namespace GalviDex.Platform.WTEntities
         /// </summary>
         public void LoadPossibleAddOns(bool cuttersOnly = true)
         {
-            ToolPartList tpl = new ToolPartList(toolNr: toolNr);
+            ToolPartList tpl = new ToolPartList(null, toolNr: toolNr);
             tpl.Load();
             Clear();
             AddRange(from tp in tpl where (!cuttersOnly || tp.Part.Cutter) select new NettoCalcJobAddOn()

@@ -550,7 +550,7 @@ namespace GalviDex.Platform.WTEntities
 		/// Ties this entity to the ActiveMaskNr setting. The name comes from nameof, so renaming
 		/// that setting updates it at compile time.
 		/// </summary>
-		public string SettingName() => nameof(Settings.ActiveMaskNr);
+		public string SettingName() => nameof(TempSettings.ActiveMaskNr);
 
 		/// <summary>
 		/// Reads the named property by reflection and passes its text to the selector. A null

@@ -13,7 +13,7 @@ namespace GalviDex.Platform.WTEntities
         /// False still counts as a marker on the member but declares it independent of the unit
         /// system.
         /// </summary>
-        public MeasurementDetails(bool unitSystemDependent)
+        public MeasurementDetails(bool unitSystemDependent = true)
         {
             UnitSystemDependent = unitSystemDependent;
         }

@@ -54,7 +54,7 @@ namespace GalviDex.Platform.WTEntities
 			CIRCULAR_REFERENCE = 3
 		}
 
-		private static readonly ILogger log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+		private static readonly ILogger log = (ILogger)LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
 		private readonly Lazy<OperationTrace> lazyFileOperationTrace = new Lazy<OperationTrace>();
 

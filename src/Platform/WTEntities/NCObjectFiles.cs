@@ -14,7 +14,7 @@ namespace GalviDex.Platform.WTEntities
         /// would not keep its value.
         /// </summary>
         public NCObjectFiles(WTDataProvider wtdp = null, long NCFolderNr = 0)
-            : base(wtdp, (int)NCFolderNr, nameof(Machine.NCFolderNr))
+            : base(wtdp, (int)NCFolderNr, nameof(NCFolderObjectFile.NCFolderNr))
         { }
 
         protected override string GetQuery()
@@ -28,7 +28,7 @@ namespace GalviDex.Platform.WTEntities
             // Files belong to a folder only through the NCFoldersObjectsFiles link table, so the
             // join picks the files linked to ParentId. Ordering by Nr keeps the load order stable.
             return $"SELECT {string.Join(", ",fieldList.Select(fieldName => ItemTableName + "." + fieldName))} {Environment.NewLine}" +
-                $"FROM NCObjectsFiles INNER JOIN NCFoldersObjectsFiles ON NCObjectsFiles.{nameof(NCObjectFile.Nr)}=NCFoldersObjectsFiles.{nameof(NCObjectFile.NCObjectsFilesNr)} " +
+                $"FROM NCObjectsFiles INNER JOIN NCFoldersObjectsFiles ON NCObjectsFiles.{nameof(NCObjectFile.Nr)}=NCFoldersObjectsFiles.{nameof(NCFolderObjectFile.NCObjectsFilesNr)} " +
                 $"WHERE NCFoldersObjectsFiles.{nameof(NCFolderObjectFile.NCFolderNr)}={ParentId} ORDER BY {ItemTableName}.{nameof(NCObjectFile.Nr)};";
         }
 

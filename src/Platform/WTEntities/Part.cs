@@ -448,7 +448,7 @@ namespace GalviDex.Platform.WTEntities
                 // row.
                 if (rowsAffected > 0)
                 {
-                    this.EntityLog.Add(this, LogStates.Add);
+                    EntityLog.Add(this, LogStates.Add);
                     this.DeleteChildRelationRecords();
                 }
                 return rowsAffected;

@@ -311,6 +311,8 @@ namespace GalviDex.Platform.WTEntities
 
     public class PartsDefaultsTree : WTTree<PartsDefaults>
     {
+        public PartsDefaultsTree() : base(new PartsDefaults { TreeLevel = PDTREE_LEVEL.ROOT }) { }
+
         public void LoadData()
         {
             LoadTree(PartsDefaultsCache.GetList());

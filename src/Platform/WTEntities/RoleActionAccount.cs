@@ -166,7 +166,7 @@ INNER JOIN ActionTypes ON RoleActionAccounts.ActionTypeNr=ActionTypes.Nr";
 		/// A row is kept when one side is at the current site and the other at a licensed site, in
 		/// either direction; AND binds tighter than OR, so the parentheses group each pair.
 		/// </summary>
-		string sqlWhere { get { return $" WHERE (frm_acc.{Site.CurrentSiteSQLWhere()} AND to_acc.{Site.LicensedSitesSqlWhere()} OR frm_acc.{Site.LicensedSitesSqlWhere()} AND to_acc.{Site.CurrentSiteSQLWhere()})"
+		string sqlWhere { get { return $" WHERE (frm_acc.{Site.CurrentSiteSQLWhere(false)} AND to_acc.{Site.LicensedSitesSqlWhere(false)} OR frm_acc.{Site.LicensedSitesSqlWhere(false)} AND to_acc.{Site.CurrentSiteSQLWhere(false)})"
 				+ $" AND UserRoleId = {ParentId}"; } }
 
 		protected override string GetQuery()

@@ -797,7 +797,7 @@ namespace GalviDex.Platform.WTEntities
             if (!unloadLocId.HasValue)
                 return null;
             else
-                return new SimplestLocation(null, unloadLocId.Value).FillSomeData(nameof(LocationBase.Name));
+                return (SimplestLocation)new SimplestLocation(null, unloadLocId.Value).FillSomeData(nameof(LocationBase.Name));
         }
 
         /// <summary>

@@ -251,6 +251,48 @@ namespace GalviDex.Platform.WTEntities
                 SetField(ref _CMainArc, value, "CMainArc");
             }
         }
+        private float _CArcLMain;
+        
+        [DBFieldFloat]
+        public float CArcLMain
+        {
+            get
+            {
+                return _CArcLMain;
+            }
+            set
+            {
+                SetField(ref _CArcLMain, value, "CArcLMain");
+            }
+        }
+        private float _CFreeArc;
+        
+        [DBFieldFloat]
+        public float CFreeArc
+        {
+            get
+            {
+                return _CFreeArc;
+            }
+            set
+            {
+                SetField(ref _CFreeArc, value, "CFreeArc");
+            }
+        }
+        private float _DMMin;
+        
+        [DBFieldFloat]
+        public float DMMin
+        {
+            get
+            {
+                return _DMMin;
+            }
+            set
+            {
+                SetField(ref _DMMin, value, "DMMin");
+            }
+        }
         private float _Da;
         
         [DBFieldFloat]

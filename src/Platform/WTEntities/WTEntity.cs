@@ -13,6 +13,11 @@ namespace GalviDex.Platform.WTEntities
     [DBTable("", "ID", KeyName = "ID")]
     public abstract class WTEntity : WTDataBound, IKey, ICustomDataParent
     {
+        /// <summary>
+        /// Name of the "ID" key column, for the [DBTable] attributes of derived entities.
+        /// </summary>
+        protected const string ID_NAME = "ID";
+
         protected long _Nr;
         public virtual long Nr
         {
@@ -54,7 +59,7 @@ namespace GalviDex.Platform.WTEntities
                 .Select(pInfo => pInfo.Name));
         }
 
-        public virtual void FillData(long nr, bool beQuiet)
+        public virtual void FillData(long nr, bool beQuiet = false)
         {
             Nr = nr;
             FillData(beQuiet);

@@ -22,7 +22,7 @@ namespace GalviDex.Platform.WTEntities
 
         public Job LimitedJob
         {
-            get { return GetReferencedEntity(JobId, ref this._LimitedJob, job => job.FillSomeData("Status", "Qty")); }
+            get { return GetReferencedEntity(JobId, ref this._LimitedJob, job => (Job)job.FillSomeData("Status", "Qty")); }
             set { this._LimitedJob = value; this.JobId = this._LimitedJob.IDAsInt; }
         }
 
@@ -34,13 +34,13 @@ namespace GalviDex.Platform.WTEntities
 
         public SimplestLocation LimitedNextLocation
         {
-            get { return GetReferencedEntity(NextLocationId, ref this._LimitedNextLocation, loc => loc.FillSomeData("Name")); }
+            get { return GetReferencedEntity(NextLocationId, ref this._LimitedNextLocation, loc => (SimplestLocation)loc.FillSomeData("Name")); }
             set { this._LimitedNextLocation = value; NextLocationId = (int)(_LimitedNextLocation?.LocationId ?? 0L); }
         }
 
         private LocationPlace LimitedNextLocationPlace
         {
-            get { return GetReferencedEntity(NextLocationPlaceId, ref this._LimitedNextLocationPlace, place => place.FillSomeData("Dim1", "Dim2", "Dim3", "DefTool", "DefDuploNr"), null); }
+            get { return GetReferencedEntity(NextLocationPlaceId, ref this._LimitedNextLocationPlace, place => (LocationPlace)place.FillSomeData("Dim1", "Dim2", "Dim3", "DefTool", "DefDuploNr"), null); }
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace GalviDex.Platform.WTEntities
             get
             {
                 return GetReferencedEntity(ToolListToolNr, ref this._LimitedToolListTool,
-                    tlt => tlt.FillSomeData(new[] { "Rem", "How", "Time", "OperatingTime", "ToolNr" },
+                    tlt => (ToolListToolExt)tlt.FillSomeData(new[] { "Rem", "How", "Time", "OperatingTime", "ToolNr" },
                         "ToolList.Rem, How, Time, OperatingTime, ToolNr"));
             }
         }

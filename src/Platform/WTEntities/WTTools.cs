@@ -60,7 +60,7 @@ namespace GalviDex.Platform.WTEntities
             get
             {
                 return GetReferencedEntity(this._ToolNr, ref this._limitedTool,
-                    tool => tool.FillSomeData("ToolLife", "Size"));
+                    tool => (Tool)tool.FillSomeData("ToolLife", "Size"));
             }
         }
 

@@ -7,9 +7,11 @@ namespace GalviDex.Base.UI.Controls
 	/// List box that tells when the selected item itself changes, also when a new data source puts
 	/// another item at the same index.
 	/// </summary>
-	public class WTListBox : ListBox
+	public class WTListBox : ListBox, IItemSelector
 	{
 		private object _lastSelectedItem;
+
+		public bool IsItemSelected => SelectedIndex >= 0;
 
 		public event EventHandler SelectedItemChanged;
 

@@ -1,4 +1,5 @@
 using AutoMapper;
+using GalviDex.Base;
 using GalviDex.Base.BusinessServices.BusinessService;
 using GalviDex.Business.Interfaces;
 using GalviDex.Models;
@@ -117,6 +118,11 @@ namespace GalviDex.Platform.Business.BusinessFacade
         public void LoadToolListInfo(ActionInsertToolModel model)
         {
             model.ToolListInfoData = _toolService.LoadToolListInfo(model.ToolListId);
+        }
+
+        public int? GetToolId()
+        {
+            return _toolService.GetActiveToolId();
         }
 
         public void SetToolId(ActionInsertToolModel model)

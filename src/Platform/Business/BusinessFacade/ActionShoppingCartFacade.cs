@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GalviDex.Business.Interfaces;
+using GalviDex.DataModels;
 using GalviDex.Models;
 using GalviDex.Models.DataModels;
 using GalviDex.Platform.Business.BusinessService;

@@ -6,6 +6,7 @@ using GalviDex.Base;
 using GalviDex.Business.Interfaces;
 using GalviDex.Models;
 using GalviDex.Platform.WTEntities;
+using resdata = GalviDex.Base;
 
 namespace GalviDex.Platform.Business.BusinessFacade
 {

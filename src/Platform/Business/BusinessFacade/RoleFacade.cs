@@ -85,7 +85,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
             }
 
             //alle Benutzer der ausgewählten Rolle anzeigen
-            AppUserRoleUsers userspertoleller = new AppUserRoleUsers(this.WTDP);
+            AppUserRoleUsers userspertoleller = new AppUserRoleUsers(WTDP);
             // If no role was loaded, SelectedRole stays null and this line throws, so at least one
             // role must exist when the model is built.
             userspertoleller.Load(model.SelectedRole.UserRoleId);
@@ -97,7 +97,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
 
 
             //Nun noch alle User laden
-            AppUserRoleNILUsers users = new AppUserRoleNILUsers(this.WTDP);
+            AppUserRoleNILUsers users = new AppUserRoleNILUsers(WTDP);
             users.Load(model.SelectedRole.UserRoleId);
 
             model.Users = new BindingList<UserItemModel>(Mapper.Map<IList<UserItemModel>>(users));
@@ -196,9 +196,9 @@ namespace GalviDex.Platform.Business.BusinessFacade
                 return false;
             }
 
-            AppUserRoleUsers nemao = new AppUserRoleUsers(this.WTDP, model.SelectedRole.UserRoleId);
+            AppUserRoleUsers nemao = new AppUserRoleUsers(WTDP, model.SelectedRole.UserRoleId);
 
-            AppUser usere = new AppUser(this.WTDP, model.SelectedUsersToRole.AppUserId);
+            AppUser usere = new AppUser(WTDP, model.SelectedUsersToRole.AppUserId);
             nemao.DBRemove(usere);
             return true;
         }
@@ -243,9 +243,9 @@ namespace GalviDex.Platform.Business.BusinessFacade
             var userroleid = role.UserRoleId;
             var appuserid = user.AppUserId;
             
-            AppUserRoleUsers nemao = new AppUserRoleUsers(this.WTDP, userroleid);
+            AppUserRoleUsers nemao = new AppUserRoleUsers(WTDP, userroleid);
             
-            AppUser usere = new AppUser(this.WTDP, appuserid);
+            AppUser usere = new AppUser(WTDP, appuserid);
             nemao.DBAdd(usere);
         }
 

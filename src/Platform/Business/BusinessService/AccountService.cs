@@ -3,7 +3,7 @@ using System.Data.SqlTypes;
 using GalviDex.Base;
 using GalviDex.Models.DataModels;
 
-using GalviDex.Models.LogisticsAccountModel;
+using static GalviDex.Models.LogisticsAccountModel;
 using GalviDex.Platform.Logistics;
 using GalviDex.Platform.WTEntities;
 using Account = GalviDex.Models.LogisticsAccountModel.Account;

@@ -248,7 +248,7 @@ namespace GalviDex.Platform.Business.BusinessService
 
         public Commission GetNewCommissionInstance(int? addressId)
         {
-            return Commission.GetNewInstance(addr_Nr: addressId, state: CommissionStates.Active);
+            return Commission.GetNewInstance(addressNr: addressId, commissionState: CommissionStates.Active);
         }
 
         public bool NewAction(long commissionNr, TransactionItemModel transactionItem)
@@ -256,12 +256,12 @@ namespace GalviDex.Platform.Business.BusinessService
             var wtaction = ActionBase.GetNewInstance(
                 transactionItem.AccountIdTo,
                 transactionItem.AccountIdFrom,
-                addr_Nr: transactionItem.AddressID,
-                state: WTActionStates.Done,
-                atype: WTActionTypes.Cancel,
+                addressNr: transactionItem.AddressID,
+                actionState: WTActionStates.Done,
+                actionType: WTActionTypes.Cancel,
                 text: DBMessage(272) + ": " + transactionItem.Text,
                 debit: transactionItem.Debit,
-                credit: 0);
+                value: 0);
 
             wtaction.TID = transactionItem.TID;
             wtaction.MID = transactionItem.MID;
@@ -295,14 +295,14 @@ namespace GalviDex.Platform.Business.BusinessService
             var newExtraAction = ActionBase.GetNewInstance(
                 raaDataModel.AccountIdFrom,
                 raaDataModel.AccountIdTo,
-                addr_Nr: originalAction.AddressNr,
-                childAction: originalAction,
-                state: WTActionStates.Active,
+                addressNr: originalAction.AddressNr,
+                src: originalAction,
+                actionState: WTActionStates.Active,
                 userName: originalAction.UserName,
-                atype: WTActionTypes.Extra,
+                actionType: WTActionTypes.Extra,
                 text: $"{DBMessage(274)}: " + originalAction.Text,
                 debit: debitDiff,
-                credit: 0);
+                value: 0);
 
             newExtraAction.CommissionNr = originalAction.CommissionNr;
             newExtraAction.DBInsert();

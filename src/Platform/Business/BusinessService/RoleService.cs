@@ -1,6 +1,7 @@
 namespace GalviDex.Platform.Business.BusinessService
 {
     using System.Collections.Generic;
+    using Base;
     using Base.UI.Results;
     using Models;
     using Platform.Logistics;
@@ -40,7 +41,7 @@ namespace GalviDex.Platform.Business.BusinessService
         {
             // The account type comes from the action type's "from" side, and the list is always
             // restricted to the current site.
-            return QueryToList<SelectListItem>(string.Format(LogisticsQueries.AccountsByType, Site.CurrentSiteSQLWhere(useAnd: true)), new[] { "@AccountTypeNr" }, new object[] { ActionType.AccountsFrom((WTActionTypes)id) });
+            return QueryToList<SelectListItem>(string.Format(LogisticsQueries.AccountsByType, Site.CurrentSiteSQLWhere(nextWhereInExpression: true)), new[] { "@AccountTypeNr" }, new object[] { ActionType.AccountsFrom((WTActionTypes)id) });
         }
 
         /// <summary>
@@ -49,7 +50,7 @@ namespace GalviDex.Platform.Business.BusinessService
         /// </summary>
         public List<SelectListItem> FillAccountsTo(int id, bool restrictToCurrentSiteOnly = true)
         {
-            return QueryToList<SelectListItem>(string.Format(LogisticsQueries.AccountsByType, restrictToCurrentSiteOnly ? Site.CurrentSiteSQLWhere(useAnd: true) : Site.LicensedSitesSqlWhere(useAnd: true)), new[] { "@AccountTypeNr" }, new object[] { ActionType.AccountsTo((WTActionTypes)id) });
+            return QueryToList<SelectListItem>(string.Format(LogisticsQueries.AccountsByType, restrictToCurrentSiteOnly ? Site.CurrentSiteSQLWhere(nextWhereInExpression: true) : Site.LicensedSitesSqlWhere(nextWhereInExpression: true)), new[] { "@AccountTypeNr" }, new object[] { ActionType.AccountsTo((WTActionTypes)id) });
         }
 
         public int CountAccounts()

@@ -2,6 +2,7 @@ namespace GalviDex.Platform.Business.BusinessService
 {
     using Base;
     using Base.UI;
+    using Messages = Base.UI.Messages;
     using Base.UI.Results;
     using Models;
     using Platform.Logistics;

@@ -1,6 +1,7 @@
 using AutoMapper;
 using GalviDex.Models;
 using GalviDex.Models.DataModels;
+using GalviDex.Base;
 using GalviDex.Platform.WTEntities;
 
 namespace GalviDex.Platform.Business.Mappings

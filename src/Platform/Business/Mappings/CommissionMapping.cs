@@ -1,6 +1,6 @@
 using AutoMapper;
 using GalviDex.Models.DataModels;
-using GalviDex.Platform.NorvaNix;
+using GalviDex.Platform.WTEntities;
 
 namespace GalviDex.Platform.Business.Mappings
 {

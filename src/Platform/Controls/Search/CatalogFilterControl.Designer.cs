@@ -34,7 +34,7 @@ namespace GalviDex.Platform.Controls.Search
             System.Drawing.StringFormat stringFormat1 = new System.Drawing.StringFormat();
             this.chkAllCatalogs = new GalviDex.Base.UI.Search.AppUserSelectableCheckBox();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
-            this.cboCatalogs = new GalviDex.Platform.Controls.Search.CatalogsComboBox();
+            this.cboCatalogs = new GalviDex.Platform.Controls.CatalogsComboBox();
             this.flowLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Base.UI.Search;
-using GalviDex.Base.Util;
+using GalviDex.Base.UI.Controls;
 using GalviDex.Database;
 using GalviDex.Platform.WTEntities;
 using GalviDex.Shared;
@@ -178,7 +178,7 @@ namespace GalviDex.Platform.Controls.Search
             var wtDataGridViewCellStyle1 = new GalviDex.Base.UI.Controls.WTDataGridViewEvenRowsCellStyle();
             var wtDataGridViewCellStyle2 = new GalviDex.Base.UI.Controls.WTDataGridViewCellStyle();
             var wtDataGridViewCellStyle3 = new GalviDex.Base.UI.Controls.WTDataGridViewCellStyle();
-            this.dgv_Machines = new GalviDex.Platform.Controls.Search.WTMachinesDataGridView();
+            this.dgv_Machines = new GalviDex.Platform.Controls.WTMachinesDataGridView();
             this.colName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colRem = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dgvPanel = new System.Windows.Forms.Panel();

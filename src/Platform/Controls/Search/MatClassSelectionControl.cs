@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Base.UI.Controls;
 using GalviDex.Base.UI.Search;
+using GalviDex.Base.UI.Properties;
 
 namespace GalviDex.Platform.Controls.Search
 {

@@ -1,0 +1,9 @@
+namespace GalviDex.Business.Interfaces
+{
+    /// <summary>
+    /// Returning items is booked like any inserted action.
+    /// </summary>
+    public interface IActionReturnItemsService : IActionInsertService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalviDex.Business.Interfaces
+{
+    /// <summary>
+    /// Entity service of the job masters (JobMasterModel).
+    /// </summary>
+    public interface IJobMasterService : IEntityService
+    {
+    }
+}
