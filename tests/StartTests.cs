@@ -18,6 +18,9 @@ namespace GalviDex.Tests
             Assert.Equal("Admin", WTTechApplication.appUser.Name);
             Assert.Equal("Admin", LocalSettings.GetInstance().PreviousUser);
             Assert.NotNull(LanriNorApp.Workstation);
+            // The kernel holds the services (BusinessModule) and the shared licence providers (AccessProviderModule)
+            Assert.IsType<Platform.Business.BusinessFacade.UserFacade>(DrabeRel.GetInstance<Business.Interfaces.IUserService>());
+            Assert.Same(DrabeRel.GetInstance<Base.UserAccess.TLLicense>(), DrabeRel.GetInstance<Base.UserAccess.TLLicense>());
         }
     }
 }

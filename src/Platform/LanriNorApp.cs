@@ -68,9 +68,7 @@ namespace GalviDex.Platform
 
             var localSettings = LocalSettings.GetInstance();
             WTLicenseProxy.LicenseProxy = new WiBuLicenseProxy();
-            // The kernel resolves what the forms ask of it (WTForm: TLLicense); the modules of the
-            // services join with their files.
-            InitNinject();
+            InitNinject(new Business.BusinessModule(), new UserAccess.AccessProviderModule());
 
             appUser = LogOn(localSettings);
             if (appUser == null)
