@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Platform;
 using Xunit;
@@ -21,6 +23,25 @@ namespace GalviDex.Tests
             // The kernel holds the services (BusinessModule) and the shared licence providers (AccessProviderModule)
             Assert.IsType<Platform.Business.BusinessFacade.UserFacade>(DrabeRel.GetInstance<Business.Interfaces.IUserService>());
             Assert.Same(DrabeRel.GetInstance<Base.UserAccess.TLLicense>(), DrabeRel.GetInstance<Base.UserAccess.TLLicense>());
+        }
+
+        [Fact]
+        public void EveryMenuEntryOfTheMainWindowOpensItsScreen()
+        {
+            WTForms.MainAppForm.Show();    // as Application.Run shows it
+            var menu = WTForms.MainAppForm.MainMenuStrip;
+            var entries = menu.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).ToList();
+            Assert.NotEmpty(entries);
+            foreach (var entry in entries)
+            {
+                var before = Application.OpenForms.Cast<Form>().ToList();
+                entry.PerformClick();
+                Application.DoEvents();
+                var opened = Application.OpenForms.Cast<Form>().Except(before).ToList();
+                Assert.True(opened.Count == 1, $"{entry.Text} opened {opened.Count} forms");
+                opened[0].Close();
+                Application.DoEvents();
+            }
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using GalviDex.Base;
 
@@ -20,6 +22,19 @@ namespace GalviDex.Platform
             MainMenuStrip = menu;
             Controls.Add(menu);
             FormClosing += (sender, e) => e.Cancel |= !CanBeClosed;
+
+            AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>());
+            AddScreen("Users", "Add user", () => DrabeRel.GetInstance<frmAddUser>());
+            AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>());
+            AddScreen("Master data", "Materials", () => MaterialForm.GetInstance());
+        }
+
+        private void AddScreen(string menuName, string screenName, Func<Form> createScreen)
+        {
+            var menuItem = menu.Items.OfType<ToolStripMenuItem>().FirstOrDefault(item => item.Text == menuName);
+            if (menuItem == null)
+                menu.Items.Add(menuItem = new ToolStripMenuItem(menuName));
+            menuItem.DropDownItems.Add(screenName, null, (sender, e) => createScreen().Show());
         }
 
         public bool MenuLocked
