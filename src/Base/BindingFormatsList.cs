@@ -108,6 +108,12 @@ namespace GalviDex.Base
 					WTDebug.Exception2Console( new WTWrongArgumentsException( $"An error when binding {fmt.Ctrl} to {fmt.FieldName} has happened!", e ) );
 				}
 			}
+
+			// The framework's bindings re-read a control when its source raises PropertyChanged for the
+			// field; Mono's listen only to <field>Changed events, so the controls are refreshed here (all
+			// but the one being edited, whose own write raised the event).
+			if ( bindingSource is System.ComponentModel.INotifyPropertyChanged source )
+				source.PropertyChanged += ( _, e ) => FindAll( fmt => fmt.FieldName == e.PropertyName && !fmt.Ctrl.ContainsFocus ).ForEach( fmt => fmt.Ctrl.RefreshBoundValue() );
 		}
 
 		public void UnBind()

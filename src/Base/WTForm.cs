@@ -594,10 +594,29 @@ namespace GalviDex.Base
 		{
 			// A modal dialog cannot be an MDI child. The MDI parent is removed for the call and
 			// restored afterwards by SetMDIOptions.
+			DropMdiWindowManagerHandlers();
 			MdiParent = null;
 			var res = owner == null ? base.ShowDialog() : base.ShowDialog(owner);
 			SetMDIOptions();
 			return res;
+		}
+
+		/// <summary>
+		/// Mono keeps the handlers of a form's MDI window manager when MdiParent is reset, and they then
+		/// read the missing MdiParent on the next size or location change; the framework has no such field.
+		/// </summary>
+		private void DropMdiWindowManagerHandlers()
+		{
+			var flags = System.Reflection.BindingFlags.NonPublic;
+			var manager = typeof(Form).GetField("window_manager", flags | System.Reflection.BindingFlags.Instance)?.GetValue(this);
+			if (manager == null)
+				return;
+			foreach (var name in new[] { "SizeChangedEvent", "LocationChangedEvent", "VisibleChangedEvent", "TextChangedEvent" })
+			{
+				var key = typeof(Control).GetField(name, flags | System.Reflection.BindingFlags.Static).GetValue(null);
+				foreach (var handler in Events[key]?.GetInvocationList().Where(h => h.Target == manager) ?? Enumerable.Empty<Delegate>())
+					Events.RemoveHandler(key, handler);
+			}
 		}
 
 		private void SetMDIOptions()

@@ -24,7 +24,6 @@ namespace GalviDex.Platform
             FormClosing += (sender, e) => e.Cancel |= !CanBeClosed;
 
             AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>());
-            AddScreen("Users", "Add user", () => DrabeRel.GetInstance<frmAddUser>());
             AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>());
             AddScreen("Master data", "Materials", () => MaterialForm.GetInstance());
         }

@@ -15,6 +15,15 @@ namespace GalviDex.Base.UI.Controls
 
 		public event EventHandler SelectedItemChanged;
 
+		protected override void OnDisplayMemberChanged(EventArgs e)
+		{
+			base.OnDisplayMemberChanged(e);
+			// Mono refills the bound items here and drops the selection unannounced; the framework
+			// keeps the current item of the data source selected.
+			if (DataManager != null && SelectedIndex < 0 && DataManager.Position >= 0)
+				SelectedIndex = DataManager.Position;
+		}
+
 		protected override void OnSelectedIndexChanged(EventArgs e)
 		{
 			base.OnSelectedIndexChanged(e);
