@@ -69,6 +69,7 @@ namespace GalviDex.Platform
             var localSettings = LocalSettings.GetInstance();
             WTLicenseProxy.LicenseProxy = new WiBuLicenseProxy();
             InitNinject(new Business.BusinessModule(), new UserAccess.AccessProviderModule());
+            DxSearchLocator = new Search.DXSearchLocator();
 
             appUser = LogOn(localSettings);
             if (appUser == null)
@@ -76,8 +77,10 @@ namespace GalviDex.Platform
             WTUserId = appUser.AppUserId;
             localSettings.PreviousUser = appUser.Name;
             TempSettings.GetInstance().UserName = appUser.Name;
+            TempSettings.GetInstance().WTGUID = Guid.NewGuid().ToString();
             AppUserSettings.GetInstance().ReRead(WTDP, appUser.AppUserId);
             AppUserSelections.GetInstance().ReRead(WTDP, appUser.AppUserId);
+            WTEntities.Site.FixSavedSiteNr();
             Workstation = WTEntities.Workstation.GetCurrentWorkstation(WTEntities.Site.CurrentNr);
             log.Info($"User {appUser.Name} logged on at {Workstation?.Name}, site {WTEntities.Site.CurrentNr}");
 

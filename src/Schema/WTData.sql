@@ -149,7 +149,8 @@ CREATE TABLE [Commissions] (
 	[AddressNr] INT,
 	[DateStart] DATETIME,
 	[DateEnd] DATETIME,
-	[State] SMALLINT
+	[State] SMALLINT,
+	[Text] TEXT COLLATE NOCASE
 );
 
 CREATE TABLE [CoolentTypes] (

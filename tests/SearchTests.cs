@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalviDex.Base;
+using GalviDex.Base.UI.Search;
+using GalviDex.Platform;
+using GalviDex.Platform.Controls.Search;
+using GalviDex.Platform.Search;
+using GalviDex.Platform.WTEntities;
+using GalviDex.Shared;
+using Xunit;
+
+namespace GalviDex.Tests
+{
+    [Collection("App")]
+    public class SearchTests
+    {
+        static readonly WTDataProvider WTDP = DrabeRel.WTDP;
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public SearchTests() => WTForms.MainAppForm.Show();    // as Application.Run shows it
+
+        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        int AddMachine(string name, bool disableTools = false, bool disableToolLists = false)
+        {
+            WTDP.ExecuteNonQuery("INSERT INTO Machines (Name, DisableTools, DisableToolLists) VALUES (@Name, @DT, @DL)",
+                new[] { "@Name", "@DT", "@DL" }, new object[] { name + tag, disableTools, disableToolLists });
+            return Convert.ToInt32(WTDP.ExecuteScalar("SELECT Nr FROM Machines WHERE Name = @Name", new[] { "@Name" }, new object[] { name + tag }));
+        }
+
+        /// <summary>
+        /// As the user types it: the criterion boxes take only the input of a focused box.
+        /// </summary>
+        static void Type(Control form, string box, string text)
+        {
+            var control = Find<Control>(form, box);
+            control.Focus();
+            control.Text = text;
+        }
+
+        static List<object> Column(DataGridView grid, string column) =>
+            grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem)[column]).ToList();
+
+        [Fact]
+        public void AToolsMachineSearchListsItsMachinesFiltersThemAndSetsTheChosenOne()
+        {
+            int mill = AddMachine("Mill ", disableToolLists: true), lathe = AddMachine("Lathe "), saw = AddMachine("Saw ", disableTools: true);
+            var selections = AppUserSelections.GetInstance();
+            var (machine, forTools, forLists) = (SelectedEntity<Machine>.KeyValue, selections.SelMachineNrT, selections.SelMachineNrL);
+            var search = MachineSearch.GetInstance(EntityContext.Tool);
+            try
+            {
+                search.Show();
+                var grid = Find<DataGridView>(search, "dgv_Machines");
+                // A tool's search leaves out the machines that take no tools.
+                Assert.Contains(lathe, Column(grid, "Nr"));
+                Assert.DoesNotContain(saw, Column(grid, "Nr"));
+
+                Type(search, "txtFilter", "mill " + tag);
+                Assert.Equal(new object[] { mill }, Column(grid, "Nr"));
+                Assert.Equal("1 / 1", Find<Control>(search, "lbl_Counter").Text);
+
+                Find<Button>(search, "btnOK").PerformClick();
+                Assert.True(search.IsDisposed);
+                Assert.Equal(mill, SelectedEntity<Machine>.KeyValue);
+                Assert.Equal(mill, selections.SelMachineNrT);
+                Assert.Equal(forLists, selections.SelMachineNrL);    // the mill takes no tool lists
+            }
+            finally
+            {
+                search.Close();
+                SelectedEntity<Machine>.KeyValue = machine;
+                selections.SelMachineNrT = forTools;
+                selections.SelMachineNrL = forLists;
+            }
+        }
+
+        [Fact]
+        public void ASearchPrintsTheIdsOfItsRowsThroughTheReportingProgram()
+        {
+            int mill = AddMachine("Mill "), lathe = AddMachine("Lathe ");
+            var search = MachineSearch.GetInstance(EntityContext.Machine);
+            try
+            {
+                search.Show();
+                Type(search, "txtFilter", tag);
+                var print = Find<Label>(search, "lblPrint");
+                Assert.True(print.Visible);
+                var error = Record.Exception(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(print, new object[] { EventArgs.Empty }));
+
+                // The ids wait for the reporting program in this session's rows of the id list.
+                var ids = WTDP.FillDataTable("SELECT ID FROM WTDIDList WHERE WTGUID = @G ORDER BY ID", new[] { "@G" }, new object[] { TempSettings.GetInstance().WTGUID });
+                Assert.Equal(new long[] { Math.Min(mill, lathe), Math.Max(mill, lathe) }, ids.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
+                // The reporting program is another program; where it is missing, the launcher names it and the report.
+                if (error != null)
+                    Assert.Contains($"/report:\"{ReportTreeLocations.MachineTypes}\"", error.InnerException.Message);
+            }
+            finally
+            {
+                search.Close();
+            }
+        }
+
+        [Fact]
+        public void AnEntitySearchHandsTheChosenKeyToItsCaller()
+        {
+            int mill = AddMachine("Mill ");
+            AddMachine("Lathe ");
+            object chosen = null;
+            var caller = MaterialForm.GetInstance();
+            try
+            {
+                DXSearchValueSelector.Get().SelectValue(SearchContext.Machine, value => chosen = value, caller);
+                var search = Application.OpenForms.OfType<DXSearchForm>().Single();
+                Assert.Same(caller.MdiParent, search.MdiParent);
+
+                Type(search, "txtFilter", "mill " + tag);    // in any text column
+                Assert.Equal(new object[] { mill }, Column(Find<DataGridView>(search, "dgv_Entities"), "Nr"));
+                Find<Button>(search, "btnOK").PerformClick();
+                Assert.Equal(mill, chosen);
+                Assert.True(search.IsDisposed);
+            }
+            finally
+            {
+                caller.Close();
+            }
+        }
+
+        [Fact]
+        public void AnEntityFormsSearchStartsOnItsEntityStaysOpenForTheNextAndReportsCancel()
+        {
+            AddMachine("Mill ");
+            int lathe = AddMachine("Lathe ");
+            var chosen = new List<object>();
+            bool cancelled = false;
+            // As WTEntityForm asks for it, with its entity.
+            var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Machine)
+                .SwitchTo(SearchMode.Browse).WithValue(lathe));
+            search.DataChanged += (_, e) => chosen.Add(e.Value);
+            search.Cancelled += (_, __) => cancelled = true;
+            search.DisplayThis(WTForms.MainAppForm);
+
+            Find<Button>(search.Form, "btnOK").PerformClick();
+            Assert.Equal(new object[] { lathe }, chosen);
+            Assert.True(search.Form.Visible);
+            Find<Button>(search.Form, "btnEsc").PerformClick();
+            Assert.True(cancelled);
+            Assert.True(search.Form.IsDisposed);
+        }
+
+        [Fact]
+        public void AFilterControlLimitsTheEntitySearchToTheToolsOfTheActivePart()
+        {
+            int part = new Random().Next(1000000, 2000000), withPart = part + 1, other = part + 2;
+            WTDP.ExecuteNonQuery("INSERT INTO TypeOfAssemblyState (ID, Caption) SELECT 0, 'none' WHERE NOT EXISTS (SELECT ID FROM TypeOfAssemblyState WHERE ID = 0)");
+            WTDP.ExecuteNonQuery($"INSERT INTO Parts (ID) VALUES ({part})");
+            WTDP.ExecuteNonQuery($"INSERT INTO Tools (Nr, StockState) VALUES ({withPart}, 0), ({other}, 0)");
+            WTDP.ExecuteNonQuery($"INSERT INTO ToolParts (ToolNr, Pos, PartID) VALUES ({withPart}, 1, {part})");
+            var active = ActiveEntity<Part>.KeyValue;
+            ActiveEntity<Part>.KeyValue = part;
+            var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Tool).SwitchTo(SearchMode.Selection))
+                .SetupPluginControlSources(() => new Control[] { new ActivePartSelectionControl() });
+            try
+            {
+                search.DisplayThis(WTForms.MainAppForm);
+                var grid = Find<DataGridView>(search.Form, "dgv_Entities");
+                Assert.Contains(other, Column(grid, "Nr"));
+                search.SetPluginControlValue(nameof(ActivePartSelectionControl), true);    // "Active component" checked
+                Assert.Equal(new object[] { withPart }, Column(grid, "Nr"));
+            }
+            finally
+            {
+                search.Form.Close();
+                ActiveEntity<Part>.KeyValue = active;
+            }
+        }
+
+        [Fact]
+        public void TheDataSourceOfEverySearchContextRunsOnTheSchema()
+        {
+            var allParameters = new[] { "MatClassNr", "ToolNr", "ListNr", "PartId", "NCFolderNr", "SiteNr", "OwnerNr" }
+                .Select(name => new KeyValuePair<string, object>(name, 1)).ToArray();
+            foreach (var context in new[] { SearchContext.Part, SearchContext.MatchingPart, SearchContext.MatchingPartForTool, SearchContext.Tool,
+                SearchContext.ToolList, SearchContext.Machine, SearchContext.NCFolder, SearchContext.NCFolderByFolder, SearchContext.NCFolderByFile,
+                SearchContext.Job, SearchContext.ToolDuplo, SearchContext.Commission })
+            {
+                var search = DXEntitySearchContextProvider.Instance.GetEntitySearchContext(context);
+                foreach (var parameters in new[] { new KeyValuePair<string, object>[0], allParameters })
+                {
+                    var rows = (DataTable)search.DataSourceProvider.ResetParameters().GetDataSourceFunc(search.DataSourceContext, parameters)();
+                    Assert.True(rows.Columns.Contains(search.KeyFieldName) && rows.Columns.Contains(search.PrintKeyFieldName), $"{context}, {parameters.Length} parameters");
+                }
+            }
+        }
+
+        [Fact]
+        public void AMaterialIsChosenThroughItsClassificationOrFromTheList()
+        {
+            WTDP.ExecuteNonQuery("INSERT INTO MatGroups1 (Nr, Description) VALUES (1, 'Steel'), (2, 'Cast iron')");
+            WTDP.ExecuteNonQuery("INSERT INTO MatGroups2 (Nr, Description, MatGroup1Nr) VALUES (21, 'Grey', 2)");
+            WTDP.ExecuteNonQuery("INSERT INTO MatClasses (Nr, DMC, Description, Quality, MatGroup2Nr) VALUES (211, '211', 'Grey cast iron', 'GJL', 21)");
+            WTDP.ExecuteNonQuery("INSERT INTO Materials (Nr, Description, Quality, MatClassNr, StNr) VALUES (5001, 'GG-25', 'GJL-250', 211, '0.6025'), (5002, 'C45', 'C45E', NULL, '1.0503')");
+            var selections = AppUserSelections.GetInstance();
+            var (filter, material) = (selections.SelMatFormFilter1, SelectedEntity<Material>.KeyValue);
+            MaterialFormResult result = null;
+            var form = MaterialForm.GetInstance();
+            form.DataCommitted += (_, r) => result = r;
+            try
+            {
+                form.Show();
+                var tabs = Find<TabControl>(form, "tabMatClass");
+                // Group, subgroup and class each show the entries of the one chosen above them.
+                tabs.SelectedTab = Find<TabPage>(form, "tabClassificationPage");
+                var groups = Find<DataGridView>(form, "dgv_MatGroups1");
+                groups.CurrentCell = groups.Rows[1].Cells[1];
+                Assert.Equal(new object[] { 21 }, Column(Find<DataGridView>(form, "dgv_MatGroups2"), "Nr"));
+                Assert.Equal(new object[] { 5001 }, Column(Find<DataGridView>(form, "dgvMCMaterials"), "Nr"));
+                Assert.Equal("211", Find<Control>(form, "lblDMC").Text);
+                Find<Button>(form, "btnSelectMatClass").PerformClick();
+                Assert.Equal((5001, 211), (result.MatNr, result.ClassNr));
+                Assert.False(form.Visible);
+
+                form.Show();
+                tabs.SelectedTab = Find<TabPage>(form, "tabMaterialsPage");
+                Type(form, "customCriteria0", "1.05");    // the first material field, StNr
+                Assert.Equal(new object[] { 5002 }, Column(Find<DataGridView>(form, "dgvMaterials"), "Nr"));
+                Find<Button>(form, "btnSelectMaterial").PerformClick();
+                Assert.Equal((5002, (int?)null), (result.MatNr, result.ClassNr));
+            }
+            finally
+            {
+                form.Close();
+                selections.SelMatFormFilter1 = filter;
+                SelectedEntity<Material>.KeyValue = material;
+            }
+        }
+    }
+}
