@@ -147,10 +147,10 @@ CREATE TABLE [Commissions] (
 	[Caption] VARCHAR(255) COLLATE NOCASE,
 	[Subject] VARCHAR(255) COLLATE NOCASE,
 	[AddressNr] INT,
+	[Text] TEXT COLLATE NOCASE,
 	[DateStart] DATETIME,
 	[DateEnd] DATETIME,
-	[State] SMALLINT,
-	[Text] TEXT COLLATE NOCASE
+	[State] SMALLINT
 );
 
 CREATE TABLE [CoolentTypes] (
@@ -1311,3 +1311,14 @@ INSERT INTO [AppUserRights] ([Name]) VALUES
 INSERT INTO [AppUserRoleRightLinks] ([AppRightId], [UserRoleId]) SELECT [AppRightId], 1 FROM [AppUserRights];
 INSERT INTO [Sites] ([Nr], [Name]) VALUES (1, 'Site 1');
 INSERT INTO [SiteUserRoleLinks] ([SiteNr], [UserRoleId]) VALUES (1, 1);
+-- The account and action types of the logistics (WTAccountTypes, and the action types that book between
+-- two account types, see ActionType.AccountsFrom/AccountsTo), and the role "users" that the movements per
+-- role (RoleActionAccountFacade) always show first.
+INSERT INTO [AccountTypes] ([Nr], [Caption]) VALUES
+	(1, 'Stock'), (2, 'In use'), (3, 'Ordered'), (4, 'Sorted out'), (5, 'Unavailable'), (6, 'Commission');
+INSERT INTO [ActionTypes] ([Nr], [Caption], [Color]) VALUES
+	(1, 'Issue', 0), (2, 'Return', 0), (3, 'Purchase', 0), (4, 'Receive', 0), (5, 'Increase inventory', 0),
+	(6, 'Reduce inventory', 0), (7, 'Cancel', 0), (8, 'Extra', 0), (9, 'Transfer', 0), (10, 'Pass', 0),
+	(11, 'Scrap', 0), (12, 'Service', 0);
+INSERT INTO [AppUserRoles] ([UserRoleId], [UserRole]) VALUES (2, 'users');
+INSERT INTO [SiteUserRoleLinks] ([SiteNr], [UserRoleId]) VALUES (1, 2);

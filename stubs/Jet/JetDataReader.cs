@@ -54,8 +54,15 @@ namespace JetStandIn
 		public override double GetDouble(int ordinal) => Convert.ToDouble(inner.GetValue(ordinal));
 		public override float GetFloat(int ordinal) => Convert.ToSingle(inner.GetValue(ordinal));
 		public override Guid GetGuid(int ordinal) => inner.GetGuid(ordinal);
-		public override string GetName(int ordinal) => inner.GetName(ordinal);
-		public override int GetOrdinal(string name) => inner.GetOrdinal(name);
+		/// <summary>SQLite names the columns of a parenthesised join uniquely ("Text:1" beside an other table's Text); Jet keeps the name.</summary>
+		public override string GetName(int ordinal) => Regex.Replace(inner.GetName(ordinal), @":\d+$", "");
+		public override int GetOrdinal(string name)
+		{
+			for (int i = 0; i < FieldCount; i++)
+				if (string.Equals(GetName(i), name, StringComparison.OrdinalIgnoreCase))
+					return i;
+			return inner.GetOrdinal(name);
+		}
 		public override string GetString(int ordinal) => inner.GetString(ordinal);
 		public override bool IsDBNull(int ordinal) => inner.IsDBNull(ordinal);
 		public override int FieldCount => inner.FieldCount;

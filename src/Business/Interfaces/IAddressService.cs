@@ -10,6 +10,7 @@ namespace GalviDex.Business.Interfaces
     {
         LogisticsAddressModel GetModel();
         bool IsAddressSelected(LogisticsAddressModel model);
+        long CreateNewAddress(LogisticsAddressModel addressModel);
         /// <summary>
         /// Fails when an action still references the address.
         /// </summary>

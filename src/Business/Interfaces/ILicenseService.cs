@@ -1,9 +1,11 @@
+using GalviDex.Models;
+
 namespace GalviDex.Business.Interfaces
 {
     /// <summary>
-    /// Service of the licence pages (LicenseAddModel, LicenseControlModel). No code of this program calls it yet, so it declares no members.
+    /// Service of the licence page (LicenseControlModel): the licensed products and what they allow.
     /// </summary>
-    public interface ILicenseService
+    public interface ILicenseService : IBaseService<LicenseControlModel>
     {
     }
 }

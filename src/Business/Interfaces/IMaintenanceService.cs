@@ -1,9 +1,12 @@
+using GalviDex.Models;
+
 namespace GalviDex.Business.Interfaces
 {
     /// <summary>
-    /// Service of the information page (MaintenanceModel). No code of this program calls it yet, so it declares no members.
+    /// Service of the information page (MaintenanceModel): versions, paths and users shown, unit system and
+    /// logon settings saved.
     /// </summary>
-    public interface IMaintenanceService
+    public interface IMaintenanceService : IDBAccessService<MaintenanceModel>
     {
     }
 }

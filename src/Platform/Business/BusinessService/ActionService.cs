@@ -376,7 +376,7 @@ namespace GalviDex.Platform.Business.BusinessService
 
         public void StartExternalStockApp(string UPlace, string U1 = "", string U2 = "", string U3 = "", string U4 = "", string UNr = "", string MID = "", string UID = "", string Amount = "", string ActionType = "")
         {
-            ExternalStockAppLauncher app = new ExternalStockAppLauncher(U1, U2, U3, U4, UNr, MID, UID, Amount, ActionType, "");
+            ExternalStockAppLauncher app = new ExternalStockAppLauncher(UPlace, U1, U2, U3, U4, UNr, MID, UID, Amount, ActionType);
 
             app.LaunchApp("", false);
         }

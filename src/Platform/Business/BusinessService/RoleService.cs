@@ -26,7 +26,7 @@ namespace GalviDex.Platform.Business.BusinessService
             // placed in the text directly.
             var query = "SELECT RoleActionAccounts.Nr, RoleActionAccounts.Caption, RoleActionAccounts.ActionTypeNr, RoleActionAccounts.AccountNrFrom, RoleActionAccounts.AccountNrTo " +
                 "FROM (RoleActionAccounts INNER JOIN Accounts frm_acc ON frm_acc.Nr = RoleActionAccounts.AccountNrFrom) INNER JOIN Accounts to_acc " +
-                $"ON to_acc.Nr = RoleActionAccounts.AccountNrTo WHERE (frm_acc.{Site.CurrentSiteSQLWhere()} AND to_acc.{Site.LicensedSitesSqlWhere()} OR frm_acc.{Site.LicensedSitesSqlWhere()} AND to_acc.{Site.CurrentSiteSQLWhere()})" +
+                $"ON to_acc.Nr = RoleActionAccounts.AccountNrTo WHERE (frm_acc.{Site.CurrentSiteSQLWhere(false)} AND to_acc.{Site.LicensedSitesSqlWhere(false)} OR frm_acc.{Site.LicensedSitesSqlWhere(false)} AND to_acc.{Site.CurrentSiteSQLWhere(false)})" +
                 $"{(selectedRoleId != null ? $" AND UserRoleId = {selectedRoleId}" : "")} ORDER BY RoleActionAccounts.Caption;";
 
             return QueryToList<RoleActionAccountModel.Movement>(query);
