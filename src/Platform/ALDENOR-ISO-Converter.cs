@@ -301,7 +301,7 @@ namespace GalviDex.Platform
 						// The key is read and the row inserted inside one locked transaction, so
 						// two inserts cannot both compute the same last key plus one. A non-zero
 						// newNr is used as given.
-						SetKeyValues(newNr == 0 ? GetLastKey(commitTransaction: true, conn: conn, trans: trans) + 1 : newNr);
+						SetKeyValues(newNr == 0 ? GetLastKey(false, conn, trans) + 1 : newNr);
 						AssignValuesToInsertParameters();
 						return SetUnchangedOnSuccess(WTDP.ExecuteNonQuery(InsertCommand, conn, trans, true), EntityState.Added);
 

@@ -406,7 +406,7 @@ namespace GalviDex.Platform
                   if (NoteEditor.NoteTextChanged)
                   {
                       noteEntity.NoteText = NoteEditor.NoteText;
-                      bool exists = noteEntity.Exists();
+                      bool exists = noteEntity.Exists(false);
                       // Clearing the text of an existing note deletes its row instead of storing
                       // an empty note. Empty text with no row stores nothing on update either; it
                       // only inserts.

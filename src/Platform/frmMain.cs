@@ -26,6 +26,7 @@ namespace GalviDex.Platform
             AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>());
             AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>());
             AddScreen("Master data", "Materials", () => MaterialForm.GetInstance());
+            AddScreen("Master data", "Job master", () => DrabeRel.GetInstance<frmJobMaster>());
         }
 
         private void AddScreen(string menuName, string screenName, Func<Form> createScreen)

@@ -1322,3 +1322,5 @@ INSERT INTO [ActionTypes] ([Nr], [Caption], [Color]) VALUES
 	(11, 'Scrap', 0), (12, 'Service', 0);
 INSERT INTO [AppUserRoles] ([UserRoleId], [UserRole]) VALUES (2, 'users');
 INSERT INTO [SiteUserRoleLinks] ([SiteNr], [UserRoleId]) VALUES (1, 2);
+-- The job types a job master can have (JobTypes).
+INSERT INTO [TypeOfJobMaster] ([ID], [Caption]) VALUES (0, 'easy'), (1, 'NC');

@@ -40,9 +40,10 @@ namespace GalviDex.Platform.Business
             Bind<IActionInsertService>().To<ActionInsertFacade>().InSingletonScope();
             Bind<IActionInsertWithExternalStockAppService>().To<ActionInsertWithExternalStockAppFacade>().InSingletonScope();
             Bind<IActionInsertToolService>().To<ActionInsertToolFacade>().InSingletonScope();
+            Bind<frmJobMaster>().ToSelf().Named("frmJobMaster");
             // Resolves only when an ancestor in the request is named "frmJobMaster". Outside that
             // chain this module supplies no IEntityService.
-            Bind<IEntityService>().To<DataModelFacade<JobMasterModel>>().WhenAnyAncestorNamed("frmJobMaster").InSingletonScope();
+            Bind<IEntityService>().To<JobMasterFacade>().WhenAnyAncestorNamed("frmJobMaster").InSingletonScope();
             // Applies only when injected into JobMasterFacade.
             Bind<IEntityBusinessService>().To<EntityService<JobMaster, JobMasterDataModel>>().WhenInjectedInto<JobMasterFacade>().InSingletonScope();
             // Self-bindings default to transient scope, a new instance per resolve.

@@ -148,7 +148,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
         /// </summary>
         public void LoadDataModelIfFound(IEntityModel model, int id)
         {
-            var sourceDataModel = _service.GetLoadedDataModel(id);
+            var sourceDataModel = _service.GetLoadedDataModel(id, true);
             if (sourceDataModel != null)
             {
                 model.CurrentDataModel = sourceDataModel; 
