@@ -217,9 +217,12 @@ namespace JetStandIn
 
 		public override IsolationLevel IsolationLevel => Inner.IsolationLevel;
 
-		public override void Commit() => Inner.Commit();
+		public override void Commit() => Live.Commit();
 
-		public override void Rollback() => Inner.Rollback();
+		public override void Rollback() => Live.Rollback();
+
+		// As ADO.NET providers do, a completed transaction refuses with InvalidOperationException.
+		private SqliteTransaction Live => Inner.Connection != null ? Inner : throw new InvalidOperationException("The transaction has completed; it is no longer usable.");
 
 		protected override void Dispose(bool disposing)
 		{

@@ -1,6 +1,6 @@
 // Stand-in for the WTComp DXF renderer SDK (WTComp.dll behind GalviDex.Shared.Misc.x32Compat), which
 // cannot be had here. There is no rendering engine: write_dxf writes a minimal valid DXF that records
-// what it was given (view and size of the picture data) with an empty ENTITIES section.
+// what it was given (view, size of the picture data, placement) with an empty ENTITIES section.
 using System;
 using System.IO;
 using System.Text;
@@ -22,6 +22,23 @@ namespace GalviDex.Shared.Misc.x32Compat
     /// </summary>
     public interface IMetafileGeometry
     {
+        float RefZ { get; }
+        float RefX { get; }
+        float SizeZ { get; }
+        float SizeX { get; }
+    }
+
+    public class MetafileGeometry : IMetafileGeometry
+    {
+        public MetafileGeometry(float refZ, float refX, float sizeZ, float sizeX)
+        {
+            RefZ = refZ; RefX = refX; SizeZ = sizeZ; SizeX = sizeX;
+        }
+
+        public float RefZ { get; }
+        public float RefX { get; }
+        public float SizeZ { get; }
+        public float SizeX { get; }
     }
 
     /// <summary>
@@ -48,10 +65,12 @@ namespace GalviDex.Shared.Misc.x32Compat
     {
         private WTCompViewType _view = WTCompViewType.DXF1;
         private byte[] _binData;
+        private IMetafileGeometry _geometry;
 
         public void set_config_by_view(WTCompViewType view, IMetafileGeometry geometry)
         {
             _view = view;
+            _geometry = geometry;
         }
 
         public void set_bin_data(byte[] data)
@@ -69,7 +88,8 @@ namespace GalviDex.Shared.Misc.x32Compat
 
             var sb = new StringBuilder();
             foreach (string line in new[] {
-                "999", "WTComp " + _view + ", " + _binData.Length + " bytes of picture data",
+                "999", "WTComp " + _view + ", " + _binData.Length + " bytes of picture data" + (_geometry == null ? "" :
+                    FormattableString.Invariant($", reference {_geometry.RefZ}/{_geometry.RefX}, size {_geometry.SizeZ}/{_geometry.SizeX}")),
                 "0", "SECTION", "2", "HEADER", "9", "$ACADVER", "1", "AC1009", "0", "ENDSEC",
                 "0", "SECTION", "2", "ENTITIES", "0", "ENDSEC",
                 "0", "EOF" })
