@@ -605,7 +605,7 @@ namespace GalviDex.Base
 		/// Mono keeps the handlers of a form's MDI window manager when MdiParent is reset, and they then
 		/// read the missing MdiParent on the next size or location change; the framework has no such field.
 		/// </summary>
-		private void DropMdiWindowManagerHandlers()
+		protected void DropMdiWindowManagerHandlers()
 		{
 			var flags = System.Reflection.BindingFlags.NonPublic;
 			var manager = typeof(Form).GetField("window_manager", flags | System.Reflection.BindingFlags.Instance)?.GetValue(this);

@@ -84,7 +84,11 @@ namespace GalviDex.Platform.Search
                 return;
             }
             if (MdiParent != mdiParent)
+            {
+                if (mdiParent == null)
+                    DropMdiWindowManagerHandlers();
                 MdiParent = mdiParent;
+            }
             this.ShowAndBringToFront();
         }
 
