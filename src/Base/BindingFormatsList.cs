@@ -112,14 +112,23 @@ namespace GalviDex.Base
 			// The framework's bindings re-read a control when its source raises PropertyChanged for the
 			// field; Mono's listen only to <field>Changed events, so the controls are refreshed here (all
 			// but the one being edited, whose own write raised the event).
-			if ( bindingSource is System.ComponentModel.INotifyPropertyChanged source )
-				source.PropertyChanged += ( _, e ) => FindAll( fmt => fmt.FieldName == e.PropertyName && !fmt.Ctrl.ContainsFocus ).ForEach( fmt => fmt.Ctrl.RefreshBoundValue() );
+			boundSource = bindingSource as System.ComponentModel.INotifyPropertyChanged;
+			if ( boundSource != null )
+				boundSource.PropertyChanged += RefreshBoundControls;
 		}
+
+		private System.ComponentModel.INotifyPropertyChanged boundSource;
+
+		private void RefreshBoundControls( object sender, System.ComponentModel.PropertyChangedEventArgs e ) =>
+			FindAll( fmt => fmt.FieldName == e.PropertyName && !fmt.Ctrl.ContainsFocus ).ForEach( fmt => fmt.Ctrl.RefreshBoundValue() );
 
 		public void UnBind()
 		{
 			foreach ( var fmt in this )
 				fmt.Ctrl.DataBindings.Clear();
+			if ( boundSource != null )
+				boundSource.PropertyChanged -= RefreshBoundControls;
+			boundSource = null;
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace GalviDex.Base
 {
@@ -18,22 +17,6 @@ namespace GalviDex.Base
         public void Warn(string msg, params object[] args) => Target.Warn(msg, args);
         public void Error(string msg, params object[] args) => Target.Error(msg, args);
         public void Fatal(string msg, params object[] args) => Target.Fatal(msg, args);
-
-        public void Log(NLogLevel nLogLevel, string msg, KeyValuePair<string, object>[] args) => Target.Log(nLogLevel, msg, args);
-        public void Trace(string msg, KeyValuePair<string, object>[] args) => Target.Trace(msg, args);
-        public void Debug(string msg, KeyValuePair<string, object>[] args) => Target.Debug(msg, args);
-        public void Info(string msg, KeyValuePair<string, object>[] args) => Target.Info(msg, args);
-        public void Warn(string msg, KeyValuePair<string, object>[] args) => Target.Warn(msg, args);
-        public void Error(string msg, KeyValuePair<string, object>[] args) => Target.Error(msg, args);
-        public void Fatal(string msg, KeyValuePair<string, object>[] args) => Target.Fatal(msg, args);
-
-        public void Log(NLogLevel nLogLevel, string msg, Exception ex, object[] args) => Target.Log(nLogLevel, msg, ex, args);
-        public void Trace(string msg, Exception ex, object[] args) => Target.Trace(msg, ex, args);
-        public void Debug(string msg, Exception ex, object[] args) => Target.Debug(msg, ex, args);
-        public void Info(string msg, Exception ex, object[] args) => Target.Info(msg, ex, args);
-        public void Warn(string msg, Exception ex, object[] args) => Target.Warn(msg, ex, args);
-        public void Error(string msg, Exception ex, object[] args) => Target.Error(msg, ex, args);
-        public void Fatal(string msg, Exception ex, object[] args) => Target.Fatal(msg, ex, args);
     }
 
     /// <summary>

@@ -96,9 +96,6 @@ namespace GalviDex.Base
         }
 
         /// <summary>
-        /// The character count times.
-        /// </summary>
-        /// <summary>
         /// The text without the prefix when it starts with it, else the text itself.
         /// </summary>
         public static string TrimStart(this string s, string prefix, StringComparison comparison) =>
@@ -109,6 +106,9 @@ namespace GalviDex.Base
         /// </summary>
         public static string DebugStr(this bool flag, string text) => flag ? text : string.Empty;
 
+        /// <summary>
+        /// The character count times.
+        /// </summary>
         public static string Repeat(this char c, int count)
         {
             return new string(c, count);
