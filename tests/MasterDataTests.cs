@@ -14,6 +14,7 @@ using GalviDex.Platform.Business.BusinessService;
 using GalviDex.Platform.Controls;
 using GalviDex.Platform.WTEntities;
 using Xunit;
+using static GalviDex.Tests.Ui;
 
 namespace GalviDex.Tests
 {
@@ -178,8 +179,8 @@ namespace GalviDex.Tests
             entry.PerformClick();
             Application.DoEvents();
             var editor = (frmJobMaster)Application.OpenForms.Cast<Form>().Except(before).Single();
-            var name = (TextBox)editor.Controls.Find("txtName", true).Single();
-            var unloadReport = (TextBox)editor.Controls.Find("txtUnloadReport", true).Single();
+            var name = Find<TextBox>(editor, "txtName");
+            var unloadReport = Find<TextBox>(editor, "txtUnloadReport");
             try
             {
                 editor.LoadData(first.NrAsInt);
@@ -323,8 +324,8 @@ namespace GalviDex.Tests
                         if (dialog == null)
                             return;
                         answer.Stop();
-                        shown = dialog.Controls.Find("txtMessage", true).Single().Text;
-                        ((CheckBox)dialog.Controls.Find("chkDoNotDisplayAgain", true).Single()).Checked = true;
+                        shown = Find<Control>(dialog, "txtMessage").Text;
+                        Find<CheckBox>(dialog, "chkDoNotDisplayAgain").Checked = true;
                         dialog.DialogResult = DialogResult.OK;
                     };
                     answer.Start();

@@ -12,6 +12,7 @@ using GalviDex.Platform.Search;
 using GalviDex.Platform.WTEntities;
 using GalviDex.Shared;
 using Xunit;
+using static GalviDex.Tests.Ui;
 
 namespace GalviDex.Tests
 {
@@ -23,7 +24,6 @@ namespace GalviDex.Tests
 
         public SearchTests() => WTForms.MainAppForm.Show();    // as Application.Run shows it
 
-        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         int AddMachine(string name, bool disableTools = false, bool disableToolLists = false)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Platform;
@@ -37,6 +38,14 @@ namespace GalviDex.Tests
             Assert.True(p.ExitCode == 0, $"{file} {args} failed: {output}");
             return output;
         }
+    }
+
+    /// <summary>
+    /// Finds a form's control by name, as the tests drive the screens.
+    /// </summary>
+    public static class Ui
+    {
+        public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
     }
 
     [CollectionDefinition("App")]

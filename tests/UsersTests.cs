@@ -12,6 +12,7 @@ using GalviDex.Platform.Controls;
 using GalviDex.Platform.UserAccess;
 using GalviDex.Platform.WTEntities;
 using Xunit;
+using static GalviDex.Tests.Ui;
 
 namespace GalviDex.Tests
 {
@@ -57,7 +58,6 @@ namespace GalviDex.Tests
         static IUserService Users => DrabeRel.GetInstance<IUserService>();
         static IRoleService Roles => DrabeRel.GetInstance<IRoleService>();
 
-        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
         static void Click(Control parent, string button) { Find<Button>(parent, button).PerformClick(); Application.DoEvents(); }
         static void Type(Control parent, string box, string text) => Find<TextBox>(parent, box).Text = text;
         static void Select(ListBox list, string text) { list.SelectedIndex = list.FindStringExact(text); Application.DoEvents(); }
