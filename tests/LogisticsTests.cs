@@ -357,8 +357,6 @@ namespace GalviDex.Tests
             service.LoadToolInfo(model);
             Assert.Equal("Drilling tool", model.ToolInfoData.Rows[0]["Descript"]);
             Assert.True(service.FillParts(model));
-            foreach (var table in new[] { model.DgvOkTable, model.DgvNotOkTable })
-                table.Columns.AddRange(new[] { new System.Data.DataColumn("Nbr", typeof(int)), new System.Data.DataColumn("UNr", typeof(int)), new System.Data.DataColumn("Descript") });
             service.FillData(model);
             Assert.Equal(1, model.DgvOkTable.Rows.Count);
             Assert.Equal((-2, insertUNr), ((int)model.DgvNotOkTable.Rows[0]["Nbr"], (int)model.DgvNotOkTable.Rows[0]["UNr"]));

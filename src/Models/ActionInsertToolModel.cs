@@ -26,10 +26,11 @@ namespace GalviDex.Models
         }
 
         /// <summary>
-        /// Start as empty tables rather than null, so grids can bind right away.
+        /// Start as empty tables with the grids' columns (number, UNr, description) rather than
+        /// null, so grids can bind right away.
         /// </summary>
-        private DataTable _dgvOkTable = new DataTable();
-        private DataTable _dgvNotOkTable = new DataTable();
+        private DataTable _dgvOkTable = new DataTable { Columns = { { "Nbr", typeof(int) }, { "UNr", typeof(int) }, "Descript" } };
+        private DataTable _dgvNotOkTable = new DataTable { Columns = { { "Nbr", typeof(int) }, { "UNr", typeof(int) }, "Descript" } };
         
         public DataTable DgvOkTable 
         { 
