@@ -340,6 +340,7 @@ namespace GalviDex.Tests
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock), inUse = Stock.Account(InUse);
             int holder = Stock.Part(out _, out _), insertPart = Stock.Part(out _, out int insertUNr);
             Stock.Booking(IncreaseInventory, none, stock, holder, 5, Done);
+            Stock.Exec("UPDATE SiteParts SET Stock=5, Available=5 WHERE PartID=@p0", holder);
             int tool = Stock.Field<int>("SELECT MAX(Nr) FROM Tools") + 1;
             Stock.Insert("Tools", "Nr, Descript", tool, "Drilling tool");
             Stock.Insert("ToolParts", "ToolNr, Pos, PartID, Nbr", tool, 1, holder, 1);
@@ -363,6 +364,8 @@ namespace GalviDex.Tests
             var first = model.PartList[0];
             Assert.NotNull(service.TransStart(model, first.ActionToolPart, first.Nbr, "tool " + tool));
             Assert.Equal(1, WTAccount.PartsAvailableInAccount(inUse, holder));
+            var info = Service<IActionInsertContService>().GetActionInfo(holder);
+            Assert.Equal((5, 4), (info.Stock, info.Available));
 
             var listModel = service.GetListModel();
             service.SetToolListId(listModel);

@@ -24,13 +24,15 @@ namespace GalviDex.Platform.Business.Mappings
                 .ForMember(o => o.Description, y => y.MapFrom(source => source.Descript));
 
             // The site part row is keyed by PartID and SiteNr. ID, UNr and UID write through to
-            // the part record, so they are not mapped.
+            // the part record, and TableName to the table of every ActionPart, so they are not
+            // mapped.
             CreateMap<ActionToolPartDataModel, ActionPart>()
                 .ForMember(o => o.PartID, y => y.MapFrom(source => source.ID))
                 .ForMember(o => o.SiteNr, y => y.MapFrom(source => source.SiteId))
                 .ForMember(o => o.ID, y => y.Ignore())
                 .ForMember(o => o.UNr, y => y.Ignore())
-                .ForMember(o => o.UID, y => y.Ignore());
+                .ForMember(o => o.UID, y => y.Ignore())
+                .ForMember(o => o.TableName, y => y.Ignore());
         }
     }
 }
