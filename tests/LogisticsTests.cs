@@ -303,6 +303,24 @@ namespace GalviDex.Tests
         }
 
         [Fact]
+        public void AnOverDeliveryIsBookedOnceAsTheBookingsSay()
+        {
+            int none = Stock.Account(Unavailable), ordered = Stock.Account(Ordered), stock = Stock.Account(InStock);
+            int part = Stock.Part(out _, out _);
+            int order = Stock.Booking(Purchase, none, ordered, part, 8, Opened);
+            Stock.Exec("UPDATE Actions SET Debit=[Value] WHERE Nr=@p0", order);
+            Stock.Movement(Extra, none, ordered);
+            var item = new DataModels.TransactionItemModel { ActionID = order };
+            Service<IActionInsertContService>().FillActionData(item);
+
+            var orders = Service<IActionPurchaseOrdersService>();
+            orders.DoExtraAmountDeliveryIfNecessary(11, item);
+            orders.FinishTransactionForPOAction(Stock.Movement(Receive, ordered, stock), order, 11);
+            Assert.Equal(11, WTAccount.PartsAvailableInAccount(stock, part));
+            Assert.Equal((11, 11), (Stock.Field<int>("SELECT Stock FROM SiteParts WHERE PartID=@p0", part), Stock.Field<int>("SELECT Available FROM SiteParts WHERE PartID=@p0", part)));
+        }
+
+        [Fact]
         public void ContinuousInsertListsTheOpenOrdersAndSavesTheirChanges()   // J23
         {
             int none = Stock.Account(Unavailable), ordered = Stock.Account(Ordered), stock = Stock.Account(InStock);

@@ -307,12 +307,6 @@ namespace GalviDex.Platform.Business.BusinessService
             newExtraAction.CommissionNr = originalAction.CommissionNr;
             newExtraAction.DBInsert();
 
-            // Manually update the results on actionPart
-            actionPart.Available += debitDiff;
-            actionPart.Stock += debitDiff;
-
-            actionPart.DBUpdate();
-
             return actionPart;
         }
 
