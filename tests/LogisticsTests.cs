@@ -423,6 +423,7 @@ namespace GalviDex.Tests
             var old = new DateTime(2001, 3, 1);
             int[] done = { Stock.Booking(IncreaseInventory, none, stock, part, 2, Done), Stock.Booking(IncreaseInventory, none, stock, part, 5, Done) };
             int open = Stock.Booking(Receive, none, stock, part, 1, Opened);
+            Stock.Exec("UPDATE Actions SET Debit=[Value] WHERE Nr=@p0", open);
             Stock.Exec("UPDATE Actions SET DateStart=@p0 WHERE PartID=@p1", old, part);
             var setup = Service<ILogisticsSetupService>();
             var model = setup.GetModel();
@@ -436,7 +437,7 @@ namespace GalviDex.Tests
             Assert.Equal(7, Stock.Field<int>("SELECT [Value] FROM Actions WHERE PartID=@p0 AND [Text]='2001'", part));
 
             Assert.True(setup.CloseLogistics() > 0);
-            Assert.Equal((int)Closed, Stock.Field<int>("SELECT State FROM Actions WHERE Nr=@p0", open));
+            Assert.Equal(((int)Closed, 0), (Stock.Field<int>("SELECT State FROM Actions WHERE Nr=@p0", open), Stock.Field<int>("SELECT Debit FROM Actions WHERE Nr=@p0", open)));
         }
 
         [Fact]

@@ -37,9 +37,12 @@ namespace GalviDex.Platform.Business.BusinessFacade
             ActionBase.Compress(model.Start, model.End, model.MovementsText, progressChanged);
         }
 
+        /// <summary>
+        /// Debits are cleared after closing, so the actions closed here lose theirs too.
+        /// </summary>
         public int CloseLogistics()
         {
-            return ActionBase.ClearDebitForClosedActions() + ActionBase.CloseAllOpenedSimpleActions() + ActionBase.CloseActivePurchaseActionOfClosedCommissions();
+            return ActionBase.CloseAllOpenedSimpleActions() + ActionBase.CloseActivePurchaseActionOfClosedCommissions() + ActionBase.ClearDebitForClosedActions();
         }
     }
 }
