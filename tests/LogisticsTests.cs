@@ -500,6 +500,14 @@ namespace GalviDex.Tests
             sites.UpdateSiteIfNotExists(model.SelectedSite, name);
             Stock.Account(InStock);
             Assert.False(sites.IsSiteRemovable(model.SelectedSite).OK);
+
+            sites.AddSite(model, Stock.Unique("Hall"));   // behind the check of the licensed sites
+            var added = model.SelectedSite;
+            Assert.True(sites.IsSiteRemovable(added).OK);
+            sites.DeleteSite(model, added);
+            model = ((IBaseService<SiteConfigurationModel>)sites).GetModel();
+            ((IBaseService<SiteConfigurationModel>)sites).FillData(model);
+            Assert.DoesNotContain(model.Sites, s => s.Id == added.Id);
         }
 
         [Fact]

@@ -136,9 +136,10 @@ namespace GalviDex.Platform.Business.BusinessService
         {
             var site = GetSiteEntity(siteId);
 
-            // Actions and workstations are deleted before the site row itself.
+            // Actions, workstations and role links are deleted before the site row itself.
             site.DeleteActions();
             site.DeleteWorkstations();
+            WTDP.ExecuteNonQuery("DELETE FROM SiteUserRoleLinks WHERE SiteNr=@SiteNr", new[] { "@SiteNr" }, new object[] { siteId });
             site.DBDelete();
 
             // Runs after the delete so that a saved reference to the removed site number can be
