@@ -513,14 +513,14 @@ namespace GalviDex.Tests
         [Fact]
         public void MovementsPerRoleAreAddedRenamedAndDeleted()   // J30
         {
-            Stock.Account(InStock);
-            Stock.Account(InUse);
-            Service<IAccountService>().SetActiveRoleActionAccount(Stock.Movement(Issue, Stock.Account(InStock), Stock.Account(InUse)));
+            Stock.Movement(Issue, Stock.Account(InStock), Stock.Account(InUse));
+            Platform.ActiveEntity<RoleActionAccount>.KeyValue = null;   // as after the start
             var movements = Service<IRoleActionAccountService>();
             var model = movements.GetModel();
             movements.FillData(model);
             Assert.Contains(model.ActionTypes, t => t.Id == 1 && t.Text == "Issue");
             Assert.NotEmpty(model.Roles.Single(r => r.Caption == "admins").Movements);
+            Assert.Null(model.SelectedMovementId);   // "users" has no movement yet
             Assert.True(movements.NewData(model).OK);
             int nr = model.SelectedMovementId.Value;
             Assert.Equal((2, (int)Issue), (Stock.Field<int>("SELECT UserRoleId FROM RoleActionAccounts WHERE Nr=@p0", nr), Stock.Field<int>("SELECT ActionTypeNr FROM RoleActionAccounts WHERE Nr=@p0", nr)));

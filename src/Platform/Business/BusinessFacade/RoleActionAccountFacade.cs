@@ -55,9 +55,9 @@ namespace GalviDex.Platform.Business.BusinessFacade
             // First throws unless a role captioned exactly "users" exists, so that role must
             // always be present.
             model.SelectedRoleId = model.Roles.First(item => item.Caption == "users").Id;
-            // With no active ID in Registry, the first movement of "users" is selected, which
-            // throws if that role has no movements.
-            model.SelectedMovementId = !Registry.ActiveRoleActionAccountID.HasValue ? (int?)model.Roles.First(item => item.Id == model.SelectedRoleId).Movements.First().Id : Registry.ActiveRoleActionAccountID;
+            // With no active ID in Registry, the first movement of "users" is selected, or none
+            // while that role has no movements.
+            model.SelectedMovementId = !Registry.ActiveRoleActionAccountID.HasValue ? model.Roles.First(item => item.Id == model.SelectedRoleId).Movements.FirstOrDefault()?.Id : Registry.ActiveRoleActionAccountID;
         }
 
         public bool AccountsExist()
