@@ -616,7 +616,7 @@ namespace GalviDex.Tests
             Stock.Exec("UPDATE Parts SET GDate=@p0 WHERE ID=@p1", created, part);
             for (int pos = 1; pos <= 30; pos++)
                 Stock.Insert("ToolParts", "ToolNr, Pos, PartID, Nbr", -part, pos, part, 1);
-            var dashboard = DXDashboardDataProvider.Instance;
+            var dashboard = DrabeRel.DxDashboardDataProvider;
             Assert.Contains((IEnumerable<ITimestampedAmount>)dashboard.GetData(DashboardDataType.CreatedParts), e => e.TS == created && e.Amount == 1);
             Assert.Contains((IEnumerable<TopAmountsx2>)dashboard.GetData(DashboardDataType.TopPartsUsed), t => t.Amount1 == 30 && t.Caption.Contains(unr.ToString()));
             foreach (var type in Enum.GetValues(typeof(DashboardDataType)).Cast<DashboardDataType>().Where(t => t >= DashboardDataType.CreatedParts))

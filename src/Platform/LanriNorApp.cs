@@ -70,6 +70,7 @@ namespace GalviDex.Platform
             WTLicenseProxy.LicenseProxy = new WiBuLicenseProxy();
             InitNinject(new Business.BusinessModule(), new UserAccess.AccessProviderModule());
             DxSearchLocator = new Search.DXSearchLocator();
+            DxDashboardDataProvider = WTEntities.DXDashboardDataProvider.Instance;
             new PluginsLoader().LoadPluginTypes(typeof(WTPlugins.ICustomDataControl));
 
             appUser = LogOn(localSettings);
