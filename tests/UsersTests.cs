@@ -134,7 +134,6 @@ namespace GalviDex.Tests
         [Fact]
         public void TheRolesScreenAddsARoleWithItsRightsGivesItAMemberAndDeletesUserAndRole()
         {
-            NewUser("night_worker", "pw");
             var screen = OpenFromMenu<frmRoles>("Roles");
             var roles = Find<ListBox>(screen, "lstRoles");
             var available = Find<ListBox>(screen, "lstUsers");
@@ -147,6 +146,10 @@ namespace GalviDex.Tests
                 Click(screen, "btnNew");
             Assert.Contains("night_shift", Items(roles));
 
+            using (new DialogActions(add => { Type(add, "txtName", "night_worker"); Type(add, "txtNewPwd", "pw"); Type(add, "txtRepeatPwd", "pw"); Click(add, "btnOK"); }))
+                Click(screen, "btnUNew");
+            Assert.Contains("night_worker", Items(available));
+
             Select(roles, "night_shift");
             Select(available, "night_worker");
             Click(screen, "btnAdd");
@@ -157,16 +160,16 @@ namespace GalviDex.Tests
             Click(screen, "btnRemove");
             Assert.Empty(Items(members));
 
+            using (new MessageBoxAnswers("Yes"))
+                Click(screen, "btnDelete");
+            Assert.DoesNotContain("night_shift", Items(roles));
+            Assert.Null(AppUserRole.GetRoleByName(WTDP, "night_shift"));
+
             Select(available, "night_worker");
             using (new MessageBoxAnswers("Yes"))
                 Click(screen, "btnUDelete");
             Assert.DoesNotContain("night_worker", Items(available));
             Assert.Null(AppUser.GetUserByName(WTDP, "night_worker"));
-
-            using (new MessageBoxAnswers("Yes"))
-                Click(screen, "btnDelete");
-            Assert.DoesNotContain("night_shift", Items(roles));
-            Assert.Null(AppUserRole.GetRoleByName(WTDP, "night_shift"));
             screen.Close();
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows.Forms;
 
 namespace GalviDex.Base.UI.Controls
@@ -15,11 +16,11 @@ namespace GalviDex.Base.UI.Controls
 
 		public event EventHandler SelectedItemChanged;
 
-		protected override void OnDisplayMemberChanged(EventArgs e)
+		protected override void SetItemsCore(IList items)
 		{
-			base.OnDisplayMemberChanged(e);
-			// Mono refills the bound items here and drops the selection unannounced; the framework
-			// keeps the current item of the data source selected.
+			base.SetItemsCore(items);
+			// Mono refills the bound items here, also on every change of the bound list, and drops the
+			// selection unannounced; the framework keeps the current item of the data source selected.
 			if (DataManager != null && SelectedIndex < 0 && DataManager.Position >= 0)
 				SelectedIndex = DataManager.Position;
 		}
