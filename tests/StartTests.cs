@@ -35,9 +35,11 @@ namespace GalviDex.Tests
             foreach (var entry in entries)
             {
                 var before = Application.OpenForms.Cast<Form>().ToList();
-                entry.PerformClick();
+                var dialogs = new DialogActions(dialog => dialog.Close());    // a dialog returns when closed
+                using (dialogs)
+                    entry.PerformClick();
                 Application.DoEvents();
-                var opened = Application.OpenForms.Cast<Form>().Except(before).ToList();
+                var opened = Application.OpenForms.Cast<Form>().Except(before).Union(dialogs.Shown).ToList();
                 Assert.True(opened.Count == 1, $"{entry.Text} opened {opened.Count} forms");
                 opened[0].Close();
                 Application.DoEvents();

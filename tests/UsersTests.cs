@@ -64,13 +64,18 @@ namespace GalviDex.Tests
         static List<string> Items(ListBox list) => list.Items.Cast<object>().Select(list.GetItemText).ToList();
 
         /// <summary>
-        /// Clicks the main window's menu entry, as the user opens a screen.
+        /// Clicks the main window's menu entry, as the user opens a screen; a dialog returns when closed.
         /// </summary>
-        static T OpenFromMenu<T>(string entry) where T : Form
+        static void ClickMenu(string entry)
         {
             WTForms.MainAppForm.Show();
             WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == entry).PerformClick();
             Application.DoEvents();
+        }
+
+        static T OpenFromMenu<T>(string entry) where T : Form
+        {
+            ClickMenu(entry);
             return Application.OpenForms.OfType<T>().Last();
         }
 
@@ -297,18 +302,27 @@ namespace GalviDex.Tests
             var admin = WTTechApplication.appUser;
             try
             {
-                var form = OpenFromMenu<ChangePassword>("Change password");
-                Type(form, "txtOldPwd", "wrong");
-                Type(form, "txtNewPwd", "pw1");
-                Type(form, "txtRepeatPwd", "pw1");
-                Click(form, "btnOk");
-                Assert.True(form.Visible);
-                Assert.True(Find<Label>(form, "lblPWDNoMatch").Visible);
+                using (var dialogs = new DialogActions(form => { Type(form, "txtNewPwd", "pw1"); Type(form, "txtRepeatPwd", "pw1"); Click(form, "btnCancel"); }))
+                {
+                    ClickMenu("Change password");
+                    Assert.False(dialogs.Shown.Single().Visible);
+                }
                 Assert.True(AppUser.GetUserByName(WTDP, "Admin").IsPasswordValid(""));
 
-                Type(form, "txtOldPwd", "");
-                Click(form, "btnOk");
-                Assert.True(form.IsDisposed);
+                using (new DialogActions(form =>
+                {
+                    Type(form, "txtOldPwd", "wrong");
+                    Type(form, "txtNewPwd", "pw1");
+                    Type(form, "txtRepeatPwd", "pw1");
+                    Click(form, "btnOk");
+                    Assert.True(form.Visible);
+                    Assert.True(Find<Label>(form, "lblPWDNoMatch").Visible);
+                    Assert.True(AppUser.GetUserByName(WTDP, "Admin").IsPasswordValid(""));
+
+                    Type(form, "txtOldPwd", "");
+                    Click(form, "btnOk");
+                }))
+                    ClickMenu("Change password");
                 Assert.True(AppUser.GetUserByName(WTDP, "Admin").IsPasswordValid("pw1"));
             }
             finally

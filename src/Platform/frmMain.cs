@@ -6,7 +6,7 @@ using GalviDex.Base;
 namespace GalviDex.Platform
 {
     /// <summary>
-    /// The main window: an MDI container with one menu entry per screen.
+    /// The main window: an MDI container with one menu entry per screen; a dialog opens modal to it.
     /// </summary>
     public class frmMain : WTForm, IWTMainForm
     {
@@ -24,17 +24,24 @@ namespace GalviDex.Platform
             FormClosing += (sender, e) => e.Cancel |= !CanBeClosed;
 
             AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>());
-            AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>());
+            AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>(), true);
             AddScreen("Master data", "Materials", () => MaterialForm.GetInstance());
             AddScreen("Master data", "Job master", () => DrabeRel.GetInstance<frmJobMaster>());
         }
 
-        private void AddScreen(string menuName, string screenName, Func<Form> createScreen)
+        private void AddScreen(string menuName, string screenName, Func<Form> createScreen, bool isDialog = false)
         {
             var menuItem = menu.Items.OfType<ToolStripMenuItem>().FirstOrDefault(item => item.Text == menuName);
             if (menuItem == null)
                 menu.Items.Add(menuItem = new ToolStripMenuItem(menuName));
-            menuItem.DropDownItems.Add(screenName, null, (sender, e) => createScreen().Show());
+            menuItem.DropDownItems.Add(screenName, null, (sender, e) =>
+            {
+                var screen = createScreen();
+                if (isDialog)
+                    ((WTForm)screen).ShowDialog(this);
+                else
+                    screen.Show();
+            });
         }
 
         public bool MenuLocked
