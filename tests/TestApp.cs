@@ -30,6 +30,11 @@ namespace GalviDex.Tests
             Assert.True(Start(new WTAppArguments { user = "Admin" }));
         }
 
+        /// <summary>
+        /// Makes another user the one logged on, as the start's logon does.
+        /// </summary>
+        public static void LogOnAs(Platform.WTEntities.AppUser user) => appUser = user;
+
         public static string Run(string file, string args)
         {
             var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Dir });

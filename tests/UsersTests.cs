@@ -69,9 +69,12 @@ namespace GalviDex.Tests
         static void ClickMenu(string entry)
         {
             WTForms.MainAppForm.Show();
-            WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == entry).PerformClick();
+            MenuEntry(entry).PerformClick();
             Application.DoEvents();
         }
+
+        static ToolStripMenuItem MenuEntry(string entry) =>
+            WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == entry);
 
         static T OpenFromMenu<T>(string entry) where T : Form
         {
@@ -239,6 +242,24 @@ namespace GalviDex.Tests
             Find<CheckBox>(editor, "cbxCAMs").Checked = true;
             Click(editor, "btnAllOff");
             Assert.Empty(RightsOf("editors"));
+
+            // With an editor logged on, the main window's entries follow the rights of the role.
+            var admin = WTTechApplication.appUser;
+            Roles.AddUserToRole(new RoleItemModel { UserRoleId = role.UserRoleId }, new UserItemModel { AppUserId = NewUser("editor", "pw").AppUserId });
+            StartedApp.LogOnAs(AppUser.GetUserByName(WTDP, "editor"));
+            try
+            {
+                Find<CheckBox>(editor, "cbxChangePWD").Checked = true;
+                Assert.True(MenuEntry("Change password").Enabled);
+                Assert.False(MenuEntry("Roles").Enabled);
+                Find<CheckBox>(editor, "cbxChangePWD").Checked = false;
+                Assert.False(MenuEntry("Change password").Enabled);
+            }
+            finally
+            {
+                StartedApp.LogOnAs(admin);
+                AppUserRightsContextProxy.FlushAll();
+            }
 
             // The admins role keeps its Administration right.
             Select(Find<ListBox>(editor, "lstRoles"), "admins");

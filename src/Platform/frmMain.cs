@@ -2,15 +2,19 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using GalviDex.Base;
+using GalviDex.Base.UserAccess;
+using GalviDex.Platform.UserAccess;
 
 namespace GalviDex.Platform
 {
     /// <summary>
     /// The main window: an MDI container with one menu entry per screen; a dialog opens modal to it.
+    /// An entry is enabled while the user logged on has the right its screen asks for.
     /// </summary>
     public class frmMain : WTForm, IWTMainForm
     {
         private readonly MenuStrip menu = new MenuStrip();
+        private readonly IAccessProviderFactory rights = new RoleRightAccessProviderFactory();
 
         public frmMain()
         {
@@ -23,18 +27,18 @@ namespace GalviDex.Platform
             Controls.Add(menu);
             FormClosing += (sender, e) => e.Cancel |= !CanBeClosed;
 
-            AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>());
-            AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>(), true);
+            AddScreen("Users", "Roles", () => DrabeRel.GetInstance<frmRoles>(), rights.Get("Administration"));
+            AddScreen("Users", "Change password", () => DrabeRel.GetInstance<ChangePassword>(), rights.Get("ChangePWD"), true);
             AddScreen("Master data", "Materials", () => MaterialForm.GetInstance());
             AddScreen("Master data", "Job master", () => DrabeRel.GetInstance<frmJobMaster>());
         }
 
-        private void AddScreen(string menuName, string screenName, Func<Form> createScreen, bool isDialog = false)
+        private void AddScreen(string menuName, string screenName, Func<Form> createScreen, IAccessProvider access = null, bool isDialog = false)
         {
             var menuItem = menu.Items.OfType<ToolStripMenuItem>().FirstOrDefault(item => item.Text == menuName);
             if (menuItem == null)
                 menu.Items.Add(menuItem = new ToolStripMenuItem(menuName));
-            menuItem.DropDownItems.Add(screenName, null, (sender, e) =>
+            var screenItem = menuItem.DropDownItems.Add(screenName, null, (sender, e) =>
             {
                 var screen = createScreen();
                 if (isDialog)
@@ -42,6 +46,7 @@ namespace GalviDex.Platform
                 else
                     screen.Show();
             });
+            SetupAccessByAction(access ?? AlwaysAllowed, isAllowed => screenItem.Enabled = isAllowed);
         }
 
         public bool MenuLocked
