@@ -84,24 +84,31 @@ namespace GalviDex.Tests
         {
             int mill = AddMachine("Mill "), lathe = AddMachine("Lathe ");
             var search = MachineSearch.GetInstance(EntityContext.Machine);
+            var session = TempSettings.GetInstance().WTGUID;
             try
             {
                 search.Show();
                 Type(search, "txtFilter", tag);
                 var print = Find<Label>(search, "lblPrint");
                 Assert.True(print.Visible);
-                var error = Record.Exception(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(print, new object[] { EventArgs.Empty }));
+                // Printed twice: the second time as after a restart or from a second workstation (a new session id).
+                foreach (var guid in new[] { session, Guid.NewGuid().ToString() })
+                {
+                    TempSettings.GetInstance().WTGUID = guid;
+                    var error = Record.Exception(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(print, new object[] { EventArgs.Empty }));
 
-                // The ids wait for the reporting program in this session's rows of the id list.
-                var ids = WTDP.FillDataTable("SELECT ID FROM WTDIDList WHERE WTGUID = @G ORDER BY ID", new[] { "@G" }, new object[] { TempSettings.GetInstance().WTGUID });
-                Assert.Equal(new long[] { Math.Min(mill, lathe), Math.Max(mill, lathe) }, ids.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
-                // The reporting program is another program; where it is missing, the launcher names it and the report.
-                if (error != null)
-                    Assert.Contains($"/report:\"{ReportTreeLocations.MachineTypes}\"", error.InnerException.Message);
+                    // The ids wait for the reporting program in this session's rows of the id list.
+                    var ids = WTDP.FillDataTable("SELECT ID FROM WTDIDList WHERE WTGUID = @G ORDER BY ID", new[] { "@G" }, new object[] { guid });
+                    Assert.Equal(new long[] { Math.Min(mill, lathe), Math.Max(mill, lathe) }, ids.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
+                    // The reporting program is another program; where it is missing, the launcher names it and the report.
+                    if (error != null)
+                        Assert.Contains($"/report:\"{ReportTreeLocations.MachineTypes}\"", error.InnerException.Message);
+                }
             }
             finally
             {
                 search.Close();
+                TempSettings.GetInstance().WTGUID = session;
             }
         }
 
