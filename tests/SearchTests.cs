@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Base.UI.Search;
 using GalviDex.Platform;
+using GalviDex.Platform.Controls;
 using GalviDex.Platform.Controls.Search;
 using GalviDex.Platform.Search;
 using GalviDex.Platform.WTEntities;
@@ -183,6 +184,30 @@ namespace GalviDex.Tests
             {
                 search.Form.Close();
                 ActiveEntity<Part>.KeyValue = active;
+            }
+        }
+
+        [Fact]
+        public void ACatalogLimitsTheEntitySearchAndTheTextFilterStillApplies()
+        {
+            int owner = new Random().Next(1000, 30000), inCatalog = owner * 10, other = inCatalog + 1, outside = inCatalog + 2;
+            WTDP.ExecuteNonQuery($"INSERT INTO Owner (Nr, OName) VALUES ({owner}, 'Catalog {tag}')");
+            WTDP.ExecuteNonQuery($"INSERT INTO Groups (ID, Name1) VALUES ({owner}, 'Mills')");
+            WTDP.ExecuteNonQuery($"INSERT INTO Masks (Nr, Code) VALUES ({owner}, 'M')");
+            WTDP.ExecuteNonQuery("INSERT INTO Parts (ID, OwnerNr, GroupID, MaskNr, KeyWord) VALUES (@A, @O, @O, @O, 'Fräser 10'), (@B, @O, @O, @O, 'Bohrer 10'), (@C, 0, @O, @O, 'Fräser 12')",
+                new[] { "@A", "@B", "@C", "@O" }, new object[] { inCatalog, other, outside, owner });
+            var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Part).SwitchTo(SearchMode.Selection))
+                .SetupPluginControlSources(() => new Control[] { new CatalogFilterControl() });
+            try
+            {
+                search.DisplayThis(WTForms.MainAppForm);
+                Find<CatalogsComboBox>(search.Form, "cboCatalogs").SelectedValue = owner;    // the catalog chosen
+                Type(search.Form, "txtFilter", "Fräser*");    // and the text: only the catalog's mills
+                Assert.Equal(new object[] { inCatalog }, Column(Find<DataGridView>(search.Form, "dgv_Entities"), "PartId"));
+            }
+            finally
+            {
+                search.Form.Close();
             }
         }
 

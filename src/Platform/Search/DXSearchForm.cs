@@ -8,6 +8,7 @@ using GalviDex.Base;
 using GalviDex.Base.UI.Controls;
 using GalviDex.Base.UI.Properties;
 using GalviDex.Base.UI.Search;
+using GalviDex.Platform.Controls.Search;
 using GalviDex.Shared.UIConstants;
 
 namespace GalviDex.Platform.Search
@@ -97,8 +98,9 @@ namespace GalviDex.Platform.Search
             foreach (var control in pluginControlSources.SelectMany(source => source()))
             {
                 pluginPanel.Controls.Add(control);
-                // The row criteria of a filter control (its Criteria set) join those of the search.
-                if (control.GetType().GetField("Criteria")?.GetValue(control) is ICriterion criteria)
+                // The row criteria of a filter control (its Criteria set) join those of the search; the
+                // catalog's owner goes to the data source as a parameter (its rows have no OwnerNr column).
+                if (!(control is CatalogFilterControl) && control.GetType().GetField("Criteria")?.GetValue(control) is ICriterion criteria)
                     dgv.DVCriteriaSet.AddCriterion(criteria);
                 if (control is IDataSelector<KeyValuePair<string, object>> selector)
                     selector.DataChanged += (_, e) =>
