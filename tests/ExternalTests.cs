@@ -214,15 +214,18 @@ namespace GalviDex.Tests
         [Fact]
         public void MaskPicturesAreSavedByFormatAndTheirPngIsTakenFromTheSvg()
         {
-            byte[] png;
-            using (var bmp = new Bitmap(4, 3))
-            using (var ms = new MemoryStream())
+            byte[] Encode(ImageFormat format)
             {
-                bmp.Save(ms, ImageFormat.Png);
-                png = ms.ToArray();
+                using (var bmp = new Bitmap(4, 3))
+                using (var ms = new MemoryStream())
+                {
+                    bmp.Save(ms, format);
+                    return ms.ToArray();
+                }
             }
+            byte[] png = Encode(ImageFormat.Png), jpg = Encode(ImageFormat.Jpeg);    // an ordinary JFIF file
             string svg = MasksSubUtil.UpdateSvgTextWithInjectedImageString("<?xml version=\"1.0\"?>\r\n<svg>\r\n</svg>\r\n", Convert.ToBase64String(png));
-            var pictures = new object[] { System.Text.Encoding.ASCII.GetBytes(svg), png, new byte[] { 0x15, 0x1c, 0x1a, 0, 0 } };
+            var pictures = new object[] { System.Text.Encoding.ASCII.GetBytes(svg), png, new byte[] { 0x15, 0x1c, 0x1a, 0, 0 }, jpg };
             for (int i = 0; i < pictures.Length; i++)
                 Execute("INSERT INTO MasksSub (Nr, MaskNr, MasksSubCode, MasksSubPic) VALUES (@P0, 77, @P1, @P2)", 7701 + i, "A" + (i + 1), pictures[i]);
 
@@ -237,8 +240,9 @@ namespace GalviDex.Tests
             {
                 MasksSubUtil.SaveImagesOnDisk(MasksSub.GetMasksSubDataRows().Where(r => Convert.ToInt16(r["MaskNr"]) == 77).ToArray(), dir);
                 // The renderer's own format is not saved; an existing file is not replaced
-                Assert.Equal(new[] { "77-A1.svg", "77-A2.png" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal(new[] { "77-A1.svg", "77-A2.png", "77-A4.jpg" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
                 Assert.Equal(svg, File.ReadAllText(Path.Combine(dir, "77-A1.svg")));
+                Assert.Equal(jpg, File.ReadAllBytes(Path.Combine(dir, "77-A4.jpg")));
                 Assert.Equal("kept", File.ReadAllText(Path.Combine(dir, "77-A2.png")));
             }
             finally

@@ -122,7 +122,7 @@ namespace GalviDex.Platform.Graphics
                 return ImageFormats.Png;
             if (b[0] == 0x15 && b[1] == 0x1c && (b[2] == 0x1a || b[2] == 0x1d))
                 return ImageFormats.WtComp;
-            if (b[0] == 0xff && b[1] == 0xd8 && b[2] == 0xff && b[3] == 0xc0)
+            if (b[0] == 0xff && b[1] == 0xd8 && b[2] == 0xff)
                 return ImageFormats.Jpg;
             return ImageFormats.Unknown;
         }
