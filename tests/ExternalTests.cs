@@ -259,18 +259,24 @@ namespace GalviDex.Tests
             var events = (_IWTDNCEvents_Event)Activator.CreateInstance(typeof(LanriNorApp).Assembly.GetType("WTDNCLib._IWTDNCEvents_EventProvider"), server);
             int done = 0, errors = 0;
             _IWTDNCEvents_OnDoneEventHandler onDone = () => done++;
+            _IWTDNCEvents_OnErrorEventHandler onError = () => errors++;
             events.OnDone += onDone;
-            events.OnError += () => errors++;
+            events.OnError += onError;
             server.Raise(s => s.OnDone());
             server.Raise(s => s.OnError());
             Assert.Equal((1, 1), (done, errors));
 
-            // A removed handler is unadvised; disposing unadvises the others
+            // A removed handler is unadvised, the last one too; a new one connects again and disposing unadvises it
             events.OnDone -= onDone;
             server.Raise(s => s.OnDone());
-            ((IDisposable)events).Dispose();
+            events.OnError -= onError;
             server.Raise(s => s.OnError());
             Assert.Equal((1, 1), (done, errors));
+            events.OnDone += onDone;
+            server.Raise(s => s.OnDone());
+            ((IDisposable)events).Dispose();
+            server.Raise(s => s.OnDone());
+            Assert.Equal((2, 1), (done, errors));
         }
 
         [Fact]

@@ -104,11 +104,13 @@ namespace WTDNCLib
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(aesh.m_dwCookie);
-                            // With the last sink gone, the connection point is released and both
-                            // fields are nulled, so the next add_ calls Init again.
+                            // With the last sink gone, the connection point is released (a COM object;
+                            // a managed server is not) and both fields are nulled, so the next add_
+                            // calls Init again.
                             if (count <= 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -166,7 +168,8 @@ namespace WTDNCLib
                             this.m_ConnectionPoint.Unadvise(aesh.m_dwCookie);
                             if (count <= 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -222,7 +225,8 @@ namespace WTDNCLib
                             this.m_ConnectionPoint.Unadvise(aesh.m_dwCookie);
                             if (count <= 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -278,7 +282,8 @@ namespace WTDNCLib
                             this.m_ConnectionPoint.Unadvise(aesh.m_dwCookie);
                             if (count <= 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -334,7 +339,8 @@ namespace WTDNCLib
                             this.m_ConnectionPoint.Unadvise(aesh.m_dwCookie);
                             if (count <= 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
