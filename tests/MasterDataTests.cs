@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -172,6 +173,8 @@ namespace GalviDex.Tests
             var second = new JobMaster { Name = Unique("Second") };
             first.DBInsert();
             second.DBInsert();
+            foreach (int step in new[] { 10, 20 })
+                new SimplestJobStepType(first.NrAsInt, step).DBInsert();
             WTForms.MainAppForm.Show();
             var entry = WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
                 .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "Job master");
@@ -185,6 +188,7 @@ namespace GalviDex.Tests
             {
                 editor.LoadData(first.NrAsInt);
                 Assert.Equal(first.Name, name.Text);
+                Assert.Equal(new[] { 10, 20 }, ((IEnumerable<JobStepDataModel>)Find<DataGridView>(editor, "dgvJobSteps").DataSource).Select(s => s.JobStep));
                 Assert.True(unloadReport.ReadOnly);    // no unload report without automatic unloading
                 editor.EnterEntityBrowseMode(new Browser(first.NrAsInt, second.NrAsInt), false);
                 editor.btnNext.PerformClick();

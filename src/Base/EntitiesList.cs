@@ -22,8 +22,9 @@ namespace GalviDex.Base
         protected override void LoadDataRow(DataRow dr, WTDataBound entity, bool strictMode=true)
         {
             // Only strict loading of IKey entities copies the key column into Nr. Non-strict
-            // loading leaves Nr as the base fill sets it.
-            if (strictMode && entity is IKey entity_)
+            // loading, and a compound key ("JobMasterId, JobStep": no one column), leave Nr as the
+            // base fill sets it.
+            if (strictMode && entity is IKey entity_ && !(entity is WTDataBoundWithCompoundKey))
             {
                 entity_.Nr = WTDataProvider.GetFieldValue<int>(dr, entity.KeyName);
             }
