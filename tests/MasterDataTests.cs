@@ -166,6 +166,32 @@ namespace GalviDex.Tests
             public event EventHandler<SearchValueEventArgs<object>> PrevNextItemChanged;
         }
 
+        /// <summary>
+        /// Opens the job-master editor from its entry on the main window; error is what its load threw
+        /// (the program's handler reports it and the user goes on).
+        /// </summary>
+        static frmJobMaster OpenJobMasterEditor(out Exception error)
+        {
+            WTForms.MainAppForm.Show();
+            var entry = WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "Job master");
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler report = (_, e) => thrown = e.Exception;
+            Application.ThreadException += report;
+            try
+            {
+                entry.PerformClick();
+                Application.DoEvents();
+            }
+            finally
+            {
+                Application.ThreadException -= report;
+            }
+            error = thrown;
+            return (frmJobMaster)Application.OpenForms.Cast<Form>().Except(before).Single();
+        }
+
         [Fact]
         public void JobMasterEditorOpensFromTheMainWindowAndBrowsesButRefusesNewCopySaveAndDeleteWithoutLicence()
         {
@@ -175,13 +201,8 @@ namespace GalviDex.Tests
             second.DBInsert();
             foreach (int step in new[] { 10, 20 })
                 new SimplestJobStepType(first.NrAsInt, step).DBInsert();
-            WTForms.MainAppForm.Show();
-            var entry = WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
-                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "Job master");
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            entry.PerformClick();
-            Application.DoEvents();
-            var editor = (frmJobMaster)Application.OpenForms.Cast<Form>().Except(before).Single();
+            var editor = OpenJobMasterEditor(out var error);
+            Assert.Null(error);
             var name = Find<TextBox>(editor, "txtName");
             var unloadReport = Find<TextBox>(editor, "txtUnloadReport");
             try
@@ -209,6 +230,25 @@ namespace GalviDex.Tests
                 second.DBDelete();
             }
             Assert.False(editor.Visible || editor.IsDisposed);    // closing only hides the editor
+        }
+
+        [Fact]
+        public void JobMasterEditorWhoseLoadFailsStillRefusesNewAndSaveWithoutLicence()
+        {
+            // The setting of the job master last worked on is damaged: the editor cannot load it.
+            TempSettings.GetInstance().SetSetting(nameof(TempSettings.ActiveJobMasterId), "x");
+            var editor = OpenJobMasterEditor(out var error);
+            try
+            {
+                Assert.NotNull(error);
+                foreach (var button in new[] { editor.btnNew, editor.btnSave })
+                    Assert.False(button.Enabled, button.Name);
+            }
+            finally
+            {
+                editor.Close();
+                TempSettings.GetInstance().ActiveJobMasterId = null;
+            }
         }
 
         [Fact]

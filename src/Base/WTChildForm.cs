@@ -243,9 +243,9 @@ namespace GalviDex.Base
         protected override void OnLoad(EventArgs e)
         {
             // InitModel runs before base.OnLoad, so data bindings exist before the Load handlers
-            // (skin, resizeable) run.
-            InitModel();
-            base.OnLoad(e);
+            // (skin, resizeable, access setup) run; they run even when loading the data fails.
+            try { InitModel(); }
+            finally { base.OnLoad(e); }
         }
 
         protected override void OnCreateControl()
