@@ -99,6 +99,7 @@ namespace GalviDex.Tests
             loaded.FillData();
             Assert.Equal(RevisionStates.Lock, loaded.RCState);
             Assert.Equal(RevisionStates.Lock, service.GetLastRevisionState(model));
+            Assert.Equal(("Lock", "L"), (service.GetLastRevisionStateName(model), service.GetLastRevisionStateAbbreviation(model)));
             Assert.Equal(2, service.GetMaxRevision(model));
 
             // Only a tracked entity asks for the warning before it is used.

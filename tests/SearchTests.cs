@@ -164,7 +164,6 @@ namespace GalviDex.Tests
         public void AFilterControlLimitsTheEntitySearchToTheToolsOfTheActivePart()
         {
             int part = new Random().Next(1000000, 2000000), withPart = part + 1, other = part + 2;
-            WTDP.ExecuteNonQuery("INSERT INTO TypeOfAssemblyState (ID, Caption) SELECT 0, 'none' WHERE NOT EXISTS (SELECT ID FROM TypeOfAssemblyState WHERE ID = 0)");
             WTDP.ExecuteNonQuery($"INSERT INTO Parts (ID) VALUES ({part})");
             WTDP.ExecuteNonQuery($"INSERT INTO Tools (Nr, StockState) VALUES ({withPart}, 0), ({other}, 0)");
             WTDP.ExecuteNonQuery($"INSERT INTO ToolParts (ToolNr, Pos, PartID) VALUES ({withPart}, 1, {part})");

@@ -1325,3 +1325,6 @@ INSERT INTO [AppUserRoles] ([UserRoleId], [UserRole]) VALUES (2, 'users');
 INSERT INTO [SiteUserRoleLinks] ([SiteNr], [UserRoleId]) VALUES (1, 2);
 -- The job types a job master can have (JobTypes).
 INSERT INTO [TypeOfJobMaster] ([ID], [Caption]) VALUES (0, 'easy'), (1, 'NC');
+-- The revision states (RevisionStates) and the assembly states of a tool (StockStates, Tools.StockState).
+INSERT INTO [RCStates] ([ID], [Name]) VALUES (1, 'Edit'), (2, 'Release'), (3, 'Lock'), (4, 'Archive');
+INSERT INTO [TypeOfAssemblyState] ([ID], [Caption]) VALUES (0, 'Disassembled'), (1, 'Ready for use'), (2, 'In use');
