@@ -186,6 +186,39 @@ namespace GalviDex.Tests
             }
         }
 
+        /// <summary>
+        /// "Details" hands the chosen row to the editor of its entity where the program has one (the
+        /// job masters); for a tool it reports that there is none.
+        /// </summary>
+        [Fact]
+        public void DetailsOfASearchOpenTheEditorOfItsEntityWhereTheProgramHasOne()
+        {
+            WTDP.ExecuteNonQuery($"INSERT INTO Tools (Nr, StockState) VALUES ({new Random().Next(2000000, 3000000)}, 0)");
+            var master = new JobMaster { Name = "Details " + tag };
+            master.DBInsert();
+            var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Tool).SwitchTo(SearchMode.Browse));
+            var selector = (IPrevNextEntitySelector)search.Form;
+            frmJobMaster editor = null;
+            try
+            {
+                search.DisplayThis(WTForms.MainAppForm);
+                Assert.Throws<NotImplementedException>(() => Find<Button>(search.Form, "btnDetails").PerformClick());
+                Assert.False(WTSearchForm.RequestEntityBrowseIfBrowserExistsAndActive(selector, SearchContext.Tool));
+
+                WTSearchForm.RequestEntityBrowse(selector, SearchContext.JobMaster, master.NrAsInt);
+                editor = Application.OpenForms.OfType<frmJobMaster>().Single(f => f.Visible);
+                Assert.Equal(master.Name, Find<TextBox>(editor, "txtName").Text);
+                Assert.Same(selector, editor.CurrentEntitySelector);
+                Assert.True(WTSearchForm.RequestEntityBrowseIfBrowserExistsAndActive(selector, SearchContext.JobMaster));
+            }
+            finally
+            {
+                editor?.Close();
+                search.Form.Close();
+                master.DBDelete();
+            }
+        }
+
         [Fact]
         public void ACatalogLimitsTheEntitySearchAndTheTextFilterStillApplies()
         {

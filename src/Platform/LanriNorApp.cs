@@ -71,6 +71,7 @@ namespace GalviDex.Platform
             InitNinject(new Business.BusinessModule(), new UserAccess.AccessProviderModule());
             DxSearchLocator = new Search.DXSearchLocator();
             DxDashboardDataProvider = WTEntities.DXDashboardDataProvider.Instance;
+            WTForm.EntityBrowserLocator = new Search.EntityBrowserLocatorService();
             new PluginsLoader().LoadPluginTypes(typeof(WTPlugins.ICustomDataControl));
 
             appUser = LogOn(localSettings);
