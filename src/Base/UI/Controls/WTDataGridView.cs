@@ -183,6 +183,9 @@ namespace GalviDex.Base.UI.Controls
 			RowHeadersVisible = false;
 			RowsDefaultCellStyle = new WTDataGridViewCellStyle();
 			RowTemplate.Height = 16;
+			// A cell draws its text only in a row that holds the font's line and the cell's padding;
+			// a lower height, also one that a designer sets later, is raised to that.
+			RowTemplate.MinimumHeight = TextRenderer.MeasureText("X", DefaultCellStyle.Font).Height + 4;
 			RowTemplate.Resizable = DataGridViewTriState.False;
 			SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			ShowCellToolTips = false;
