@@ -51,9 +51,18 @@ namespace GalviDex.Tests
         static readonly Exception Error = new InvalidOperationException("outer", new ArgumentException("inner cause"));
 
         /// <summary>
-        /// Runs the handler as Application.ThreadException does, before (WTIsReady false) or after
-        /// the program is ready. The open forms (at least one is shown) record and refuse the
-        /// application's exit request, so the test host keeps running.
+        /// The program's run of its main window.
+        /// </summary>
+        class App : Platform.LanriNorApp
+        {
+            public static void Run(Form window) => RunMainWindow(window);
+        }
+
+        /// <summary>
+        /// A timer's tick throws while a window runs as the program runs its main window, with the
+        /// program's handler on Application.ThreadException; the report comes before (WTIsReady false)
+        /// or after the program is ready, then the window runs on until it is closed. The open forms
+        /// record and refuse the application's exit request, so the test host keeps running.
         /// </summary>
         static bool HandleRequestsExit(bool wtIsReady, out List<string> shown, params string[] answers)
         {
@@ -67,12 +76,19 @@ namespace GalviDex.Tests
             bool wasReady = temp.WTIsReady;
             temp.WTIsReady = wtIsReady;
             using (var window = new Form())
+            using (var tick = new System.Windows.Forms.Timer { Interval = 1 })
             using (var boxes = new MessageBoxAnswers(answers))
             {
+                ThreadExceptionEventHandler report = new WTAppExceptionHandler("Something failed.").OnUIThreadException;
+                report += (_, __) => window.BeginInvoke((Action)window.Close);
+                tick.Tick += (_, __) => { tick.Stop(); throw Error; };
                 window.Show();
                 var forms = Application.OpenForms.Cast<Form>().ToList();
                 forms.ForEach(f => f.FormClosing += refuseExit);
-                new WTAppExceptionHandler("Something failed.").OnUIThreadException(null, new ThreadExceptionEventArgs(Error));
+                Application.ThreadException += report;
+                tick.Start();
+                App.Run(window);
+                Application.ThreadException -= report;
                 forms.ForEach(f => f.FormClosing -= refuseExit);
                 temp.WTIsReady = wasReady;
                 shown = boxes.Shown;

@@ -40,7 +40,7 @@ namespace GalviDex.Platform
 
                 if (!Start(arguments))
                     return 1;
-                Application.Run(MainAppForm);
+                RunMainWindow(MainAppForm);
                 return 0;
             }
             catch (Exception e)
@@ -91,6 +91,27 @@ namespace GalviDex.Platform
             WTForms.MainAppForm = mainForm;
             MainAppForm = mainForm;
             return true;
+        }
+
+        /// <summary>
+        /// Runs the main window until it is closed. Under Mono an exception thrown in a timer's tick
+        /// leaves Application.Run instead of reaching Application.ThreadException: it is reported the
+        /// same way, and the window runs on unless the report ended the program.
+        /// </summary>
+        protected static void RunMainWindow(Form mainForm)
+        {
+            do
+            {
+                try
+                {
+                    Application.Run(mainForm);
+                    return;
+                }
+                catch (Exception e)
+                {
+                    Application.OnThreadException(e);
+                }
+            } while (!mainForm.IsDisposed);
         }
 
         /// <summary>
