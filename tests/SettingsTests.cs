@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using GalviDex.Base;
 using GalviDex.Platform;
@@ -138,9 +137,8 @@ namespace GalviDex.Tests
                     window.Close();
                 }
                 Application.DoEvents();
-                // Closing saves the place in the background.
-                for (int i = 0; i < 100 && !(user.TryGetWindowSize(title, "frmSettingsWindow", out var size) && size == (321, 234)); i++)
-                    Thread.Sleep(50);
+                // Closing saves the place in the background; the shutdown writes the settings after that.
+                StorableWindow.PendingSave.Wait();
                 user.UAddr1 = "Main Street 1";
                 user.WriteToDB(DrabeRel.WTDP, userId);
                 Assert.Equal("Main Street 1", Scalar(DrabeRel.WTDP, "SELECT ValC FROM AppUserSettings WHERE Setting = 'UAddr1' AND AppUserId = @U", userId));

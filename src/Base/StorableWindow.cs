@@ -12,6 +12,11 @@ namespace GalviDex.Base
 		public const int DEFAULT_WIDTH = 640;
 		public const int DEFAULT_HEIGHT = 480;
 
+		/// <summary>
+		/// Done once every save that SaveWindow has started is done.
+		/// </summary>
+		public static Task PendingSave { get; private set; } = Task.CompletedTask;
+
 		public static void SaveRestoreWindow( this IStorableWindow w, bool saveOrRestore = false, bool enforceMdiPos = false )
 		{
 			// Does nothing in the designer or when no form is attached.
@@ -32,7 +37,7 @@ namespace GalviDex.Base
 
 			// Saving runs on a pool thread; the form's properties are read from there, after this
 			// method has returned.
-			Task.Run( ( ) =>
+			PendingSave = Task.WhenAll( PendingSave, Task.Run( ( ) =>
 			{
 				if ( w.StorableForm.Modal && w.StorableForm.StartPosition != FormStartPosition.Manual )
 					log.Trace( w.StorableForm.Name + ": saving form's position is skipped for modal form with FormStartPosition != Manual" );
@@ -44,7 +49,7 @@ namespace GalviDex.Base
 					SaveWindowSize( ApplicationProperties.ProductTitle, w );
 					SaveMaxWindowState( ApplicationProperties.ProductTitle, w );
 				}
-			} );
+			} ) );
 		}
 
 		public static void RestoreWindow( IStorableWindow w, bool enforceMdiPos = false )

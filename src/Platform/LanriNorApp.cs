@@ -144,6 +144,7 @@ namespace GalviDex.Platform
             log.Info("Shutting down");
             if (appUser != null)
             {
+                StorableWindow.PendingSave.Wait();
                 AppUserSettings.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
                 AppUserSelections.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
             }
