@@ -144,7 +144,8 @@ namespace GalviDex.Platform
             log.Info("Shutting down");
             if (appUser != null)
             {
-                StorableWindow.PendingSave.Wait();
+                // After the pending window save, whether it succeeded or not.
+                ((IAsyncResult)StorableWindow.PendingSave).AsyncWaitHandle.WaitOne();
                 AppUserSettings.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
                 AppUserSelections.GetInstance().WriteToDB(WTDP, appUser.AppUserId);
             }
