@@ -174,8 +174,7 @@ namespace GalviDex.Tests
         static frmJobMaster OpenJobMasterEditor(out Exception error)
         {
             WTForms.MainAppForm.Show();
-            var entry = WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
-                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "Job master");
+            var entry = MenuEntry("Job master");
             var before = Application.OpenForms.Cast<Form>().ToList();
             Exception thrown = null;
             System.Threading.ThreadExceptionEventHandler report = (_, e) => thrown = e.Exception;

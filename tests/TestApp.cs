@@ -51,6 +51,12 @@ namespace GalviDex.Tests
     public static class Ui
     {
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        /// <summary>
+        /// The main window's menu entry of that text.
+        /// </summary>
+        public static ToolStripMenuItem MenuEntry(string entry) =>
+            WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == entry);
     }
 
     [CollectionDefinition("App")]

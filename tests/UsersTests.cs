@@ -73,9 +73,6 @@ namespace GalviDex.Tests
             Application.DoEvents();
         }
 
-        static ToolStripMenuItem MenuEntry(string entry) =>
-            WTForms.MainAppForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == entry);
-
         static T OpenFromMenu<T>(string entry) where T : Form
         {
             ClickMenu(entry);
