@@ -47,7 +47,7 @@ namespace GalviDex.Tests
         {
             string caption = NewCaption();
             WTDP.ExecuteNonQuery(Insert, Names, new object[] { caption, 7 });
-            string from = $" FROM Commissions WHERE Caption = '{caption}'";
+            const string from = " FROM Commissions WHERE Nr = (SELECT MAX(Nr) FROM Commissions)";    // the row just inserted
 
             Assert.Equal(7, WTDP.GetScalar<int>("SELECT State" + from));
             Assert.Equal(-1, WTDP.GetScalar("SELECT AddressNr" + from, -1));

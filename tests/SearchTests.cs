@@ -164,9 +164,11 @@ namespace GalviDex.Tests
         public void AFilterControlLimitsTheEntitySearchToTheToolsOfTheActivePart()
         {
             int part = new Random().Next(1000000, 2000000), withPart = part + 1, other = part + 2;
-            WTDP.ExecuteNonQuery($"INSERT INTO Parts (ID) VALUES ({part})");
-            WTDP.ExecuteNonQuery($"INSERT INTO Tools (Nr, StockState) VALUES ({withPart}, 0), ({other}, 0)");
-            WTDP.ExecuteNonQuery($"INSERT INTO ToolParts (ToolNr, Pos, PartID) VALUES ({withPart}, 1, {part})");
+            string[] names = { "@P", "@W", "@O" };
+            var values = new object[] { part, withPart, other };
+            WTDP.ExecuteNonQuery("INSERT INTO Parts (ID) VALUES (@P)", names, values);
+            WTDP.ExecuteNonQuery("INSERT INTO Tools (Nr, StockState) VALUES (@W, 0), (@O, 0)", names, values);
+            WTDP.ExecuteNonQuery("INSERT INTO ToolParts (ToolNr, Pos, PartID) VALUES (@W, 1, @P)", names, values);
             var active = ActiveEntity<Part>.KeyValue;
             ActiveEntity<Part>.KeyValue = part;
             var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Tool).SwitchTo(SearchMode.Selection))
@@ -193,7 +195,7 @@ namespace GalviDex.Tests
         [Fact]
         public void DetailsOfASearchOpenTheEditorOfItsEntityWhereTheProgramHasOne()
         {
-            WTDP.ExecuteNonQuery($"INSERT INTO Tools (Nr, StockState) VALUES ({new Random().Next(2000000, 3000000)}, 0)");
+            WTDP.ExecuteNonQuery("INSERT INTO Tools (Nr, StockState) VALUES (@Nr, 0)", new[] { "@Nr" }, new object[] { new Random().Next(2000000, 3000000) });
             var master = new JobMaster { Name = "Details " + tag };
             master.DBInsert();
             var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Tool).SwitchTo(SearchMode.Browse));
@@ -223,9 +225,9 @@ namespace GalviDex.Tests
         public void ACatalogLimitsTheEntitySearchAndTheTextFilterStillApplies()
         {
             int owner = new Random().Next(1000, 30000), inCatalog = owner * 10, other = inCatalog + 1, outside = inCatalog + 2;
-            WTDP.ExecuteNonQuery($"INSERT INTO Owner (Nr, OName) VALUES ({owner}, 'Catalog {tag}')");
-            WTDP.ExecuteNonQuery($"INSERT INTO Groups (ID, Name1) VALUES ({owner}, 'Mills')");
-            WTDP.ExecuteNonQuery($"INSERT INTO Masks (Nr, Code) VALUES ({owner}, 'M')");
+            WTDP.ExecuteNonQuery("INSERT INTO Owner (Nr, OName) VALUES (@O, @Name)", new[] { "@O", "@Name" }, new object[] { owner, "Catalog " + tag });
+            WTDP.ExecuteNonQuery("INSERT INTO Groups (ID, Name1) VALUES (@O, 'Mills')", new[] { "@O" }, new object[] { owner });
+            WTDP.ExecuteNonQuery("INSERT INTO Masks (Nr, Code) VALUES (@O, 'M')", new[] { "@O" }, new object[] { owner });
             WTDP.ExecuteNonQuery("INSERT INTO Parts (ID, OwnerNr, GroupID, MaskNr, KeyWord) VALUES (@A, @O, @O, @O, 'Fräser 10'), (@B, @O, @O, @O, 'Bohrer 10'), (@C, 0, @O, @O, 'Fräser 12')",
                 new[] { "@A", "@B", "@C", "@O" }, new object[] { inCatalog, other, outside, owner });
             var search = DrabeRel.DxSearchLocator.Get(DXEntitySearchContextProvider.Instance.GetEntitySearchContext(SearchContext.Part).SwitchTo(SearchMode.Selection))
