@@ -32,7 +32,7 @@ namespace GalviDex.Tests
         /// Puts a stand-in for another program at path: a script that writes the arguments it was
         /// started with to path + ".args", which is returned.
         /// </summary>
-        static string StandIn(string path)
+        internal static string StandIn(string path)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "#!/bin/sh\nprintf '%s\\n' \"$*\" > \"$0.args\"\n");
@@ -44,7 +44,7 @@ namespace GalviDex.Tests
         /// <summary>
         /// The arguments a stand-in got; waits for one the launcher did not wait for.
         /// </summary>
-        static string ArgumentsOf(string argsFile)
+        internal static string ArgumentsOf(string argsFile)
         {
             for (int i = 0; i < 100 && !(File.Exists(argsFile) && new FileInfo(argsFile).Length > 0); i++)
                 Thread.Sleep(100);
@@ -102,9 +102,10 @@ namespace GalviDex.Tests
                     foreach (var p in Directory.GetFiles(root, f + "*"))
                         File.Delete(p);
             }
-            // A program that cannot be started is reported with its command line
-            var e = Assert.Throws<DrabeRelException>(() => AppLauncher.Launch(Path.Combine(root, "missing.exe"), "/x", true, false));
-            Assert.Contains("'/x'", e.Message);
+            // A program that cannot be started is reported with its path, but not with its command line, which may hold a password
+            var e = Assert.Throws<DrabeRelException>(() => AppLauncher.Launch(Path.Combine(root, "missing.exe"), "-U sa -P secret", true, false));
+            Assert.Contains("missing.exe'", e.Message);
+            Assert.DoesNotContain("secret", e.Message);
         }
 
         [WTLanguageInfo("LT9")]

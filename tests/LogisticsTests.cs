@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.IO;
 using GalviDex.Base;
 using GalviDex.Base.Data;
 using GalviDex.Business.Interfaces;
@@ -411,8 +412,17 @@ namespace GalviDex.Tests
             Assert.NotNull(external.TransEnd(model, 4, "from the stock program"));
             Assert.Equal(4, WTAccount.PartsAvailableInAccount(stock, part));
 
-            var error = Assert.Throws<DrabeRelException>(() => external.StartExternalStockApp(model.Action, "4", "5"));
-            Assert.Contains("WTXSB7.exe' with ' /L3 /R /P /T /UNr" + unr + " /MID /UID" + uid + " /Amount4 /ActionType5'", error.Message);
+            string args = ExternalTests.StandIn(Path.Combine(WTIO.DrabeRelRootDirectory, "WTXSB7.exe"));
+            try
+            {
+                external.StartExternalStockApp(model.Action, "4", "5");
+                Assert.Equal("/L3 /R /P /T /UNr" + unr + " /MID /UID" + uid + " /Amount4 /ActionType5", ExternalTests.ArgumentsOf(args));
+            }
+            finally
+            {
+                foreach (var f in Directory.GetFiles(WTIO.DrabeRelRootDirectory, "WTXSB7.exe*"))
+                    File.Delete(f);
+            }
         }
 
         [Fact]

@@ -86,6 +86,8 @@ namespace GalviDex.Tests
             int mill = AddMachine("Mill "), lathe = AddMachine("Lathe ");
             var search = MachineSearch.GetInstance(EntityContext.Machine);
             var session = TempSettings.GetInstance().WTGUID;
+            string dir = System.IO.Path.Combine(WTIO.DrabeRelRootDirectory, "WT-Reporting");
+            ExternalTests.StandIn(System.IO.Path.Combine(dir, "WT-Reporting.exe"));
             try
             {
                 search.Show();
@@ -101,15 +103,16 @@ namespace GalviDex.Tests
                     // The ids wait for the reporting program in this session's rows of the id list.
                     var ids = WTDP.FillDataTable("SELECT ID FROM WTDIDList WHERE WTGUID = @G ORDER BY ID", new[] { "@G" }, new object[] { guid });
                     Assert.Equal(new long[] { Math.Min(mill, lathe), Math.Max(mill, lathe) }, ids.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
-                    // The reporting program is another program; where it is missing, the launcher names it and the report.
-                    if (error != null)
-                        Assert.Contains($"/report:\"{ReportTreeLocations.MachineTypes}\"", error.InnerException.Message);
+                    // The reporting program is started on the report.
+                    Assert.Null(error);
+                    Assert.Contains($"/report:\"{ReportTreeLocations.MachineTypes}\"", (string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\LanriNor\WT-Reporting", "CommandLine", null));
                 }
             }
             finally
             {
                 search.Close();
                 TempSettings.GetInstance().WTGUID = session;
+                System.IO.Directory.Delete(dir, true);
             }
         }
 

@@ -61,8 +61,8 @@ namespace GalviDex.Base
                     if (runAsAccessApp)
                         appLaunch.StartInfo.Arguments = "/cmd " + appLaunch.StartInfo.Arguments;
 
-                    log.Info("Starting '{0}' with '{1}' within working directory '{2}'{3}{4}",
-                        appPath, appLaunch.StartInfo.Arguments, appLaunch.StartInfo.WorkingDirectory,
+                    log.Info("Starting '{0}' within working directory '{1}'{2}{3}",
+                        appPath, appLaunch.StartInfo.WorkingDirectory,
                         runAsAccessApp ? " as Access application" : "",
                         waitForExit ? " and waiting for exit" : "");
                     appLaunch.Start();
@@ -73,10 +73,10 @@ namespace GalviDex.Base
                 catch (Exception ex)
                 {
                     // Any start failure, including a missing file, surfaces as
-                    // DrabeRelException with the path and command line. Callers that check
+                    // DrabeRelException with the path. Callers that check
                     // AppFileExists first avoid this.
                     throw new DrabeRelException(
-                        "WTAppLauncher: an error has occured when trying to launch '" + appPath + "' with '" + cmdLine + "', see inner exception for details",
+                        "WTAppLauncher: an error has occured when trying to launch '" + appPath + "', see inner exception for details",
                         ex);
                 }
 
