@@ -159,6 +159,8 @@ namespace GalviDex.Tests
             string dir = Path.Combine(StartedApp.Dir, "Plugins");
             Directory.CreateDirectory(dir);
             File.Copy(typeof(TestPlugin).Assembly.Location, Path.Combine(dir, "TestPlugin.dll"), true);
+            // A library that is no assembly, such as a native one, is skipped and ends neither the scan nor the start
+            File.WriteAllText(Path.Combine(dir, "Native.dll"), "no assembly");
             try
             {
                 new PluginsLoader().LoadPluginTypes(typeof(ICustomDataControl));    // as the start does

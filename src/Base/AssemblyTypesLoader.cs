@@ -47,9 +47,18 @@ namespace GalviDex.Base
                 foreach (var fileInfo in dirInfo.EnumerateFiles(DllFilenamePattern, SearchOption.TopDirectoryOnly))
                 {
                     log.Info($"Loading {fileInfo.FullName}");
-                    // A load failure throws here, during the foreach in LoadPluginTypes and
-                    // outside its try block, so it ends the whole scan.
-                    yield return Assembly.LoadFile(fileInfo.FullName);
+                    // A load failure is logged and only this file is skipped.
+                    Assembly loadedAsm;
+                    try
+                    {
+                        loadedAsm = Assembly.LoadFile(fileInfo.FullName);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error($"Unable to load {fileInfo.FullName}", ex);
+                        continue;
+                    }
+                    yield return loadedAsm;
                 }
 
                 yield break;
@@ -127,7 +136,7 @@ namespace GalviDex.Base
                 return new List<T>();
             }
             return ImplementingTypesDict[typeof(T)]
-            .Where(t => !t.ContainsGenericParameters && !t.IsInterface)
+            .Where(t => !t.ContainsGenericParameters && !t.IsInterface && !t.IsAbstract)
             .Select(t => (T)Activator.CreateInstance(t)).ToList();
         }
 
