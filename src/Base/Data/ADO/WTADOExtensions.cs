@@ -78,10 +78,10 @@ namespace GalviDex.Base.Data.ADO
         }
 
         /// <summary>
-        /// Milliseconds already spent retrying the current delete. It is static, so all callers and
-        /// threads share it.
+        /// Milliseconds already spent retrying the current delete. Each thread keeps its own count.
         /// </summary>
-        private static int TotalDeleteWaitTime = 0;
+        [ThreadStatic]
+        private static int TotalDeleteWaitTime;
      
         private static void RemoveLinkedTable(Catalog targetADOXCatalog, string linkName)
         {
@@ -104,7 +104,10 @@ namespace GalviDex.Base.Data.ADO
                     TotalDeleteWaitTime = 0;
                 }
                 else
+                {
+                    TotalDeleteWaitTime = 0;
                     throw;
+                }
             }
         }
 
