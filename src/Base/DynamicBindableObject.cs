@@ -162,7 +162,7 @@ namespace GalviDex.Base
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
             var propertyDescriptors =
-                (from property in properties select new BindableObjectPropertyDescriptor(property.Key, CustomDataPropertyDescriptors?[property.Key].PropertyType)).Cast<PropertyDescriptor>()
+                (from property in properties select new BindableObjectPropertyDescriptor(property.Key, CustomDataPropertyDescriptors != null && CustomDataPropertyDescriptors.ContainsKey(property.Key) ? CustomDataPropertyDescriptors[property.Key].PropertyType : null)).Cast<PropertyDescriptor>()
                 .ToArray();
             var pdc = new PropertyDescriptorCollection(propertyDescriptors);
             return pdc;
