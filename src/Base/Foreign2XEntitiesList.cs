@@ -34,7 +34,7 @@ namespace GalviDex.Base
         public object LoadIfParentChanged(int pId1, int pId2)
         {
             // Reloads when either id differs. An identical pair keeps the current items.
-            if (ParentId != pId1 || ParentId2 != pId2) { Load(pId1, pId2); return this; }
+            if (!loadedForParent || ParentId != pId1 || ParentId2 != pId2) { Load(pId1, pId2); return this; }
             return this;
         }
     }

@@ -28,7 +28,7 @@ namespace GalviDex.Base
         public object LoadIfParentChanged(int pId1, int pId2, int pId3)
         {
             // A change in any one of the three ids triggers a reload.
-            if (ParentId != pId1 || ParentId2 != pId2 || ParentId3 != pId3) { Load(pId1, pId2, pId3); return this; }
+            if (!loadedForParent || ParentId != pId1 || ParentId2 != pId2 || ParentId3 != pId3) { Load(pId1, pId2, pId3); return this; }
             return this;
         }
 

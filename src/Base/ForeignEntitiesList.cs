@@ -27,6 +27,8 @@ namespace GalviDex.Base
 
         protected String RefKeyName { get; set; }
 
+        protected bool loadedForParent;
+
 
         /// <summary>
         /// Loads data from the database to the list for the given parent.
@@ -35,6 +37,7 @@ namespace GalviDex.Base
         public object Load(int pId)
         {
             ParentId = pId;
+            loadedForParent = true;
             // Parent id 0 means no parent. The list is cleared without a query, and DataLoaded is
             // not raised.
             if (ParentId != 0) { Load(); } else { Clear(); }
@@ -45,7 +48,7 @@ namespace GalviDex.Base
         {
             // When the id is the same, the items already loaded are kept even if the table has
             // changed since.
-            if (this.ParentId != pId) { Load(pId); }
+            if (!loadedForParent || this.ParentId != pId) { Load(pId); }
             return this;
         }
 
