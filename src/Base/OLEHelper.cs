@@ -36,7 +36,7 @@ namespace GalviDex.Base
 				throw new OLEHelperException("The provided byte array is not an OLE Paintbrush object");
 
 			// Search for 'BM' index in the header, not entirely correct, but last resort...
-            string headerMarker = Encoding.ASCII.GetString(OLEObj, oleSize, 512);
+            string headerMarker = Encoding.ASCII.GetString(OLEObj, oleSize, Math.Min(512, OLEObj.Length - oleSize));
             int bitmapBegin = headerMarker.IndexOf("BM");
 
 			// Check if the bitmap marker (BM) was found.
