@@ -7,7 +7,7 @@ namespace GalviDex.Base
 {
     [SuppressMessage("ReSharper", "ClassCanBeSealed.Global")]
     public class PropertyComparer<T> : IComparer<T> {
-        readonly System.Collections.IComparer comparer;
+        System.Collections.IComparer comparer;
         PropertyDescriptor propertyDescriptor;
         int reverse;
 
@@ -27,6 +27,8 @@ namespace GalviDex.Base
         }
 
         private void SetPropertyDescriptor(PropertyDescriptor descriptor){
+            if (descriptor.PropertyType != propertyDescriptor.PropertyType)
+                comparer = (System.Collections.IComparer)typeof(Comparer<>).MakeGenericType(descriptor.PropertyType).InvokeMember("Default", BindingFlags.Static | BindingFlags.GetProperty | BindingFlags.Public, null, null, null);
             this.propertyDescriptor = descriptor;
         }
 
@@ -36,8 +38,8 @@ namespace GalviDex.Base
         }
 
         /// <summary>
-        /// Lets one comparer be reused for a new column and direction without rebuilding the type
-        /// comparer.
+        /// Lets one comparer be reused for a new column and direction, rebuilding the type
+        /// comparer only when the property type changes.
         /// </summary>
         public void SetPropertyAndDirection(PropertyDescriptor descriptor, ListSortDirection direction){
             SetPropertyDescriptor(descriptor);
