@@ -32,7 +32,7 @@ namespace GalviDex.Base
 			if (srvname.Length == 0 || srvname == machineName) // make server name local explicitly, even if ""
 				srvname = machineName;
 			else if (srvname.Contains(".") || srvname.Contains("(local)") || srvname.Contains("localhost")) // or if . or (local) because foreign machine and default instance are different things.
-				srvname = srvname.Replace(".", machineName).Replace("(local)", machineName).Replace("localhost", machineName);
+				srvname = (srvname == "." || srvname.StartsWith(@".\") ? machineName + srvname.Substring(1) : srvname).Replace("(local)", machineName).Replace("localhost", machineName);
 			else if (!srvname.Contains("\\")) // if no dot or slash appears in an actual name, need to add local machine name.
 				srvname = machineName + @"\" + srvname;
 
