@@ -56,7 +56,7 @@ namespace GalviDex.Base.UI.Controls
         /// </summary>
         private void SetLink( string link )
         {
-            string prevLink = FileLink;
+            string prevLink = lnkLink.Text;
             link = link?.Trim() ?? string.Empty;
             lnkLink.Text = txtLink.Text = link;
             lnkLink.Links.Clear();
