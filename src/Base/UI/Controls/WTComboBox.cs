@@ -826,15 +826,16 @@ namespace GalviDex.Base.UI.Controls {
                         }
                         else if (value < listBox.Items.Count)
                         {
-                            _selectedIndex = listBox.SelectedIndex = value;
+                            _selectedIndex = value;
+                            listBox.SelectedIndex = value;
                             SetText(listBox.GetItemText(listBox.SelectedItem));
                         }
 
                         SetBackColorInternal();
 
-                        // Raised only when the list's index differs from the index held before, so
+                        // Raised only when the held index differs from the index held before, so
                         // clearing an already-cleared list raises nothing.
-                        if (index != listBox.SelectedIndex)
+                        if (index != _selectedIndex)
                         {
                             OnSelectedIndexChanged(EventArgs.Empty);
                         }
