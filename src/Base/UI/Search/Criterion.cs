@@ -341,6 +341,8 @@ namespace GalviDex.Base.UI.Search
             base.Reset();
         }
 
+        public override bool HasValue => EnabledAndNotEmpty;
+
         public override void Set(object valueExpression)
         {
             // A null value filters for missing values with " IS NULL" instead of clearing the
@@ -467,7 +469,7 @@ namespace GalviDex.Base.UI.Search
         public override bool HasValue => !All;  // value is optional for this type of critrion. if user doesn't enter value, automatically > 0 criterion is applied
 
 
-        public override string FilterString=> (base.HasValue) ? base.FilterString : Name + " > 0";
+        public override string FilterString=> (!HasValue) ? "" : (base.HasValue) ? base.FilterString : Name + " > 0";
     }
 
     public class FloatTextCriterion: NumericTextCriterion
