@@ -65,7 +65,7 @@ namespace GalviDex.Base.UI.Search
 
         public void SaveAppUserSelection()
         {
-            if (AppUserSelectionOperationsEnabled && SelPropertyName.Length > 0)
+            if (AppUserSelectionOperationsEnabled && !string.IsNullOrEmpty(SelPropertyName))
             {
                 log.Debug("Saving AppUserSelection value: {0}={1}", SelPropertyName, this.Checked);
                 AUSel.SetSetting(SelPropertyName, Checked);
@@ -74,7 +74,7 @@ namespace GalviDex.Base.UI.Search
 
         public void RestoreAppUserSelection()
         {
-            if (AppUserSelectionOperationsEnabled && SelPropertyName.Length > 0)
+            if (AppUserSelectionOperationsEnabled && !string.IsNullOrEmpty(SelPropertyName))
                 try
                 {
                     // we should remember this to perform necessary action further
