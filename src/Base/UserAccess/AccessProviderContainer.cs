@@ -33,7 +33,12 @@ namespace GalviDex.Base.UserAccess
 				{
 					continue;
 				}
-				isAllowed = GetIsAllowed();
+				bool newState = GetIsAllowed();
+				if (isAllowed ^ newState)
+				{
+					isAllowed = newState;
+					FireIsAllowedChanged(isAllowed);
+				}
 				accessProvider.IsAllowedChanged += HandleAllowedChanged;
 			}
 		}
