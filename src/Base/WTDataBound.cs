@@ -977,7 +977,7 @@ namespace GalviDex.Base
 		/// <returns>An integer starting key value of a table with a given name in database, or zero (0) if no records found.</returns>
 		private static int GetMaxNr(WTDataProvider wtdp, string tableName, string keyName = "Nr", bool returnZeroIfNoRecords = true)
 		{
-			int? maxNrPlusOne = GetSomeNr(tableName, keyName, selectString: "MAX({0})");
+			int? maxNrPlusOne = GetKey(wtdp, "SELECT MAX(" + keyName + ") FROM " + tableName + ";", raiseExceptionIfNotFound: false);
 			return (maxNrPlusOne is null) ?
 				(returnZeroIfNoRecords ? 0 : throw new WTRecordNotFoundException()) : (int)maxNrPlusOne;
 		}
@@ -1241,7 +1241,7 @@ namespace GalviDex.Base
             string cmdTxt = cmd.CommandText;
             cmd.CommandText = ReplaceFields(cmdTxt, fieldsString);
             AssignValuesToSelectParameters(cmd);
-            DataTable dataTable = WTDataProvider.GetDefaultInstance().FillDataTable(cmd);
+            DataTable dataTable = WTDP.FillDataTable(cmd);
             return dataTable.Rows.Count == 0 ? null : dataTable.Rows[0];
         }
 
@@ -1294,7 +1294,7 @@ namespace GalviDex.Base
 				if (nr != entityBackProp.Nr) {
 					entityBackProp.Nr = nr.Value;
 					entityBackProp.WTDP = wtdp ?? WTDataProvider.WTDP;
-                    fillDataProc(entityBackProp);
+                    entityBackProp = fillDataProc(entityBackProp);
 				}
 			}
 			return entityBackProp;
