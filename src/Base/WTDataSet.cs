@@ -50,11 +50,17 @@ namespace GalviDex.Base
                 else
                 {
                     conn = WTDataProvider.GetDefaultInstance().GetConnection();
-                    DataAdapter.SelectCommand.Connection = conn;
-                    DataAdapter.Fill(DataSet, "WTTable");
-                    // This is skipped when Fill throws, so the borrowed connection is not released
-                    // on failure.
-                    WTDataProvider.GetDefaultInstance().ReleaseConnection(conn);
+                    try
+                    {
+                        DataAdapter.SelectCommand.Connection = conn;
+                        DataAdapter.Fill(DataSet, "WTTable");
+                    }
+                    finally
+                    {
+                        // This runs even when Fill throws, so the borrowed connection is released
+                        // on failure too.
+                        WTDataProvider.GetDefaultInstance().ReleaseConnection(conn);
+                    }
                 }
             }
             catch (SystemException ex)
