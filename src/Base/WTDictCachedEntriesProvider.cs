@@ -33,34 +33,37 @@ namespace GalviDex.Base
             var key = application + obj + name;
             var key2 = key.ToUpper(); 
 
-            if (Entries.TryGetValue(key2, out IWTLangEntryData entry))
-                return entry;
-
-            
-            if (missingKeys.Contains(key2))
-                return WTLanguageEntry.Empty;
-
-
-            // Once the application's entries are loaded, a key that is still missing is recorded
-            // and answered as empty from then on.
-            if (allAppsLoaded || loadedAppPrefixes.Contains(application))
+            lock (prefetchLock)
             {
-                missingKeys.Add(key2);
-                return WTLanguageEntry.Empty;
-            }
-            else if (!allAppsLoaded)
-            {
-                // The load marks the application as loaded, so the recursive call ends in one of
-                // the branches above.
-                LoadEntries(application);
-                return GetWTLanguageEntry(application, obj, name);
+                if (Entries.TryGetValue(key2, out IWTLangEntryData entry))
+                    return entry;
+
+                
+                if (missingKeys.Contains(key2))
+                    return WTLanguageEntry.Empty;
+
+
+                // Once the application's entries are loaded, a key that is still missing is recorded
+                // and answered as empty from then on.
+                if (allAppsLoaded || loadedAppPrefixes.Contains(application))
+                {
+                    missingKeys.Add(key2);
+                    return WTLanguageEntry.Empty;
+                }
+                else if (!allAppsLoaded)
+                {
+                    // The load marks the application as loaded, so the recursive call ends in one of
+                    // the branches above.
+                    LoadEntries(application);
+                    return GetWTLanguageEntry(application, obj, name);
+                }
             }
 
             throw new System.NotImplementedException("This must not ever happen");
         }
 
 
-        public bool IsEmpty => !Entries.Any();
+        public bool IsEmpty { get { lock (prefetchLock) return !Entries.Any(); } }
 
         /// <summary>
         /// A duplicate key, once upper-cased, makes Dictionary.Add throw, and the entries added
