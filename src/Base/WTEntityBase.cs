@@ -684,12 +684,12 @@ namespace GalviDex.Base
         protected override string[] GetUpdateParamNames(string[] updateProps = null)
         {
             // KeyName goes to the end
-            var pars = new List<string>(GetUpdateFields(updateProps));
+            var pars = new List<string>(GetUpdateFields(updateProps?.Where(p => Contains(p) && !IsReadOnly(p)).ToArray()));
             // The key parameters are appended in KeyNames order, the same order as the AND terms
             // in the WHERE clause.
             pars.AddRange(KeyNames);
-            // GetDBUpdatableProperties is not applied here as it is in the base class, so an
-            // explicit list keeps its read-only props.
+            // As in the base class, an explicit list is filtered to known, non-read-only props
+            // before the fields are taken.
             return pars.Select(fName => fName.UnwrapSquareBrackets()).ToArray();
         }
     }
