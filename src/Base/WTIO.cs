@@ -139,7 +139,7 @@ namespace GalviDex.Base
             var result = File.Exists(Path.Combine(ApplicationRootDirectory, "LanriNor.exe"))
                 ? ApplicationRootDirectory
                 : Path.GetDirectoryName(Registry.GetValue(@"HKEY_CURRENT_USER\Software\LanriNor\LanriNor", "WTInstallDir",
-                    ApplicationRootDirectory).ToString()) + Path.DirectorySeparatorChar;
+                    null)?.ToString() ?? Path.Combine(ApplicationRootDirectory, "LanriNor.exe")) + Path.DirectorySeparatorChar;
             log.Info($"Assigning DrabeRelRootDirectory={result}");
             return result;
         });
@@ -166,7 +166,7 @@ namespace GalviDex.Base
         private static readonly Lazy<string> applicationDataRootDirectoryLazy = new Lazy<string>(() =>
         {
             // The AppData file, when present, holds the data root path as its whole text, read
-            // without trimming.
+            // with surrounding whitespace trimmed.
             var rootDir = ApplicationRootDirectory;
             var appDataFile = Path.Combine(rootDir, "AppData");
             var appDataFileExists = File.Exists(appDataFile);
@@ -174,7 +174,7 @@ namespace GalviDex.Base
                 ? "Assigning ApplicationDataRootDirectory from AppData file"
                 : $"AppData file is not found in '{rootDir}', assigning ApplicationDataRootDirectory to ApplicationRootDirectory");
             var result = appDataFileExists
-                ? File.ReadAllText(appDataFile)
+                ? File.ReadAllText(appDataFile).Trim()
                 : rootDir;
             log.Info($"Assigning ApplicationDataRootDirectory={result}");
             return result;
