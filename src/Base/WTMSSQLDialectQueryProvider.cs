@@ -262,8 +262,8 @@ ORDER  BY Tools.Nr, ToolParts.Pos;", 25.4f.ToInvariantString(), toolNr, toolNr);
                             INNER JOIN JobDuplos jd ON jd.JobId = j.Id
                             INNER JOIN ToolDuplos td ON td.Id = jd.DuploId
                             INNER JOIN Tools t ON t.Nr = td.ToolNr
-                            INNER JOIN Locations prv_l ON prv_l.LocationId = td.PrevLoc
-                            INNER JOIN Locations cur_l ON cur_l.LocationId = td.CurLoc
+                            LEFT JOIN Locations prv_l ON prv_l.LocationId = td.PrevLoc
+                            LEFT JOIN Locations cur_l ON cur_l.LocationId = td.CurLoc
                             LEFT JOIN Locations prv_up_l ON prv_up_l.LocationId = prv_l.UpLocationId
                             LEFT JOIN Locations cur_up_l ON cur_up_l.LocationId = cur_l.UpLocationId
                             LEFT JOIN (SELECT sub_td.Id, sub_jd.JobId, sub_td.ToolNr, sub_td.DuploNr

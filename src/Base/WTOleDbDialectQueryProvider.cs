@@ -227,8 +227,8 @@ ORDER  BY Tools.Nr,ToolParts.Pos;";
                         INNER JOIN JobDuplos AS jd ON jd.JobId = j.Id)
                         INNER JOIN ToolDuplos AS td ON td.Id = jd.DuploId) 
                         INNER JOIN Tools AS t ON t.Nr = td.ToolNr) 
-                        INNER JOIN Locations AS prv_l ON prv_l.LocationId = td.PrevLoc)
-                        INNER JOIN Locations AS cur_l ON cur_l.LocationId = td.CurLoc)
+                        LEFT OUTER JOIN Locations AS prv_l ON prv_l.LocationId = td.PrevLoc)
+                        LEFT OUTER JOIN Locations AS cur_l ON cur_l.LocationId = td.CurLoc)
                         LEFT OUTER JOIN Locations AS prv_up_l ON prv_up_l.LocationId = prv_l.UpLocationId)
                         LEFT OUTER JOIN Locations AS cur_up_l ON cur_up_l.LocationId = cur_l.UpLocationId)
                         LEFT OUTER JOIN (
