@@ -38,8 +38,8 @@ namespace GalviDex.Base
 
             NativeMethods.IsWow64Process(NativeMethods.GetCurrentProcess(), out var isWow64);
             // A nonzero flag means a 32-bit process under WOW64 on a 64-bit OS. A native 64-bit
-            // process reports 0, so this does not tell whether the process itself is 64-bit.
-            return isWow64 != 0;
+            // process reports 0, so that case is covered by IsX64.
+            return IsX64 || isWow64 != 0;
         }
 
         /// <summary>
