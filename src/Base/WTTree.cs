@@ -14,9 +14,9 @@ namespace GalviDex.Base
 
         public WTTree<T> GetThisOrParent(Func<T, bool> parentCriteria)
         {
-            // Walks upward to the first node that meets the criteria. If none does, the root calls
-            // a null Parent and throws.
-            return parentCriteria(Value) ? this : Parent.GetThisOrParent(parentCriteria);
+            // Walks upward to the first node that meets the criteria. If none does, returns
+            // null.
+            return parentCriteria(Value) ? this : Parent?.GetThisOrParent(parentCriteria);
         }
 
         protected WTTree<T> Root => IsRoot ? this : Parent.Root;
