@@ -20,15 +20,14 @@ namespace GalviDex.Base
         }
 
         /// <summary>
-        /// The handle is the main window of the process, not of the form passed in. Only the type
-        /// and title come from the form.
+        /// The handle, type and title all come from the form passed in.
         /// </summary>
         public static WindowDescriptor GetWindowDescriptor(Form form)
         {
-            // This local is never read.
-            IntPtr hWnd = IntPtr.Zero;
+            // Handle of the form itself.
+            IntPtr hWnd = form.Handle;
             Process proc = Process.GetCurrentProcess();
-            return new WindowDescriptor(proc.MainWindowHandle, form.GetType(), form.Text);
+            return new WindowDescriptor(hWnd, form.GetType(), form.Text);
         }
     }
 
