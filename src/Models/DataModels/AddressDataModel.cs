@@ -28,13 +28,13 @@ namespace GalviDex.Models.DataModels
         public string Caption
         {
             get => _caption;
-            // Every assignment also accepts the new caption as the original, so ResetCaption only
-            // returns to the last value that was set.
+            // The first assignment is accepted as the original caption; later ones are kept until
+            // AcceptCaption is called, so ResetCaption can return to it.
             set
             {
                 _caption = value;
                 NotifyPropertyChanged("Caption");
-                AcceptCaption();
+                if (_originCaption == null) AcceptCaption();
             }
         }
         /// <summary>

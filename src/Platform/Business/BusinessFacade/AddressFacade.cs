@@ -133,7 +133,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
             {
                 AddressDataModel address = addressModel.CurrentAddress;
 
-                return _addressService.SaveAddress(
+                bool saved = _addressService.SaveAddress(
                     address.Nr, 
                     address.Caption,
                     address.Address,
@@ -142,6 +142,8 @@ namespace GalviDex.Platform.Business.BusinessFacade
                     address.EMail,
                     address.Text,
                     address.Rem) > 0;
+                if (saved) address.AcceptCaption();
+                return saved;
             }
             // On a failed validation the list is reloaded, which drops any unsaved edits in the
             // bound list.
