@@ -39,7 +39,7 @@ namespace GalviDex.Models
                 IsPrinterTextboxReadOnly = CurrentJobMaster.UseDefaultPrinter || HasNoWritePermission;
                 IsUnloadReportReadOnly = !CurrentJobMaster.AutoUnload || HasNoWritePermission;
 
-                IsUnloadReportButtonEnabled = !IsUnloadReportReadOnly;
+                NotifyPropertyChanged(nameof(IsUnloadReportButtonEnabled));
             }
         }
 
@@ -56,7 +56,7 @@ namespace GalviDex.Models
                 case nameof(JobMasterDataModel.AutoUnload):
                 {
                     IsUnloadReportReadOnly = !CurrentJobMaster.AutoUnload || HasNoWritePermission;
-                    IsUnloadReportButtonEnabled = !IsUnloadReportReadOnly;
+                    NotifyPropertyChanged(nameof(IsUnloadReportButtonEnabled));
                     break;
                 }
             }
