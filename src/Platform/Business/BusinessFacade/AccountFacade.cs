@@ -407,19 +407,23 @@ namespace GalviDex.Platform.Business.BusinessFacade
             // This flag blocks LoadAction and nested UpdateAction calls while the save and its
             // change notifications run.
             skipActionChangeProcessing = true;
-
-            WTEntities.Action action = new Platform.WTEntities.Action(DrabeRel.WTDP, GetActiveAction().Value);
-            action.FillData(false);
-            Mapper.Map(model, action);
-            // Observers are notified only when the update changed at least one row.
-            if (action.DBUpdate() > 0)
+            try
             {
-                EntityChangeObserver.NotifyDataChange(EntityContext.Action, action, (int)model.Nr, UpdateMode.UpdateAny);
-                EntityChangeObserver.NotifyDataChange(EntityContext.SitePart, model, action.PartID, UpdateMode.ById);
+                WTEntities.Action action = new Platform.WTEntities.Action(DrabeRel.WTDP, GetActiveAction().Value);
+                action.FillData(false);
+                Mapper.Map(model, action);
+                // Observers are notified only when the update changed at least one row.
+                if (action.DBUpdate() > 0)
+                {
+                    EntityChangeObserver.NotifyDataChange(EntityContext.Action, action, (int)model.Nr, UpdateMode.UpdateAny);
+                    EntityChangeObserver.NotifyDataChange(EntityContext.SitePart, model, action.PartID, UpdateMode.ById);
+                }
             }
-            // The flag is not reset if mapping or the update throws, and in that case later loads
-            // and updates are skipped.
-            skipActionChangeProcessing = false;
+            finally
+            {
+                // The flag is reset even if mapping or the update throws.
+                skipActionChangeProcessing = false;
+            }
         }
 
         public void UpdateDebitOnPlannedPurchase(ActionModel model)
