@@ -30,6 +30,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
             // Events are turned back on before the adds, so each added item raises its own change
             // event.
             actionModel.Addresses.RaiseListChangedEvents = true;
+            actionModel.Addresses.ResetBindings();
             foreach (var address in LoadAddresses())
             {
                 actionModel.Addresses.Add(address);
