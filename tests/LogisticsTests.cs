@@ -280,6 +280,8 @@ namespace GalviDex.Tests
             var select = Service<IBookingService>();
             var selection = select.GetModel();
             select.FillData(selection);
+            select.FillData(selection);   // a refresh shows each commission once
+            Assert.Single(selection.VisibleCommissionItems, c => c.Nr == commission);
             Assert.Equal(supplier, selection.CommissionItems.Single(c => c.Nr == commission).AddressesCaption);
             select.SetActiveCommission(selection, commission);
 

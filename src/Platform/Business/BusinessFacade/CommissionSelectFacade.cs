@@ -42,9 +42,10 @@ namespace GalviDex.Platform.Business.BusinessFacade
                 source = WTDP.FillDataTable(sql, new string[] { "@State", "@AccountToType" }, 
                     new object[] { WTEntities.CommissionStates.Active, WTEntities.WTAccountTypes.Ordered });
                 
-                // Clears only CommissionItems; VisibleCommissionItems is not cleared here, so
-                // calling this twice leaves duplicates in it.
+                // Clears both CommissionItems and VisibleCommissionItems before they are
+                // filled again.
                 model.CommissionItems.Clear();
+                model.VisibleCommissionItems.Clear();
                 foreach (DataRow row in source.Rows)
                 {
                     model.CommissionItems.Add(Mapper.Map<DataRow, CommissionSelectModel.CommissionItem>(row));
