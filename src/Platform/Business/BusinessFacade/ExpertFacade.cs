@@ -40,13 +40,14 @@ namespace GalviDex.Platform.Business.BusinessFacade
                 }
             }
             // Pads the list with empty items up to index 8, so it always has at least 9 entries.
-            // Only the first padding item is visible: with 3 experts it has index 4, which equals
-            // 3 + 1.
+            // Only the first padding item is visible: with 3 experts it has index 3, which equals
+            // the expert count.
+            var expertCount = model.ExpertItems.Count;
             for (int i = model.ExpertItems.Count; i <= 8; i++)
             {
                 var item = new ExpertItemModel(0, "")
                 {
-                    IsVisible = model.ExpertItems.Count + 1 == i
+                    IsVisible = expertCount == i
                 };
                 model.ExpertItems.Add(item); 
             }
@@ -103,7 +104,7 @@ namespace GalviDex.Platform.Business.BusinessFacade
                     try
                     {
                         resdata.img.WTE0.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
-                        result = new Bitmap(stream);
+                        using (var temp = new Bitmap(stream)) result = new Bitmap(temp);
                     }
                     catch (Exception)
                     {
