@@ -195,8 +195,8 @@ namespace GalviDex.Platform.Business.BusinessFacade
             model.Sites.Remove(site);
             // Selects the site that moved into the deleted slot, or the previous one when the last
             // was deleted. Example: with 3 sites, deleting index 2 selects index 1. Deleting the
-            // only site gives index -1 and throws.
-            model.SelectedSite = model.Sites[model.Sites.Count > indexBeforeDelete ? indexBeforeDelete : indexBeforeDelete - 1];
+            // only site leaves no site selected.
+            model.SelectedSite = model.Sites.Count == 0 ? null : model.Sites[model.Sites.Count > indexBeforeDelete ? indexBeforeDelete : indexBeforeDelete - 1];
         }
 
         /// <summary>
