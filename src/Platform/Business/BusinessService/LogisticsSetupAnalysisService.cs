@@ -156,13 +156,20 @@ namespace GalviDex.Platform.Business.BusinessService
 
         private void AnalysisDone(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ResultMessage = e.Error.Message;
+                _log.Info($"Check has failed: {ResultMessage}");
+                Done();
+                return;
+            }
             if (e.Cancelled)
             {
                 _log.Info("Check has been interrupted by user, cancelling");
                 Done();
                 return;
             }
-            // A worker exception leaves Result null here, which Fix then treats as no errors.
+            // Worker errors are handled above, so Result holds the IDs still to be fixed.
             _errorPartIdList = e.Result as List<int>;
             _analysisState = LogisticsSetupAnalysisState.AnalysisDone;
         }
