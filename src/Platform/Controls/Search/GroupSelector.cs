@@ -68,7 +68,7 @@ namespace GalviDex.Platform.Controls.Search
                 form.Form.ShowAndBringToFront();
             }
             else
-                ReturnResult(groupId.HasValue? parentGroupId : null); // result
+                ReturnResult(groupId.HasValue? groupId : null); // result
         }
 
         private void OnGroupSelectedInGroupTreeForm(object sender, SearchValueEventArgs<object> e)
