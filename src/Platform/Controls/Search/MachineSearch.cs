@@ -140,15 +140,17 @@ namespace GalviDex.Platform.Controls.Search
         protected override object SelectedValue => dgv_Machines.CurrentMachineNr;
 
         /// <summary>
-        /// After filtering, the active machine is highlighted again when one is set; with none, the
+        /// After filtering, the machine chosen on load (the tool's selected one in tool context,
+        /// otherwise the active one) is highlighted again when one is set; with none, the
         /// grid keeps its own selection.
         /// </summary>
         protected override void Filter()
         {
             base.Filter();
-            if (ActiveEntity<Machine>.KeyValue.HasValue)
+            int? machineNr = CallingContext == EntityContext.Tool ? SelectedEntity<Machine>.KeyValue : ActiveEntity<Machine>.KeyValue;
+            if (machineNr.HasValue)
             {
-                dgv_Machines.SelectMachineInList(ActiveEntity<Machine>.KeyValue.Value);
+                dgv_Machines.SelectMachineInList(machineNr.Value);
             }
         }
      
