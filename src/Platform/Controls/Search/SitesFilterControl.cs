@@ -30,8 +30,8 @@ namespace GalviDex.Platform.Controls.Search
                     chkSiteFilterAll.Checked = false;
                     // Hiding the box also unchecks it, so the site filter cannot stay on all sites
                     // while the box is out of sight. The combo is then placed 3 px inside the
-                    // right edge: Left 0, Width 438, combo 196 gives 239.
-                    cboSites.Left = Left + Width - cboSites.Width - 3;
+                    // right edge: Width 438, combo 196 gives 239.
+                    cboSites.Left = Width - cboSites.Width - 3;
                 }
                 chkSiteFilterAll.Visible = value;
             }
