@@ -94,6 +94,7 @@ namespace GalviDex.Platform.UserAccess
 		public CurrentEntityBoolPropertyValue(IWTDataBoundContainer entityContainer, string _propName)
 		{
 			propName = _propName;
+			IsAllowed = propValueFunc(entityContainer.CurrentEntity, propName);
 			SubscribeToPropertyChanged(entityContainer.CurrentEntity);
 			entityContainer.CurrentEntityChanged += (_, args) =>
 			{
