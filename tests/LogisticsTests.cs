@@ -435,6 +435,7 @@ namespace GalviDex.Tests
             var old = new DateTime(2001, 3, 1);
             int[] done = { Stock.Booking(IncreaseInventory, none, stock, part, 2, Done), Stock.Booking(IncreaseInventory, none, stock, part, 5, Done) };
             int open = Stock.Booking(Receive, none, stock, part, 1, Opened);
+            int purchase = Stock.Booking(Purchase, none, stock, part, 3, Done);   // purchases are not summed, so they stay
             Stock.Exec("UPDATE Actions SET Debit=[Value] WHERE Nr=@p0", open);
             Stock.Exec("UPDATE Actions SET DateStart=@p0 WHERE PartID=@p1", old, part);
             var setup = Service<ILogisticsSetupService>();
@@ -446,6 +447,7 @@ namespace GalviDex.Tests
             setup.Compress(new CompressLogisticsModel { Start = old.AddDays(-1), End = old.AddDays(1), MovementsText = "2001" }, (s, e) => progress = e.ProgressPercentage);
             Assert.Equal(ActionBase.PROGRESS_STEPS, progress);
             Assert.Equal(0, Stock.Field<int>("SELECT COUNT(*) FROM Actions WHERE Nr IN (@p0, @p1)", done[0], done[1]));
+            Assert.Equal(1, Stock.Field<int>("SELECT COUNT(*) FROM Actions WHERE Nr=@p0", purchase));
             Assert.Equal(7, Stock.Field<int>("SELECT [Value] FROM Actions WHERE PartID=@p0 AND [Text]='2001'", part));
 
             Assert.True(setup.CloseLogistics() > 0);

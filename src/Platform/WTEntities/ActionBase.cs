@@ -195,14 +195,14 @@ namespace GalviDex.Platform.WTEntities
         }
 
         /// <summary>
-        /// Assumes the join yields exactly two rows, one per account; if both sides are the same
-        /// account, or one account is missing, Rows[1] does not exist and this throws.
+        /// Expects the join to yield two rows, one per account; if both sides are the same
+        /// account, or one account is missing, fewer rows come back and this returns false.
         /// </summary>
         public bool IsSiteToSite()
         {
             DataTable actions = WTDP.FillDataTable("SELECT SiteNr FROM Actions, Accounts WHERE Actions.Nr=@actionNr AND (Accounts.Nr=Actions.AccountNrFrom " +
                 " OR Accounts.Nr=Actions.AccountNrTo)", new string[] { "@actionNr" }, new object[] { Nr });
-            return actions.Rows[0].Field<int>("SiteNr") != actions.Rows[1].Field<int>("SiteNr");
+            return actions.Rows.Count > 1 && actions.Rows[0].Field<int>("SiteNr") != actions.Rows[1].Field<int>("SiteNr");
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace GalviDex.Platform.WTEntities
                 }
                 log.Trace($"    ...adding records finished, deleting original Action records");
                 // Originale Action-Records löschen
-                cmd = wtdp.GetCommand("DELETE FROM Actions WHERE ((Actions.DateStart)>=@StartDate And (Actions.DateStart)<=@EndDate AND ((Actions.State)=0)) AND TID<@NextTID;");
+                cmd = wtdp.GetCommand("DELETE FROM Actions WHERE ((Actions.DateStart)>=@StartDate And (Actions.DateStart)<=@EndDate AND ((Actions.State)=0)) AND (NOT Actions.ActionTypeNr = 3) AND TID<@NextTID;");
                 cmd.Parameters.Add(wtdp.GetDbParameterOfDateTime("@StartDate", StartDate));
                 cmd.Parameters.Add(wtdp.GetDbParameterOfDateTime("@EndDate", EndDate));
                 cmd.Parameters.Add(wtdp.GetDbParameter("@NextTID", maxTID + 1));
