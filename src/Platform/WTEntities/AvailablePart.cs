@@ -84,7 +84,7 @@ namespace GalviDex.Platform.WTEntities
         {
             // Each opened action into the account with Debit > 0 gives one row, so the same part
             // can appear more than once.
-            return "SELECT Actions.Nr, Actions.Debit AS Amount, Actions.PartID AS Nr, Parts.UNr AS UNr, Parts.Descript AS Caption FROM (Actions INNER JOIN Parts ON Actions.PartID = Parts.ID)" +
+            return "SELECT Actions.Debit AS Amount, Actions.PartID AS Nr, Parts.UNr AS UNr, Parts.Descript AS Caption FROM (Actions INNER JOIN Parts ON Actions.PartID = Parts.ID)" +
                 $" WHERE AccountNrTo = {ParentId} AND State = {(int)WTActionStates.Opened} AND Debit > 0 ORDER BY Parts.UNr";
         }
     }
