@@ -76,6 +76,7 @@ namespace GalviDex.Platform.WTEntities
                     // Delete old, if add new.
                     EntityChangeObserver.NotifyDataChange(EntityContext.Tool, this, (int)OriginalToolNr, UpdateMode.ById, EntityState.Deleted);
                     EntityChangeObserver.NotifyDataChange(EntityContext.Tool, this, NrAsInt, UpdateMode.ById, EntityState.Added);
+                    OriginalToolNr = Nr;
                 }
             }
             catch (Exception e)
