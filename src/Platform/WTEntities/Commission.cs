@@ -24,7 +24,7 @@ namespace GalviDex.Platform.WTEntities
 
 		private int? _AddressNr;
 		[DBFieldInt(DefaultValue = null)]
-		public int? AddressNr { get { return _AddressNr; } set { SetField(ref _AddressNr, value, nameof(AddressNr)); } }
+		public int? AddressNr { get { return _AddressNr; } set { if(_AddressNr != value) _Address = null; SetField(ref _AddressNr, value, nameof(AddressNr)); } }
 
         private string _Text;
         [DBFieldString(DefaultValue = null, DBFieldName = "[" + nameof(Text) + "]")]
