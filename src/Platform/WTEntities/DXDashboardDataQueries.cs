@@ -130,11 +130,11 @@ INNER JOIN RCStates
             SELECT ChangeDate, ChangeToState AS State, COUNT(ChangeToState) AS StateCounter FROM " + tableName + @"
               WHERE ChangeToState<>ChangeFromState
               GROUP BY ChangeToState, ChangeDate
-            UNION
+            UNION ALL
             SELECT ChangeDate, ChangeFromState AS State, -COUNT(ChangeFromState) AS StateCounter FROM " + tableName + @"
               WHERE ChangeToState<>ChangeFromState
               GROUP BY ChangeFromState, ChangeDate
-            UNION
+            UNION ALL
             SELECT ChangeDate, 1 AS State, COUNT(ID) AS StateCounter FROM (" + tableName + @" INNER JOIN 
                 (SELECT MIN(Revision) AS MinRevision, " + fieldName + " FROM " + tableName + @" WHERE ChangeToState<>ChangeFromState GROUP BY " + fieldName + @") AS MR
                 ON " + tableName + @"." + fieldName + @"=MR." + fieldName + @" AND " + tableName + @".Revision=MR.MinRevision)
