@@ -160,10 +160,10 @@ namespace GalviDex.Platform.WTEntities {
         public static bool IsMasterOwned(int? ID) => IsOwnedBy(AppUserSettings.GetInstance().MasterOwnerNr, ID);
 
         /// <summary>
-        /// This divides by ushort.MaxValue (65535) after shifting by short.MinValue. That is a
-        /// different formula from GetID, so results can differ from OwnerNr for the same ID.
+        /// This divides by OwnerNrFactor (65536) after shifting by short.MinValue, which recovers
+        /// the owner part of an ID built by GetID.
         /// </summary>
-        public static bool IsOwnedBy(short? ownerNr, int? ID) => ownerNr != null && ID != null && (short)((ID - short.MinValue) / ushort.MaxValue) == ownerNr;
+        public static bool IsOwnedBy(short? ownerNr, int? ID) => ownerNr != null && ID != null && (short)((ID - short.MinValue) / OwnerNrFactor) == ownerNr;
 
         public static int GetNr(IHasOwner owned) => owned.ID - owned.OwnerNr * Platform.WTEntities.FKOwner.OwnerNrFactor;
         public static int GetID(IHasOwner owned) => owned.OwnerNr * Platform.WTEntities.FKOwner.OwnerNrFactor + owned.NrAsInt;
