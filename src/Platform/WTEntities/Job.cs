@@ -166,20 +166,21 @@ namespace GalviDex.Platform.WTEntities
 			set => _LimitedToolList = value;
 		}
 		/// <summary>
-		/// Runs a query on every access. With ToolListNr null the interpolation yields an empty
-		/// value after the equals sign.
+		/// Runs a query on every access. With ToolListNr null no query runs and an empty array
+		/// is returned.
 		/// </summary>
-		public int[] ToolListToolNrs => WTDP.FillDataTable($"SELECT ToolNr FROM ToolList WHERE ToolListNr={ToolListNr}")
+		public int[] ToolListToolNrs => !ToolListNr.HasValue ? new int[0] : WTDP.FillDataTable($"SELECT ToolNr FROM ToolList WHERE ToolListNr={ToolListNr}")
 											   .AsEnumerable()
 											   .Select(dr => dr.Field<int>(0))
 											   .ToArray();
 
 		public bool JobMasterUnrestrictedNetListEdit => WTDP.GetScalar<bool>(
-		@"SELECT Jobs.Id, UnrestrictedNetListEdit FROM
+		@"SELECT UnrestrictedNetListEdit FROM
 			(
 				SELECT JobMaster.Id AS Id, LocationId, UnrestrictedNetListEdit
 				FROM JobMaster INNER JOIN Locations ON JobMaster.Id = Locations.JobMasterId
-			) AS JML INNER JOIN Jobs ON Jobs.MLocationId = JML.LocationId", true); 
+			) AS JML INNER JOIN Jobs ON Jobs.MLocationId = JML.LocationId
+			WHERE Jobs.Id = @Id", new[] { "@Id" }, new object[] { IDAsInt }, true); 
 
 		///<summary><see cref="ToolListNr"/> is the link to the table of tools assigned to this job.</summary>
 		public string ToolListIdent => LimitedToolList?.Ident ?? String.Empty;
@@ -237,7 +238,7 @@ namespace GalviDex.Platform.WTEntities
 		public string NCFolderDescript1 => limitedNCFolder?.Descript1 ?? "";
 
 		/// <summary>WTEntity.NCFolder.NCMachineNr</summary>
-		public int NCFolderNCMachineNr => limitedNCFolder.NCMachineNr;
+		public int NCFolderNCMachineNr => limitedNCFolder?.NCMachineNr ?? 0;
 
 		#endregion NCFolderName
 		#region Effort
