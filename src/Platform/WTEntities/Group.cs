@@ -298,9 +298,9 @@ namespace GalviDex.Platform.WTEntities
         #region IUpdatable implementation
 
         /// <summary>
-        /// The new instance is built on this object's WTDP; the wtdp argument is not used.
+        /// The new instance is built on the wtdp argument.
         /// </summary>
-        public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue) => new Group(WTDP, keyvalue);
+        public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue) => new Group(wtdp, keyvalue);
 
         public void FillDataFromCatalog(DataRow dr)
         {

@@ -465,12 +465,12 @@ namespace GalviDex.Platform.WTEntities
 		}
 
 		/// <summary>
-		/// The new instance is bound to this object's own WTDP, not to the wtdp argument. keyvalue
+		/// The new instance is bound to the wtdp argument. keyvalue
 		/// is cast to short, so values outside the Int16 range wrap around silently.
 		/// </summary>
 		public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
 		{
-			return new Mask(WTDP, (short)keyvalue);
+			return new Mask(wtdp, (short)keyvalue);
 
 		}
 

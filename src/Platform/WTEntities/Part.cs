@@ -1163,7 +1163,7 @@ namespace GalviDex.Platform.WTEntities
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "No need to check for an object type alien to all the parent classes")]
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            return new Part(this.WTDP, Convert.ToInt64(keyvalue));
+            return new Part(wtdp, Convert.ToInt64(keyvalue));
         }
 
         #endregion automagic
