@@ -107,8 +107,8 @@ namespace GalviDex.Platform.WTEntities
 
 		public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
 		{
-			// Uses this instance's WTDP, not the wtdp argument.
-			return new MasksSub(WTDP, keyvalue);
+			// Uses the wtdp argument as the data provider of the new entity.
+			return new MasksSub(wtdp, keyvalue);
 		}
 
 		public void FillDataFromCatalog(DataRow dr)
@@ -153,7 +153,7 @@ namespace GalviDex.Platform.WTEntities
 		/// Gets a value indicating whether Mask sub images in the WTData are stored in SVG-format.
 		/// True if the picture of the mask sub with MaskNr 2 and code '01' is an SVG image.
 		/// </summary>
-		public static bool AreSvgImagesInWTData => MasksSubUtil.GetImageFormat(WTDataProvider.GetDefaultInstance().GetScalar<byte[]>("SELECT TOP 1 MasksSubPic FROM MasksSub WHERE MaskNr=2 AND Code='01'", null)) == ImageFormats.Svg;
+		public static bool AreSvgImagesInWTData => MasksSubUtil.GetImageFormat(WTDataProvider.GetDefaultInstance().GetScalar<byte[]>("SELECT TOP 1 MasksSubPic FROM MasksSub WHERE MaskNr=2 AND MasksSubCode='01'", null)) == ImageFormats.Svg;
 
 		/// <summary>
 		/// Gets the rows 'Nr', 'MaskNr', 'MasksSubCode', 'MasksSubPic' from the table 'MasksSub' in the WTData database.
