@@ -49,28 +49,30 @@ namespace GalviDex.Platform.WTEntities
         public override int DBInsert()
         {
             DelGetLastKey getLastKeyMethod;
+            int step;
             if (AppUserSettings.GetInstance().MasterOwnerNr == 1)
             {
                 getLastKeyMethod = GetLastKeyLanriNor;
-                // This provisional Nr is computed outside the lock, so it is filled into the
-                // insert parameters before the transaction starts.
-                Nr = getLastKeyMethod() - 1;
+                // The provisional Nr is computed inside the lock and transaction, and then
+                // filled into the insert parameters.
+                step = -1;
             }
             else
             {
                 getLastKeyMethod = GetKey;
-                Nr = getLastKeyMethod() + 1;
+                step = 1;
             }
 
             int recsAffected;
             int newNr = 0;
-            AssignValuesToInsertParameters();
             using (WTDP.GetLock())
             {
                 DbConnection conn = WTDP.GetConnection(true);
                 DbTransaction trans = conn.BeginTransaction();
                 try
                 {
+                    Nr = getLastKeyMethod(null, true, conn, trans) + step;
+                    AssignValuesToInsertParameters();
                     recsAffected = WTDP.ExecuteNonQuery(InsertCommand, conn, trans);
                     // After the insert, the same lookup reads back the stored key inside the
                     // transaction, which is then committed.
