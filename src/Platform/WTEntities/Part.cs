@@ -900,7 +900,7 @@ namespace GalviDex.Platform.WTEntities
                 WTDataProvider.GetDefaultInstance().FillDataTable("SELECT Nr FROM Sites " +
                                                                   (siteNr == Int32.MaxValue
                                                                       ? ""
-                                                                      : "WHERE SiteNr=" + siteNr) + " ORDER BY Nr");
+                                                                      : "WHERE Nr=" + siteNr) + " ORDER BY Nr");
             // Инициализируем и заполняем данными словарь
             IDictionary<int, ActionInfo> stockinfos = new Dictionary<int, ActionInfo>();
             // Every site gets an entry, even when it has no accounts. A site with nothing booked
