@@ -127,10 +127,10 @@ namespace GalviDex.Platform.WTEntities
 
         internal static string GetSortIndex(string fieldName, short? maskNr, short? masksSubNr)
         {
-            // Submask comes before mask, and numbers are padded to ten digits so ordinal order
+            // Mask comes before submask, and numbers are padded to ten digits so ordinal order
             // matches numeric order. For example, field "X", mask 3, no submask gives
-            // "X++0000000003". Null numbers give empty segments.
-            return $"{fieldName}+{masksSubNr:0000000000}+{maskNr:0000000000}";
+            // "X+0000000003+". Null numbers give empty segments.
+            return $"{fieldName}+{maskNr:0000000000}+{masksSubNr:0000000000}";
         }
 
         public override int DBInsert()
