@@ -54,11 +54,12 @@ namespace GalviDex.Platform.WTEntities
 
         public void ReverseDimmingFor(string fieldName, short? masksSubNr = null)
         {
-            // If the field is dimmed only through its null-submask entry, this lookup of the
-            // submask-specific key throws KeyNotFoundException.
+            // If the field is dimmed only through its null-submask entry, that entry is the one
+            // that gets reversed.
             if (IsDimmed(fieldName, masksSubNr))
             {
-                var pdm = this[PartsDimming.GetSortIndex(fieldName, masksSubNr)];
+                var key = PartsDimming.GetSortIndex(fieldName, masksSubNr);
+                var pdm = this[ContainsKey(key) ? key : PartsDimming.GetSortIndex(fieldName, null)];
                 // The database row is removed before the cache, so a failed delete leaves the
                 // cache unchanged.
                 pdm.DBDelete();
