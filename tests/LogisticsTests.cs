@@ -535,8 +535,11 @@ namespace GalviDex.Tests
             Assert.Contains(model.ActionTypes, t => t.Id == 1 && t.Text == "Issue");
             Assert.NotEmpty(model.Roles.Single(r => r.Caption == "admins").Movements);
             Assert.Null(model.SelectedMovementId);   // "users" has no movement yet
+            string newEntry = DrabeRel.WTLang.GetMsg(Msg.WT.NewEntry);
+            Stock.Insert("RoleActionAccounts", "ActionTypeNr, UserRoleId, Caption", (int)Issue, 1, newEntry + " 98");
             Assert.True(movements.NewData(model).OK);
             int nr = model.SelectedMovementId.Value;
+            Assert.Equal(newEntry + " 99", Stock.Field<string>("SELECT Caption FROM RoleActionAccounts WHERE Nr=@p0", nr));   // the next number after the highest
             Assert.Equal((2, (int)Issue), (Stock.Field<int>("SELECT UserRoleId FROM RoleActionAccounts WHERE Nr=@p0", nr), Stock.Field<int>("SELECT ActionTypeNr FROM RoleActionAccounts WHERE Nr=@p0", nr)));
             movements.SetMovement(model);
             model.Caption = Stock.Unique("Issue to users");

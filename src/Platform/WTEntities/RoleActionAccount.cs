@@ -71,7 +71,7 @@ namespace GalviDex.Platform.WTEntities
 			// Ordering is by Caption text, so the number taken is the largest by string order
 			// rather than by number.
 			string maxCaption = WTDP.GetScalar<string>(
-$@"SELECT TOP 1 Nr, Caption FROM {TABLE_NAME} WHERE Caption LIKE '{def}%' ORDER BY Caption DESC", def);
+$@"SELECT TOP 1 Caption FROM {TABLE_NAME} WHERE Caption LIKE '{def}%' ORDER BY Caption DESC", def);
 
 			// When only the bare default exists, numbering starts at two digits with " 01".
 			if(maxCaption == def)
