@@ -183,14 +183,13 @@ namespace GalviDex.Platform.WTEntities
         }
 
         /// <summary>
-        /// Groups by PartID, so ExecuteScalar yields the count of the first group, not the number
-        /// of distinct parts.
+        /// Counts the distinct PartID values in Actions.
         /// </summary>
         public static int PartsCount
         {
             get
             {
-                return Convert.ToInt32(WTDataProvider.GetDefaultInstance().ExecuteScalar("SELECT COUNT(PartID) FROM Actions GROUP BY PartID"));
+                return Convert.ToInt32(WTDataProvider.GetDefaultInstance().ExecuteScalar("SELECT COUNT(*) FROM (SELECT DISTINCT PartID FROM Actions WHERE PartID IS NOT NULL) AS P"));
             }
         }
 
