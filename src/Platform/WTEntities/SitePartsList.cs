@@ -5,6 +5,7 @@ namespace GalviDex.Platform.WTEntities {
     public class SitePartsList : WTDataBoundList<SitePart> {
 
         private int PartID;
+        private bool loadedOnce;
 
         public SitePartsList(WTDataProvider wtdp = null, int partID = 0) : base(wtdp)
         {
@@ -29,13 +30,14 @@ namespace GalviDex.Platform.WTEntities {
         {
             this.PartID = partId;
             Load();
+            loadedOnce = true;
         }
 
         public bool LoadIfParentChanged(int partId)
         {
             // Skips the database round trip when this part is already loaded, and returns false to
             // tell the caller nothing was reloaded.
-            if (this.PartID == partId) return false;
+            if (loadedOnce && this.PartID == partId) return false;
             Load(partId);
             return true;
         }
