@@ -818,7 +818,7 @@ namespace GalviDex.Platform.WTEntities
 
             // Outside the default search, tool and duplo are bound to 0, so the filters match only
             // places without a default assignment.
-            long uToolDuploId = getDefaultOnly ? ID : 0;
+            long uToolDuploId = getDefaultOnly ? DuploNr : 0;
             int uToolNr = getDefaultOnly ? ToolNr : 0;
             string whereUDuplo = " AND LocationPlaces.DefDuploNr=@UDuploNr";
             string whereUTool = " AND LocationPlaces.DefTool=@UToolNr";
@@ -1095,6 +1095,7 @@ namespace GalviDex.Platform.WTEntities
                 else
                 {
                     // All other states go to ToolCrib
+                    targetPlaceId = null;
                     targetLocation = parentLoc.LimitedToolCrib ?? new SimplestLocation(null, LocationBase.GetMinLocationIdOfLocationType(null, LocationType.ToolCrib));
                 }
             }
