@@ -362,17 +362,17 @@ namespace GalviDex.Platform.WTEntities
             var x = (WTLanguageEntryEntity)obj;
             // In detailed mode each comparison result is weighted by a left shift, so the key
             // counts most and HelpContextId least. Only the sign of the sum is meant to order
-            // entries. Ordinal comparisons can return values beyond ±1, so a lower-weighted field
-            // can still change that sign.
+            // entries. Each ordinal comparison is reduced to its sign first, so a lower-weighted
+            // field cannot change that sign.
             return CompareBy == default(CompareLanguageEntriesBy)
                 ? string.CompareOrdinal(Key, x.Key)
-                : (string.CompareOrdinal(Key, x.Key) << 6)
-                  + (string.CompareOrdinal(Application, x.Application) << 5)
-                  + (string.CompareOrdinal(Object, x.Object) << 4)
-                  + (string.CompareOrdinal(Name, x.Name) << 3)
-                  + (string.CompareOrdinal(Caption, x.Caption) << 2)
-                  + (string.CompareOrdinal(ToolTip, x.ToolTip) << 1)
-                  + HelpContextId.CompareTo(x.HelpContextId);
+                : (Math.Sign(string.CompareOrdinal(Key, x.Key)) << 6)
+                  + (Math.Sign(string.CompareOrdinal(Application, x.Application)) << 5)
+                  + (Math.Sign(string.CompareOrdinal(Object, x.Object)) << 4)
+                  + (Math.Sign(string.CompareOrdinal(Name, x.Name)) << 3)
+                  + (Math.Sign(string.CompareOrdinal(Caption, x.Caption)) << 2)
+                  + (Math.Sign(string.CompareOrdinal(ToolTip, x.ToolTip)) << 1)
+                  + Math.Sign(HelpContextId.CompareTo(x.HelpContextId));
         }
 
         public string Comment { get; set; }
