@@ -237,9 +237,9 @@ namespace GalviDex.Platform.WTEntities
 FROM (ToolParts INNER JOIN Parts ON Parts.Id = ToolParts.PartId) 
     INNER JOIN 
                 (SELECT Parts.ID AS PartId, Stock, Available 
-                 FROM Parts LEFT JOIN SiteParts 
-                                ON Parts.ID=SiteParts.PartId 
-                WHERE SiteParts.SiteNr = {siteNr ?? Site.CurrentNr}) AS FSP 
+                 FROM Parts LEFT JOIN (SELECT PartId, Stock, Available FROM SiteParts
+                                       WHERE SiteNr = {siteNr ?? Site.CurrentNr}) AS SP 
+                                ON Parts.ID=SP.PartId) AS FSP 
             ON FSP.PartId = Parts.Id 
 WHERE {whereClause} AND ToolParts.ToolNr = {toolNr}
 GROUP BY ToolParts.PartId, Descript, Stock, Available";
