@@ -315,13 +315,13 @@ namespace GalviDex.Platform
                 {
                     maxIDRole = _model.Roles[i].UserRoleId;
                     index = i;
-                    if (initSelectedRole != null)
+                }
+                if (initSelectedRole != null)
+                {
+                    if (initSelectedRole == _model.Roles[i].UserRoleId)
                     {
-                        if (initSelectedRole == _model.Roles[i].UserRoleId)
-                        {
-                            lstRoles.SetSelected(index, true);
-                            return;
-                        }
+                        lstRoles.SetSelected(i, true);
+                        return;
                     }
                 }
             }
