@@ -4,7 +4,7 @@ using Xunit;
 
 namespace GalviDex.Tests
 {
-    /// <summary>J6: connection strings and links (GenericDataSource) and schema meta (DBMetaConfigReaders).</summary>
+    /// <summary>Connection strings and links (GenericDataSource) and schema meta (DBMetaConfigReaders).</summary>
     [Collection("App")]
     public class DatabaseToolsTests
     {

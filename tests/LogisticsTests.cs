@@ -66,7 +66,7 @@ namespace GalviDex.Tests
         static T Service<T>() => DrabeRel.GetInstance<T>();
 
         [Fact]
-        public void AccountsAreAddedSavedAndDeletedAtTheCurrentSite()   // J17
+        public void AccountsAreAddedSavedAndDeletedAtTheCurrentSite()
         {
             var accounts = Service<ILogisticsAccount>();
             var model = accounts.GetModel();
@@ -109,7 +109,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void AddressesAreAddedSavedRememberedAndDeleted()   // J18
+        public void AddressesAreAddedSavedRememberedAndDeleted()
         {
             var addresses = Service<IAddressService>();
             var model = addresses.GetModel();
@@ -131,7 +131,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void AccountBalanceStatementAndTheActiveActionShowTheBookings()   // J19
+        public void AccountBalanceStatementAndTheActiveActionShowTheBookings()
         {
             var service = Service<IAccountService>();
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock), inUse = Stock.Account(InUse);
@@ -181,7 +181,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void InsertingAndReturningBookThePartBetweenTheAccountsOfTheMovement()   // J20
+        public void InsertingAndReturningBookThePartBetweenTheAccountsOfTheMovement()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock), inUse = Stock.Account(InUse);
             int part = Stock.Part(out string uid, out int unr);
@@ -224,7 +224,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void TheShoppingCartCollectsPlannedPurchasesAndPutsThemIntoACommission()   // J21
+        public void TheShoppingCartCollectsPlannedPurchasesAndPutsThemIntoACommission()
         {
             int none = Stock.Account(Unavailable), ordered = Stock.Account(Ordered);
             int part = Stock.Part(out string uid, out _);
@@ -266,7 +266,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void AnOrderOfACommissionIsReceivedInPartAndTheRestClosedWithTheCommission()   // J22
+        public void AnOrderOfACommissionIsReceivedInPartAndTheRestClosedWithTheCommission()
         {
             int none = Stock.Account(Unavailable), ordered = Stock.Account(Ordered), stock = Stock.Account(InStock);
             int part = Stock.Part(out _, out _);
@@ -324,7 +324,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void ContinuousInsertListsTheOpenOrdersAndSavesTheirChanges()   // J23
+        public void ContinuousInsertListsTheOpenOrdersAndSavesTheirChanges()
         {
             int none = Stock.Account(Unavailable), ordered = Stock.Account(Ordered), stock = Stock.Account(InStock);
             int part = Stock.Part(out _, out _);
@@ -356,7 +356,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void TheIssueOfAToolChecksAndBooksItsPartsFromTheStock()   // J24
+        public void TheIssueOfAToolChecksAndBooksItsPartsFromTheStock()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock), inUse = Stock.Account(InUse);
             int holder = Stock.Part(out _, out _), insertPart = Stock.Part(out _, out int insertUNr);
@@ -395,7 +395,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void AnExternalStockProgramGetsThePlaceAndPartAndTheBookingIsMadeHere()   // J25
+        public void AnExternalStockProgramGetsThePlaceAndPartAndTheBookingIsMadeHere()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock);
             int part = Stock.Part(out string uid, out int unr);
@@ -428,7 +428,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void CompressSumsTheDoneBookingsOfAPeriodAndCloseEndsWhatIsDone()   // J26
+        public void CompressSumsTheDoneBookingsOfAPeriodAndCloseEndsWhatIsDone()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock);
             int part = Stock.Part(out _, out _);
@@ -455,7 +455,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void DataPathsAreShownReadOnlyWithoutLicenceAndChangedPathsSaved()   // J27
+        public void DataPathsAreShownReadOnlyWithoutLicenceAndChangedPathsSaved()
         {
             int top = Stock.Field<int>("SELECT MAX(Nr) FROM DataPaths") + 1;
             Stock.Insert("DataPaths", "Nr, Pos, DPName, IsDataPath, DisplayName, DataPath", top, 90, "Local", false, "Local paths", null);
@@ -472,7 +472,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void RevisionControlSettingsAreSavedAsAppSettings()   // J28
+        public void RevisionControlSettingsAreSavedAsAppSettings()
         {
             var service = Service<IRCSettingsService>();
             var before = service.GetModel<UpdateRCSettingsModel>();
@@ -490,7 +490,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void SitesShowTheirRolesAndAreGuardedByTheLicensedNumberOfSites()   // J29
+        public void SitesShowTheirRolesAndAreGuardedByTheLicensedNumberOfSites()
         {
             var sites = Service<ISiteService>();
             var model = ((IBaseService<SiteConfigurationModel>)sites).GetModel();
@@ -525,7 +525,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void MovementsPerRoleAreAddedRenamedAndDeleted()   // J30
+        public void MovementsPerRoleAreAddedRenamedAndDeleted()
         {
             Stock.Movement(Issue, Stock.Account(InStock), Stock.Account(InUse));
             Platform.ActiveEntity<RoleActionAccount>.KeyValue = null;   // as after the start
@@ -550,7 +550,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void TheStockAnalysisFindsStockValuesThatDifferFromTheBookingsAndRepairsThem()   // J31
+        public void TheStockAnalysisFindsStockValuesThatDifferFromTheBookingsAndRepairsThem()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock);
             int part = Stock.Part(out _, out _);
@@ -574,7 +574,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void ExpertsAreTheOwnersMarkedAsExpertAndFoundBesideTheProgram()   // J32
+        public void ExpertsAreTheOwnersMarkedAsExpertAndFoundBesideTheProgram()
         {
             int owner = Stock.Field<int>("SELECT MAX(Nr) FROM Owner") + 1;
             Stock.Insert("Owner", "Nr, Expert", owner, true);
@@ -599,7 +599,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void TheLicenceAndInformationPagesShowNoLicenceAndTheDatabase()   // J33
+        public void TheLicenceAndInformationPagesShowNoLicenceAndTheDatabase()
         {
             var licences = Service<ILicenseService>();
             var model = licences.GetModel();
@@ -626,7 +626,7 @@ namespace GalviDex.Tests
         }
 
         [Fact]
-        public void TheDashboardCountsTheCreatedEntitiesAndTheMostUsedParts()   // J34
+        public void TheDashboardCountsTheCreatedEntitiesAndTheMostUsedParts()
         {
             int part = Stock.Part(out _, out int unr);
             var created = new DateTime(2020, 5, 4);

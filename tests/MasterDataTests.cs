@@ -25,7 +25,7 @@ namespace GalviDex.Tests
         static WTDataProvider DB => DrabeRel.WTDP;
         static string Unique(string prefix) => prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        // ---- J14: entities, revisions, entity log ----
+        // ---- entities, revisions, entity log ----
 
         /// <summary>
         /// Each type is saved with a distinct value in every text field and loaded by its key into a
@@ -145,7 +145,7 @@ namespace GalviDex.Tests
             });
         }
 
-        // ---- J15: master-data editors ----
+        // ---- master-data editors ----
 
         /// <summary>
         /// Moves an editor through the given ids, as a search window does.
@@ -291,7 +291,7 @@ namespace GalviDex.Tests
             Assert.False(stored.Exists(false));
         }
 
-        // ---- J16: notes and the revision warning ----
+        // ---- notes and the revision warning ----
 
         class NoteForm : WTEntityForm
         {
