@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace GalviDex.Base
@@ -26,7 +25,6 @@ namespace GalviDex.Base
         {
             // Handle of the form itself.
             IntPtr hWnd = form.Handle;
-            Process proc = Process.GetCurrentProcess();
             return new WindowDescriptor(hWnd, form.GetType(), form.Text);
         }
     }
