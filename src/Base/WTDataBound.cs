@@ -962,9 +962,9 @@ namespace GalviDex.Base
         /// <param name="selectString">Select string.</param>
         /// <param name="whereString">Filter string.</param>
         /// <returns>Integer value if a record is found.</returns>
-        private static int? GetSomeNr(string tableName, string keyName = "Nr", string selectString = "{0}", string whereString = "")
+        private static int? GetSomeNr(string tableName, string keyName = "Nr", string selectString = "{0}", string whereString = "", WTDataProvider wtdp = null)
 		{
-			WTDataProvider wtdp = WTDataProvider.GetDefaultInstance();
+			wtdp ??= WTDataProvider.GetDefaultInstance();
 			selectString = string.Format(selectString, keyName);
 			whereString = (string.IsNullOrEmpty(whereString) ? "" : " WHERE " + string.Format(whereString, keyName));
 			string cmdStr = "SELECT " + selectString + " FROM " + tableName + whereString + ";";
@@ -977,7 +977,7 @@ namespace GalviDex.Base
 		/// <returns>An integer starting key value of a table with a given name in database, or zero (0) if no records found.</returns>
 		private static int GetMaxNr(WTDataProvider wtdp, string tableName, string keyName = "Nr", bool returnZeroIfNoRecords = true)
 		{
-			int? maxNrPlusOne = GetKey(wtdp, "SELECT MAX(" + keyName + ") FROM " + tableName + ";", raiseExceptionIfNotFound: false);
+			int? maxNrPlusOne = GetSomeNr(tableName, keyName, selectString: "MAX({0})", wtdp: wtdp);
 			return (maxNrPlusOne is null) ?
 				(returnZeroIfNoRecords ? 0 : throw new WTRecordNotFoundException()) : (int)maxNrPlusOne;
 		}
