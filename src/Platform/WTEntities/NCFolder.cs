@@ -53,20 +53,7 @@ namespace GalviDex.Platform.WTEntities
         public NCFolder(WTDataProvider wtdp = null, long nr = 0) : base(wtdp, nr)
         {
             EntityName = "NCFolder";
-            // The handler holds this instance only weakly and removes itself once it is gone.
-            WeakReference<NCFolder> weakSelf = new WeakReference<NCFolder>(this);
-            System.ComponentModel.PropertyChangedEventHandler handler = null;
-            handler = (_, args) =>
-            {
-                if (!weakSelf.TryGetTarget(out NCFolder self))
-                {
-                    AppSettings.GetInstance().PropertyChanged -= handler;
-                    return;
-                }
-                if (args.PropertyName == nameof(AppSettings.TrackNCFolder))
-                    self.OnIsRCTrackedChanged(self.IsRCTracked);
-            };
-            AppSettings.GetInstance().PropertyChanged += handler;
+            FollowTrackingSetting(nameof(AppSettings.TrackNCFolder));
         }
 
         public override bool IsRCTracked => AppSettings.GetInstance().TrackNCFolder;

@@ -1078,20 +1078,7 @@ namespace GalviDex.Platform.WTEntities
 
             // IsRCTracked reads TrackParts, so a change to that setting is passed on as a tracking
             // change of this part.
-            // The handler holds this instance only weakly and removes itself once it is gone.
-            WeakReference<Part> weakSelf = new WeakReference<Part>(this);
-            System.ComponentModel.PropertyChangedEventHandler handler = null;
-            handler = (_, args) =>
-            {
-                if (!weakSelf.TryGetTarget(out Part self))
-                {
-                    AppSettings.GetInstance().PropertyChanged -= handler;
-                    return;
-                }
-                if (args.PropertyName == nameof(AppSettings.TrackParts))
-                    self.OnIsRCTrackedChanged(self.IsRCTracked);
-            };
-            AppSettings.GetInstance().PropertyChanged += handler;
+            FollowTrackingSetting(nameof(AppSettings.TrackParts));
 
             // initialize timeData stuff for auxparts
             if (wtdp != null)

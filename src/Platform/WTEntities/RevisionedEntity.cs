@@ -60,6 +60,25 @@ namespace GalviDex.Platform.WTEntities
             IsRCTrackedChanged?.Invoke(this, isRCTracked);
         }
 
+        /// <summary>
+        /// Raises the tracking change whenever the AppSettings property of that name changes. The
+        /// handler holds this entity only weakly and removes itself once the entity is gone, so
+        /// the settings singleton does not keep constructed entities alive.
+        /// </summary>
+        protected void FollowTrackingSetting(string settingName)
+        {
+            var weakSelf = new WeakReference<RevisionedEntity>(this);
+            System.ComponentModel.PropertyChangedEventHandler handler = null;
+            handler = (_, args) =>
+            {
+                if (!weakSelf.TryGetTarget(out RevisionedEntity self))
+                    AppSettings.GetInstance().PropertyChanged -= handler;
+                else if (args.PropertyName == settingName)
+                    self.OnIsRCTrackedChanged(self.IsRCTracked);
+            };
+            AppSettings.GetInstance().PropertyChanged += handler;
+        }
+
         public event EventHandler<RevisionStates> RevisionStateChanged;
 
         /// <summary>

@@ -145,25 +145,9 @@ namespace GalviDex.Platform.WTEntities
         {
             EntityName = "Tool";
 
-            // The handler holds this instance only weakly and removes itself once the Tool is gone,
-            // so the settings singleton does not keep constructed Tools alive.
-            WeakReference<Tool> weakSelf = new WeakReference<Tool>(this);
-            PropertyChangedEventHandler handler = null;
-            handler = (object _, PropertyChangedEventArgs args) =>
-            {
-                if (!weakSelf.TryGetTarget(out Tool self))
-                {
-                    AppSettings.GetInstance().PropertyChanged -= handler;
-                    return;
-                }
-                if (args.PropertyName == "TrackTools")
-                {
-                    // Raises the tracking change on this tool whenever the global TrackTools
-                    // setting changes.
-                    self.OnIsRCTrackedChanged(self.IsRCTracked);
-                }
-            };
-            AppSettings.GetInstance().PropertyChanged += handler;
+            // Raises the tracking change on this tool whenever the global TrackTools setting
+            // changes, without the settings singleton keeping the tool alive.
+            FollowTrackingSetting("TrackTools");
 
             // Starts with a parent value of 0; the real parent comes from CutDataListParentValue.
             this._CutDataList = new ToolCutDataList(WTDP, 0);
