@@ -19,17 +19,28 @@ namespace GalviDex.Models
 
         public CurrentActionModel()
         {
-            // Inner records raise events under their own property names, and those names are
-            // passed on unchanged.
+            // Inner records raise events under their own property names. Those this model shows
+            // under another name (the part's ID and OPrice, the site part's Price) are passed on
+            // under this model's name; the others unchanged.
             _baseAction.PropertyChanged += (_, args) => NotifyPropertyChanged(args.PropertyName);
             _basePart.PropertyChanged += (_, args) =>
             {
-                NotifyPropertyChanged(args.PropertyName);
+                NotifyPropertyChanged(args.PropertyName == nameof(PartDataModel.ID) ? nameof(PartID)
+                    : args.PropertyName == nameof(PartDataModel.OPrice) ? nameof(PartPrice) : args.PropertyName);
                 // Caption wraps Description, so a Description change is raised a second time under
                 // Caption for bindings on Caption.
                 if (args.PropertyName == nameof(PartDataModel.Description))
                 {
                     NotifyPropertyChanged(nameof(Caption));
+                }
+            };
+            _baseSitePart.PropertyChanged += (_, args) =>
+            {
+                NotifyPropertyChanged(args.PropertyName == nameof(SitePartDataModel.Price) ? nameof(SitePartPrice) : args.PropertyName);
+                // Missing is computed from OrderMin and Stock.
+                if (args.PropertyName == nameof(SitePartDataModel.OrderMin) || args.PropertyName == nameof(SitePartDataModel.Stock))
+                {
+                    NotifyPropertyChanged(nameof(Missing));
                 }
             };
         }
