@@ -34,7 +34,6 @@ namespace GalviDex.Platform.WTEntities
 
         public override void DBRemoveAll()
         {
-            Clear();
             foreach (var ncf in this) // remove any item from this list (any folder) is not used anymore elsewhere
             {
                 // A file is deleted only when no folder link still points to it. Files shared with
@@ -42,6 +41,7 @@ namespace GalviDex.Platform.WTEntities
                 if (!WTDP.ScalarExists($"SELECT TOP 1 {nameof(NCObjectFile.Nr)} FROM NCFoldersObjectsFiles WHERE {nameof(NCFolderObjectFile.NCObjectsFilesNr)}={ncf.NrAsInt}"))
                     ncf.DBDelete();
             }
+            Clear();
 
             // Listeners get a single bulk notice instead of one per removed item.
             NotifyOnMassiveEntityDeletion();
