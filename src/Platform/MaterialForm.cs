@@ -129,13 +129,14 @@ namespace GalviDex.Platform
         {
             PreviewFormMode = previewMode;
             // Only Material changes reach this form; the id is converted to int before the table
-            // lookups.
-            EntityChangeObserver.DataChanged += (context, sender, id, mode, state) => 
+            // lookups. The handler is kept so that closing the form takes it off the shared observer.
+            EntityChangeObserver.DataChanged += materialChangedHandler = (context, sender, id, mode, state) =>
             {
                 if (context == EntityContext.Material)
                     MaterialForm_MaterialChanged(sender, Convert.ToInt32(id), mode, state);
             };
         }
+        private readonly EntityChangeObserver.WTChangeHandler materialChangedHandler;
         /// <summary>
         /// Readonly, and assigned only after this() has run Initialize. Only code that runs after
         /// construction, such as the Activated handler, sees the chosen mode.
@@ -689,6 +690,7 @@ namespace GalviDex.Platform
             log.Debug("{0} is closed", this.GetType().Name);
             // The next GetInstance then builds a new form.
             instance = null;
+            EntityChangeObserver.DataChanged -= materialChangedHandler;
         }
 
         /// <summary>
@@ -908,6 +910,8 @@ namespace GalviDex.Platform
             {
                 components.Dispose();
             }
+            // A form closed before it was shown is disposed without FormClosed.
+            EntityChangeObserver.DataChanged -= materialChangedHandler;
             base.Dispose(disposing);
         }
 
