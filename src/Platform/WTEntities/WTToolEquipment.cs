@@ -44,10 +44,9 @@ namespace GalviDex.Platform.WTEntities
         }
 
         /// <summary>
-        /// Throws when NextLocationPlaceId has no place, since LimitedNextLocationPlace is used
-        /// without a null check here, unlike the Dim getters.
+        /// False when NextLocationPlaceId has no place, as the Dim getters read 0 then.
         /// </summary>
-        public bool Fixed => LimitedNextLocationPlace.DefTool == ToolNr && (LimitedNextLocationPlace.DefDuploNr == 0L ||
+        public bool Fixed => LimitedNextLocationPlace?.DefTool == ToolNr && (LimitedNextLocationPlace.DefDuploNr == 0L ||
                                                                             LimitedNextLocationPlace.DefDuploNr == DuploNr);
 
         public int? NextLocationPlaceId { get; set; }
