@@ -433,21 +433,27 @@ namespace GalviDex.Platform.WTEntities
 
 			ID = id;
 			Status = Job.DefaultStatus;
-			// This handler is registered on the shared observer for every Job built with this
-			// constructor and is never removed here, so each such Job keeps receiving change
-			// notifications for as long as the observer holds it.
-			EntityChangeObserver.DataChanged += (context, sender, entityId, mode, state) => { 
+			// The handler on the shared observer holds this job only weakly and removes itself
+			// once the job is gone, so the observer does not keep constructed jobs alive.
+			var weakSelf = new WeakReference<Job>(this);
+			EntityChangeObserver.WTChangeHandler handler = null;
+			EntityChangeObserver.DataChanged += handler = (context, sender, entityId, mode, state) => {
+				if (!weakSelf.TryGetTarget(out Job self))
+				{
+					EntityChangeObserver.DataChanged -= handler;
+					return;
+				}
 				if (context.IsOneOf(EntityContext.ToolDuplo, EntityContext.LocationPlace))
 				{
 					// Dropping the cached location forces MLocation to reload on next access,
 					// which in turn changes the storage location and tool crib ids used for
 					// AvailableToolDuplos.
-					_MLocation = null;
+					self._MLocation = null;
 				}
 				if (context == EntityContext.ToolDuplo && mode == UpdateMode.Change)
 				{
 					// a toolduplo has changed: if it's among ours, replace it
-					var myChanged = from td in AvailableToolDuplos
+					var myChanged = from td in self.AvailableToolDuplos
 									where td.ID.Equals(entityId)
 									select td;
 					// An event raised by the very instance already in the list is ignored;
@@ -456,9 +462,9 @@ namespace GalviDex.Platform.WTEntities
 					if (myChanged.Any() && (sender != myChanged.First()))
 					{
 						var old = myChanged.First();
-						int index = AvailableToolDuplos.IndexOf(old);
-						AvailableToolDuplos.RemoveAt(index);
-						AvailableToolDuplos.Insert(index, (ToolDuplo)sender);
+						int index = self.AvailableToolDuplos.IndexOf(old);
+						self.AvailableToolDuplos.RemoveAt(index);
+						self.AvailableToolDuplos.Insert(index, (ToolDuplo)sender);
 					}
 				}
 			};
