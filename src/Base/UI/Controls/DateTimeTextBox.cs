@@ -6,8 +6,9 @@ namespace GalviDex.Base.UI.Controls
     {
         public DateTimeTextBox() : base()
         {
-            // Checks each user keystroke against DateTime parsing.
-            RegisterValidator(new BaseTypeValidator<DateTime>(), VALIDATE_ON.TEXT_CHANGED);
+            // Checks the text against DateTime parsing when the user leaves the box, as a date
+            // typed one character at a time does not parse before it is whole.
+            RegisterValidator(new BaseTypeValidator<DateTime>(), VALIDATE_ON.LEAVE);
         }
     }
 }
