@@ -181,6 +181,24 @@ namespace GalviDex.Tests
         }
 
         [Fact]
+        public void ThePartFoundForAnActionIsToldToTheViewsOfItsPartAndStockFields()
+        {
+            int stock = Stock.Account(InStock);
+            int part = Stock.Part(out string uid, out _);
+            Stock.Exec("UPDATE SiteParts SET Stock = 41, OrderMin = 43, Price = 7.25 WHERE PartID = @p0", part);
+            var insert = Service<IActionInsertService>();
+            Service<IAccountService>().SetActiveRoleActionAccount(Stock.Movement(Issue, stock, Stock.Account(InUse)));
+            var model = insert.GetModel();
+            insert.FillData(model);
+            var told = new HashSet<string>();
+            model.Action.PropertyChanged += (_, e) => told.Add(e.PropertyName);
+            model.Action.DisplayedID = uid;
+            Assert.True(insert.TryApplyActionPart(model).OK);
+            Assert.Equal(2, model.Action.Missing);
+            Assert.Subset(told, new HashSet<string> { nameof(model.Action.PartID), nameof(model.Action.Stock), nameof(model.Action.Missing), nameof(model.Action.SitePartPrice) });
+        }
+
+        [Fact]
         public void InsertingAndReturningBookThePartBetweenTheAccountsOfTheMovement()
         {
             int none = Stock.Account(Unavailable), stock = Stock.Account(InStock), inUse = Stock.Account(InUse);

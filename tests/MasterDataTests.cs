@@ -120,6 +120,49 @@ namespace GalviDex.Tests
         }
 
         [Fact]
+        public void RemovingTheFilesOfAFolderDeletesThoseThatNoOtherFolderLinks()
+        {
+            var folder = new NCFolder { Name = Unique("Folder") };
+            var other = new NCFolder { Name = Unique("Folder") };
+            folder.DBInsert();
+            other.DBInsert();
+            var own = new NCObjectFile(null, 0, folder.NrAsInt) { FileName = Unique("own") };
+            var shared = new NCObjectFile(null, 0, folder.NrAsInt) { FileName = Unique("shared") };
+            own.DBInsert();
+            shared.DBInsert();
+            DB.ExecuteNonQuery("INSERT INTO NCFoldersObjectsFiles (NCFolderNr, NCObjectsFilesNr) VALUES (@f, @o)", new[] { "@f", "@o" }, new object[] { other.NrAsInt, shared.NrAsInt });
+            var files = new NCObjectFiles(null, folder.Nr);
+            files.LoadData();
+            Assert.Equal(2, files.Count);
+
+            // The folder's links go first, as when the folder is removed.
+            DB.ExecuteNonQuery("DELETE FROM NCFoldersObjectsFiles WHERE NCFolderNr = @f", new[] { "@f" }, new object[] { folder.NrAsInt });
+            files.DBRemoveAll();
+            Assert.Empty(files);
+            Assert.False(own.Exists(false));
+            Assert.True(shared.Exists(false));
+            new NCObjectFile(null, shared.Nr, other.NrAsInt).DBDelete();
+            folder.DBDelete();
+            other.DBDelete();
+        }
+
+        [Fact]
+        public void ADuploWithoutANextPlaceIsNotFixedToIt() => Assert.False(new NettoCalcDuplo { NextLocationPlaceId = null }.Fixed);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static WeakReference[] NewJobs() => Enumerable.Range(0, 10).Select(_ => new WeakReference(new Job(null, 0))).ToArray();
+
+        [Fact]
+        public void JobsNoLongerUsedAreNotKeptByTheChangeObserver()
+        {
+            var jobs = NewJobs();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.True(jobs.Count(j => j.IsAlive) < jobs.Length / 2);
+        }
+
+        [Fact]
         public void LoggedEntitiesRecordWhoAddedChangedAndDeletedThem()
         {
             object lastId = DB.ExecuteScalar("SELECT MAX(Id) FROM EntityLog");

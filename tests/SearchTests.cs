@@ -267,6 +267,52 @@ namespace GalviDex.Tests
         }
 
         [Fact]
+        public void AnOpenMaterialListShowsANewMaterialAndAClosedOneNoLonger()
+        {
+            var closed = MaterialForm.GetInstance();
+            closed.Show();
+            var closedGrid = Find<Base.UI.Controls.WTDVDataGridView>(closed, "dgvMaterials");
+            closed.Close();
+            int closedRows = closedGrid.DT.Rows.Count;
+            var form = MaterialForm.GetInstance();
+            var material = new Material { Description = "New " + tag };
+            WTDP.ExecuteNonQuery("INSERT INTO Materials (Nr, Description) VALUES (7000, 'Old')");    // the new one's number follows it
+            try
+            {
+                form.Show();
+                material.DBInsert();
+                Assert.NotNull(Find<Base.UI.Controls.WTDVDataGridView>(form, "dgvMaterials").DT.Rows.Find(material.Nr));
+                Assert.Equal(closedRows, closedGrid.DT.Rows.Count);
+            }
+            finally
+            {
+                form.Close();
+                WTDP.ExecuteNonQuery("DELETE FROM Materials WHERE Nr >= 7000");
+            }
+        }
+
+        [Fact]
+        public void ADateIsTypedIntoItsBoxAndOneThatDoesNotParseIsPutBackOnLeaving()
+        {
+            using (var form = new Form())
+            {
+                var date = new Base.UI.Controls.DateTimeTextBox();
+                var next = new TextBox { Top = 30 };
+                form.Controls.AddRange(new Control[] { date, next });
+                form.Show();
+                date.Focus();
+                foreach (char c in "2026-12-17")
+                    date.Text += c;
+                Assert.Equal("2026-12-17", date.Text);
+                next.Focus();
+                date.Focus();
+                date.Text = "2026-13-17";
+                next.Focus();
+                Assert.Equal("2026-12-17", date.Text);
+            }
+        }
+
+        [Fact]
         public void AMaterialIsChosenThroughItsClassificationOrFromTheList()
         {
             WTDP.ExecuteNonQuery("INSERT INTO MatGroups1 (Nr, Description) VALUES (1, 'Steel'), (2, 'Cast iron')");
